@@ -171,6 +171,7 @@ public class Motorcycle_Controller : MonoBehaviour {
     
     public Camera PlaneCamera;
     public Transform MainPlaneTransform;
+    public UILabel levelTimeLabel;
     
     Vector3 PrevPosition; bool IsMovingForward;
 
@@ -409,6 +410,7 @@ public class Motorcycle_Controller : MonoBehaviour {
             else if (Menu_LevelSelect_NGUI.Instance.currentLevelID == 0) {
                 FormattedString += " Endless mode!";
             }
+            levelTimeLabel.text = FormattedString;
             
         }
     }

@@ -31,6 +31,7 @@ public class sendMsg : MonoBehaviour {
 		if(obj.gameObject.layer == playerLayer) {
 			Message = Message.Replace(@"\n","\n");
 			triggered = true;
+			BatteryIndicator.Instance.DisplayMsg(Message, false, false, doPause ? pauseTime : 2f);
 		}
 	}
 }

@@ -8,6 +8,7 @@ public class sendToast : MonoBehaviour {
 		// most once.
 		if(CollisionObj.gameObject.layer == 8) {
 			toastMessage = toastMessage.Replace(@"\n","\n");
+			BatteryIndicator.Instance.DisplayMsg(toastMessage);
 			Destroy(gameObject);
 		}
 	}

@@ -1,0 +1,47 @@
+// Stand-in for the AdMob ads plugin (ads are not rebuilt): interstitials and banners as printed events.
+using UnityEngine;
+
+public class AdmobAd
+{
+	public enum BannerAdType { SMART_BANNER }
+	public enum AdLayout { BOTTOM }
+}
+
+public class AdMob_Manager : MonoBehaviour
+{
+	static AdMob_Manager instance;
+	// The scene's one, or one made on first use.
+	public static AdMob_Manager Instance
+	{
+		get { if (!instance) instance = new GameObject("AdMob_Manager").AddComponent<AdMob_Manager>(); return instance; }
+	}
+
+	int readyFrame = -1;
+	bool showWhenReady;
+
+	// A requested interstitial is ready from the next frame on.
+	public bool IntIsReady => readyFrame >= 0 && Time.frameCount >= readyFrame;
+
+	void Awake() { instance = this; }
+
+	void Update() { if (showWhenReady && IntIsReady) ShowInterstitial(); }
+
+	public void LoadInterstitial(bool showWhenLoaded)
+	{
+		if (readyFrame < 0) readyFrame = Time.frameCount + 1;
+		showWhenReady = showWhenLoaded;
+	}
+
+	public void ShowInterstitial()
+	{
+		if (!IntIsReady) return;
+		readyFrame = -1;
+		showWhenReady = false;
+		Debug.Log("AdMob: interstitial shown");
+	}
+
+	public void LoadBanner(AdmobAd.BannerAdType type, AdmobAd.AdLayout layout, bool show)
+	{
+		Debug.Log("AdMob: " + type + " banner loaded at " + layout + (show ? ", shown" : ", hidden"));
+	}
+}
