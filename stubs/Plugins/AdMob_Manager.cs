@@ -16,10 +16,11 @@ public class AdMob_Manager : MonoBehaviour
 		get { if (!instance) instance = new GameObject("AdMob_Manager").AddComponent<AdMob_Manager>(); return instance; }
 	}
 
+	// Frames until a requested interstitial is ready; below 0 none comes (no fill).
+	public int fillFrames = 1;
 	int readyFrame = -1;
 	bool showWhenReady;
 
-	// A requested interstitial is ready from the next frame on.
 	public bool IntIsReady => readyFrame >= 0 && Time.frameCount >= readyFrame;
 
 	void Awake() { instance = this; }
@@ -28,7 +29,7 @@ public class AdMob_Manager : MonoBehaviour
 
 	public void LoadInterstitial(bool showWhenLoaded)
 	{
-		if (readyFrame < 0) readyFrame = Time.frameCount + 1;
+		if (readyFrame < 0 && fillFrames >= 0) readyFrame = Time.frameCount + fillFrames;
 		showWhenReady = showWhenLoaded;
 	}
 
