@@ -117,18 +117,18 @@ namespace UnityEngine
 				}
 			}
 
-			// Overlaps of each body's colliders against colliders not on that body (wheel colliders take no part).
+			// Overlaps of each body's colliders against colliders not on that body (wheel colliders meet triggers only).
 			var now = new HashSet<(Collider, Collider)>();
 			var enters = new List<(Collider, Collider)>();
 			for (int i = 0; i < cs.Count; i++)
 			{
 				Collider a = cs[i];
-				if (owner[i] == null || a is WheelCollider) continue;
+				if (owner[i] == null) continue;
 				Bounds ba = a.bounds;
 				for (int j = 0; j < cs.Count; j++)
 				{
 					Collider b = cs[j];
-					if (owner[j] == owner[i] || b is WheelCollider || now.Contains((b, a)) || !ba.Intersects(b.bounds)) continue;
+					if (owner[j] == owner[i] || (a is WheelCollider || b is WheelCollider) && !a.isTrigger && !b.isTrigger || now.Contains((b, a)) || !ba.Intersects(b.bounds)) continue;
 					now.Add((a, b));
 					if (!pairs.Contains((a, b)) && !pairs.Contains((b, a))) enters.Add((a, b));
 				}

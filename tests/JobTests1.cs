@@ -1,0 +1,223 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary> Helpers of the A tests: level 10 has no tutorial, so flight messages stand alone. </summary>
+public abstract class TestsA : GameTest
+{
+	protected static Motorcycle_Controller P => Motorcycle_Controller.Instance;
+	protected static CockpitManager Cm => CockpitManager.Instance;
+	protected static string Bottom => BatteryIndicator.Instance.bottomLabel.text;
+	protected static string Panel => Cm.AnnunciatorLabel.text;
+	protected static string Readout => DistanceFromDest.Instance.SelfTextMesh.text;
+	protected static bool Playing(string clip) => SoundHandler.self.GetComponents<AudioSource>().Any(s => s.clip.name == clip && s.isPlaying);
+	protected string Go(int level = 10) => StartLevel(level);
+	protected string F(int n) => Run("frames " + n);
+	protected string At(int x, int y, int z, int yaw = 0) => Run($"call plane setPlanePosition {x},{y},{z} 0,{yaw},0");
+	protected string Start() => Run("call door OnClick", "call engine OnClick", "call ThrottleLever OnDrag 0,1000");
+}
+
+public class JobTests1 : TestsA
+{
+	[Fact]
+	public void LevelSelectShowsTheBrief()
+	{
+		string o = Run("call Menu_LevelSelect_NGUI SelectLevel 3", "labels");
+		Assert.Contains("TopLoadingLabel: [b][2C8B0E]Loading...[-][/b]", o);
+		Assert.Contains("LevelNameLabel: [000000]- Flight Ref:[-] [FF0000]Level03[-]", o);
+		Assert.Contains("LevelWeatherLabel: [000000]- Weather:[-] [FF0000]Light showers[-]", o);
+		Assert.Contains("LevelTimeLabel: [000000]- Departure Time:[-] [FF0000]08:50[-]", o);
+		Assert.Contains("LevelDestinationLabel: [000000]- Destination:[-] [FF0000]Long Island Airport[-]", o);
+		Assert.Contains("LevelNumLabel: Level 3", o);
+	}
+
+	[Fact]
+	public void LeavingTheBriefShowsAnAdThenLoadsTheLevel()
+	{
+		Run("call Menu_LevelSelect_NGUI SelectLevel 3", "call SetLoadScreenValues BriefScreenDoneClosing true");
+		Assert.False(Obj("Level").activeSelf);
+		Assert.Contains("AdMob: interstitial shown", F(3));
+		Assert.True(Obj("Level").activeSelf);
+		Assert.False(Obj("BriefScreen").activeSelf);
+	}
+
+	[Fact]
+	public void LevelStartSetsUpPlaneWeatherFuelAndCockpit()
+	{
+		Run("call StartPoint position 10,2,20");
+		Go(3);
+		Assert.Equal(new Vector3(10f, 2f, 20f), P.transform.position, new V3(0.05f));
+		Assert.Equal(150f, P.timeAllowed);
+		Assert.True(Menu_LevelSelect_NGUI.Instance.playing);
+		Assert.Equal(4000f, LevelEvents.Instance.CurLevelFreeFuelDistance);
+		Assert.True(Obj("Rain").GetComponent<ParticleSystem>().enableEmission);
+		Assert.Equal(400f, Obj("Rain").GetComponent<ParticleSystem>().emissionRate, 0.01);
+		Assert.Equal((new Vector3(10f, 2f, 20f) - SceneBuilder.Destination).magnitude / 35750f, Cm.FuelLevel, 0.0005);
+		Assert.False(Persistent.self.engineStarted);
+		Assert.True(Obj("electric").GetComponent<SwitchHandler>().IsOn);
+		Assert.False(Obj("backlights").GetComponent<SwitchHandler>().IsOn);
+		Assert.Equal(Vector2.zero, Lever_3DNGUI.Instance.PercentMovement);
+		Assert.True(Obj("ControlSelectionPanel").activeSelf);
+		Assert.Equal(0, ControlSelection_Manager.Instance.option);
+		Assert.True(Obj("Cockpit").activeSelf);
+		F(120);
+		Assert.Equal(P.camTargPosFirstPerson.position, Obj("MainCamera").transform.position, new V3(0.1f));
+	}
+
+	[Fact]
+	public void CockpitSwitchesDriveTheirSystems()
+	{
+		Go();
+		Run("call engine OnClick");
+		Assert.True(Persistent.self.engineStarted && P.engineSource.isPlaying);
+		Assert.Equal("[FFFFFF]Engines Enabled[-]", Bottom);
+		Run("call engine OnClick");
+		Assert.Equal("[FFFFFF]Engines Disabled[-]", Bottom);
+		Assert.False(Obj("engine").GetComponent<SwitchHandler>().IsOn);
+		Run("frames 30", "call electric OnClick", "frames 30", "call backlights OnClick", "frames 30");
+		Assert.All(Cm.ElectricDevices, m => Assert.Equal(0f, m.GetFloat("_Lighting")));
+		Assert.False(P.PlaneCamera.enabled);
+		Assert.Equal(0f, Cm.Backlights[0].color.a);
+		Run("call electric OnClick", "frames 30");
+		Assert.All(Cm.ElectricDevices, m => Assert.Equal(1f, m.GetFloat("_Lighting")));
+		Assert.True(P.PlaneCamera.enabled);
+		Assert.Equal(1f, Cm.Backlights[1].color.a);
+		Run("call seatbelt OnClick");
+		Assert.Equal("[FFFFFF]Passenger Seatbelt Indicator Light Enabled[-]", Bottom);
+		Run("call coms OnClick", "call door OnClick");
+		Assert.True(P.isComsOn && P.isSeatbeltOn && P.isDoorLocked);
+		Assert.Equal("[FFFFFF]Aircraft Door Locked[-]", Bottom);
+	}
+
+	[Fact]
+	public void ThrottleIsLockedUntilTheDoorIsLockedThenDrivesThePlane()
+	{
+		Go();
+		Run("call ThrottleLever OnDrag 0,40");
+		Assert.Equal(0f, Lever_3DNGUI.Instance.PercentMovement.y);
+		Run("call door OnClick", "call engine OnClick", "call ThrottleLever OnDrag 0,40");
+		Assert.Equal(0.207, Lever_3DNGUI.Instance.PercentMovement.y, 0.002);
+		F(60);
+		Assert.InRange(P.enginePercent, 0.05f, 0.207f);
+		Assert.InRange(P.transform.position.z, 1f, 100f);
+	}
+
+	[Fact]
+	public void LandingGearLeverRaisesAndLowersTheGear()
+	{
+		Go();
+		Run("call LandingGearLever OnClick");
+		Assert.True(Playing("clip_gear_up"));
+		F(70);
+		Assert.Equal("[FFFFFF]Landing Gear Raised[-]", Bottom);
+		Assert.False(P.isLandingGearDown);
+		Assert.All(P.wheels, w => Assert.Equal((0f, 0f, 0f), (w.sidewaysFriction.stiffness, w.forwardFriction.stiffness, w.suspensionDistance)));
+		Run("call LandingGearLever OnClick");
+		Assert.True(Playing("clip_gear_down"));
+		F(70);
+		Assert.Equal("[FFFFFF]Landing Gear Lowered[-]", Bottom);
+		Assert.True(P.isLandingGearDown);
+		Assert.All(P.wheels, w => Assert.Equal((1f, 1f, 0.005f), (w.sidewaysFriction.stiffness, w.forwardFriction.stiffness, w.suspensionDistance)));
+	}
+
+	[Fact]
+	public void DrivingGearLeverShiftsOnTheGroundOnly()
+	{
+		Go();
+		Run("call DrivingGearLever OnClick");
+		Assert.False(ControlHandler.isForward);
+		Run("call DrivingGearLever OnClick");
+		Assert.True(ControlHandler.isForward);
+		At(0, 300, 0);
+		Run("frames 3", "call DrivingGearLever OnPress true", "call DrivingGearLever OnClick");
+		Assert.Equal("[FF0000]You can't change driving gear while not on the ground![-]", Bottom);
+		Assert.True(Obj("Highlight10").activeSelf);
+		Assert.True(ControlHandler.isForward);
+	}
+
+	[Fact]
+	public void FlyingTakesOffClimbsAndRolls()
+	{
+		Go();
+		Start();
+		F(240);
+		Run("axis Vertical -1", "frames 120");
+		Assert.False(P.onGround);
+		Assert.True(P.hasLeftGround);
+		Assert.True(P.altitude > 30f && P.getPitchDegrees() < -5f);
+		Run("axis Vertical 0", "axis Horizontal -1", "frames 30");
+		Assert.True(P.getRollDegrees() > 5f);
+		Run("axis Horizontal 0", "call Persistent analogue true", "call Joystick OnDrag 30,0", "frames 1");
+		Assert.True(ControlHandler.rightDown && !ControlHandler.leftDown);
+		Assert.Equal(0.5f, ControlHandler.horzAmount);
+	}
+
+	[Fact]
+	public void ControlSelectionSetsTheControlModeAndCloses()
+	{
+		Go();
+		Run("call ControlSelection_Manager SelectTilt");
+		Assert.True(Persistent.self.accelerometer && !Persistent.self.analogue);
+		Assert.False(Obj("ControlSelectionPanel").activeSelf);
+		Run("call ControlSelection_Manager SelectJoystick");
+		Assert.True(!Persistent.self.accelerometer && Persistent.self.analogue);
+	}
+
+	[Fact]
+	public void InstrumentsShowAltitudeHeadingFuelAndTime()
+	{
+		Go();
+		At(0, 300, 0, 90);
+		Run("call CockpitManager SetFireState true true", "frames 60");
+		Assert.Equal(P.altitude / 0.6944444f, Cm.Altitude, 0.01);
+		Assert.Equal(Cm.Altitude / 10f, Cm.Altimeter_short.transform.localEulerAngles.z, 1.0);
+		Assert.Equal(90f, Cm.Compass.transform.localEulerAngles.z, 0.5);
+		Assert.Equal(" Time: 254s", P.levelTimeLabel.text);
+		Assert.Equal("ENGINE FIRE ALERT!", Panel);
+		Run("call Persistent engineStarted true", "call Lever_3DNGUI PercentMovement 0,1", "call CockpitManager FuelLevel 0.205", "frames 120");
+		Assert.Equal(0.195, Cm.FuelLevel, 0.0002);
+		Assert.Equal(new Color(1f, 0.27f, 0f), Cm.LowFuelIndicator.renderer.material.color);
+	}
+
+	[Fact]
+	public void FlightAlertsWarnAboutHighAltitude()
+	{
+		Go();
+		At(0, 1400, 0);
+		F(3);
+		Assert.Equal("HIGH ALTITUDE!", Panel);
+		Assert.Equal("[FF0000]Cabin pressure too high! Lower altitude now![-]", Bottom);
+		At(0, 300, 0);
+		F(3);
+		Assert.Equal("", Panel);
+		Assert.Equal("", Bottom);
+	}
+
+	[Fact]
+	public void DestinationReadoutLandingCallAndGpsFailure()
+	{
+		Go();
+		Assert.Equal("8000 M", Readout);
+		At(0, 2, 500);
+		F(2);
+		Assert.Equal("7500 M", Readout);
+		Assert.Equal("Slow down and prepare for landing! Approaching destination airport.", Bottom);
+		Assert.True(Playing("clip_clearforlanding3"));
+		At(0, 300, 7700);
+		F(2);
+		Assert.Equal("LANDING", Readout);
+		Run("call ArrowPointer TriggerMalfunction", "frames 125");
+		Assert.True(ArrowPointer.Instance.InMalfunction);
+		Assert.Matches(@"^[!£$%^&*()_+=#~@}{\]\[<>?]{6}$", Readout);
+		Assert.Equal("RedArrowMat", ArrowPointer.Instance.ArrowRenderer.material.name);
+	}
+}
+
+/// <summary> Compares vectors within a tolerance. </summary>
+public class V3 : System.Collections.Generic.IEqualityComparer<Vector3>
+{
+	readonly float d;
+	public V3(float d) { this.d = d; }
+	public bool Equals(Vector3 a, Vector3 b) => (a - b).magnitude <= d;
+	public int GetHashCode(Vector3 v) => 0;
+}

@@ -1,0 +1,299 @@
+using System.Globalization;
+using UnityEngine;
+using Xunit;
+
+public class RuleTests1 : TestsA
+{
+	// Brief exit: no ad asked, a ready ad, and no ad within 3 s (analytics error); each loads the level.
+	[Fact]
+	public void BriefExitLoadsAtOnceOrAfterTheAdWait()
+	{
+		Run("call Menu_LevelSelect_NGUI SelectLevel 3", "call SetLoadScreenValues BriefScreenDoneClosing false");
+		Assert.True(Obj("Level").activeSelf);
+		SceneBuilder.Build();
+		string o = Run("call Menu_LevelSelect_NGUI SelectLevel 3", "call AdMob_Manager LoadInterstitial false", "frames 2", "call SetLoadScreenValues BriefScreenDoneClosing true");
+		Assert.Contains("Interstitial ready, showing it now\nAdMob: interstitial shown", o.Replace("\r", ""));
+		Assert.True(Obj("Level").activeSelf);
+		SceneBuilder.Build();
+		o = Run("call AdMob_Manager fillFrames -1", "call Menu_LevelSelect_NGUI SelectLevel 3", "call SetLoadScreenValues BriefScreenDoneClosing true", "frames 175");
+		Assert.DoesNotContain("Analytics", o);
+		Assert.False(Obj("Level").activeSelf);
+		Assert.Contains("Analytics error: Level interstitial was not initially loaded and we could not load one within 3 seconds!", F(10));
+		Assert.True(Obj("Level").activeSelf);
+	}
+
+	// Engine percent after 30 frames: lerp rate 0.5 x the band's rate; air slow-down scaled by e(1 - target).
+	[Theory]
+	[InlineData(1, 0, false, false, 0.222)]
+	[InlineData(0.9, 1, false, false, 0.9468)]
+	[InlineData(0.6, 1, false, false, 0.7447)]
+	[InlineData(0.3, 1, false, false, 0.4953)]
+	[InlineData(0, 1, false, false, 0.1881)]
+	[InlineData(0.6, 0, false, false, 0.1091)]
+	[InlineData(0.6, 0, false, true, 0.1332)]
+	[InlineData(0.6, 1, false, true, 0.9625)]
+	[InlineData(1, 0, true, false, -0.0638)]
+	[InlineData(0, -0.1, true, false, 0)]
+	public void EnginePercentFollowsTheThrottleBand(double lever, double start, bool reverse, bool air, double expected)
+	{
+		Go();
+		if (reverse) Run("call ControlHandler SetGear false");
+		if (air) At(0, 40, 0);
+		Run("call Persistent engineStarted true", "call Lever_3DNGUI PercentMovement 0," + lever.ToString(CultureInfo.InvariantCulture), "frames 3");
+		Run("call plane enginePercent " + start.ToString(CultureInfo.InvariantCulture), "frames 30");
+		Assert.Equal(!air, P.onGround);
+		Assert.Equal(expected, P.enginePercent, 0.002);
+	}
+
+	// Altitude: first wheel's ray to the ground less 0.05 and 25, floored at 0; over water the world height.
+	[Theory]
+	[InlineData(0, 100, 0, 73.45, false)]
+	[InlineData(0, 20, 0, 0, false)]
+	[InlineData(-2500, 700, 4000, 73.45, false)]
+	[InlineData(600, 100, 3000, 100, true)]
+	public void AltitudeIsMeasuredFromTheFirstWheel(int x, int y, int z, double expected, bool water)
+	{
+		Go();
+		At(x, y, z);
+		F(3);
+		Assert.Equal(expected, P.altitude, 0.05);
+		Assert.Equal(water, P.overWater);
+	}
+
+	// Low altitude (<= 125) warns after 3 s with the gear up or over water, never with the gear down over land.
+	[Fact]
+	public void LowAltitudeWarnsAfterThreeSecondsWithTheGearUp()
+	{
+		Go();
+		At(0, 70, 0);
+		F(240);
+		Assert.Equal("", Panel);
+		Run("call LandingGearLever OnClick", "frames 175");
+		Assert.False(P.lowAltitudeActive);
+		F(10);
+		Assert.Equal("LOW ALTITUDE!", Panel);
+		Assert.Equal("[FF0000]Low Altitude! (Pull up or lower landing gear now)[-]", Bottom);
+		Assert.True(Playing("clip_pullup"));
+		At(0, 300, 0);
+		F(3);
+		Assert.Equal("", Panel);
+		Assert.False(Playing("clip_pullup"));
+	}
+
+	[Theory]
+	[InlineData(1276, false)]
+	[InlineData(1278, true)]
+	public void HighAltitudeWarnsFrom1250(int y, bool warns)
+	{
+		Go();
+		At(0, y, 0);
+		F(3);
+		Assert.Equal(warns ? "HIGH ALTITUDE!" : "", Panel);
+	}
+
+	// Terrain ahead within 1500 for 1 s warns; not inside the landing area.
+	[Fact]
+	public void TerrainProbeWarnsAfterOneSecondAhead()
+	{
+		Go();
+		At(-2500, 300, 3000);
+		F(55);
+		Assert.False(P.terrainHitActive);
+		F(10);
+		Assert.True(P.terrainHitActive);
+		Assert.Equal("[FF0000]Terrain collision warning! (Pull up to avoid collision)[-]", Bottom);
+		Assert.True(Playing("clip_terrain"));
+		At(0, 300, 0);
+		F(3);
+		Assert.False(P.terrainHitActive);
+		BodyTrigger.inLandingArea = true;
+		At(-2500, 300, 3000);
+		F(120);
+		Assert.False(P.terrainHitActive);
+	}
+
+	// A fall of 1 unit a fixed step below 375 for 1 s sounds the alarm; it stops when the fall stops.
+	[Fact]
+	public void FastAltitudeLossSoundsTheAlarm()
+	{
+		Go();
+		At(0, 400, 0);
+		for (int i = 0; i < 70; i++) Run("call plane velocity 0,-80,0", "frames 1");
+		Assert.Equal("[FF0000]Warning! You are dropping altitude quickly![-]", Bottom);
+		Assert.True(Playing("clip_alarm"));
+		Run("call plane velocity 0,0,0", "frames 3");
+		Assert.False(Playing("clip_alarm"));
+		Assert.Equal("", Bottom);
+	}
+
+	// Out of the game area: a 10 s countdown (reset on return), then the crash and its reason.
+	[Fact]
+	public void LeavingTheGameAreaCountsDownThenCrashes()
+	{
+		Go();
+		Run("call plane isPlayerInNoFlyZone true", "frames 300");
+		Assert.Equal("Leaving game area! Turn back (5)", Bottom);
+		Run("call plane isPlayerInNoFlyZone false", "frames 1", "call plane isPlayerInNoFlyZone true", "frames 1");
+		Assert.Equal("Leaving game area! Turn back (10)", Bottom);
+		F(595);
+		Assert.False(P.crashed);
+		F(5);
+		Assert.True(P.crashed);
+		Assert.Equal("You left the game area!", Obj("CrashLabel").GetComponent<UILabel>().text);
+		Assert.Equal(1, Persistent.self.totalChainCrashes);
+		Assert.Equal(1, Persistent.self.TotalCrashes);
+	}
+
+	// A wheel force of 350 crashes with the gear down, 175 with it up (a 100 m/s fall gives about 237).
+	[Theory]
+	[InlineData(false, 100, false)]
+	[InlineData(true, 100, true)]
+	[InlineData(false, 160, true)]
+	public void HardLandingCrashesByWheelForce(bool gearUp, int fall, bool crash)
+	{
+		Go();
+		if (gearUp) Run("call LandingGearLever OnClick");
+		At(0, 4, 0);
+		Run("frames 1", $"call plane velocity 0,-{fall},0", "frames 6");
+		Assert.Equal(crash, P.crashed);
+		Assert.Equal(crash ? "You landed too hard!" : "", Obj("CrashLabel").GetComponent<UILabel>().text);
+	}
+
+	// Fuel = (distance + free fuel distance) / 35750; burn 0.005 x lever a second; at 0 the engine stops.
+	[Fact]
+	public void FuelComesFromDistanceBurnsAndRunsOut()
+	{
+		Go();
+		Run("call DistanceFromDest RegenLevel");
+		Assert.Equal((8000.0 + 4000.0) / 35750, Cm.FuelLevel, 0.0005);
+		Run("call engine OnClick", "call Lever_3DNGUI PercentMovement 0,0.5", "call CockpitManager FuelLevel 0.001", "frames 30");
+		Assert.Equal(0f, Cm.FuelLevel);
+		Assert.False(Persistent.self.engineStarted);
+		Assert.Equal("OUT OF FUEL!", Panel);
+		Assert.Equal("[FFFFFF]You're out of fuel! The engines have been shut down.[-]", Bottom);
+		Assert.Equal(new Color(1f, 0f, 0f), Cm.LowFuelIndicator.renderer.material.color);
+		Assert.True(Obj("Highlight11").activeSelf);
+		Run("call engine OnClick", "call engine OnClick");
+		Assert.False(Persistent.self.engineStarted || Obj("engine").GetComponent<SwitchHandler>().IsOn);
+		Assert.Equal("[FF0000]The plane engine isn't responding![-]", Bottom);
+		Run("call CockpitManager FuelLevel 0.5", "frames 1");
+		Assert.Equal(new Color(0.2f, 0.8f, 0.2f), Cm.LowFuelIndicator.renderer.material.color);
+	}
+
+	// Landing call inside 7500 m of flat distance, the flag inside 4000 m only with the loop collider on.
+	[Theory]
+	[InlineData(300, 499, true, false, false)]
+	[InlineData(300, 501, true, true, false)]
+	[InlineData(3000, 600, true, true, false)]
+	[InlineData(300, 4001, true, true, true)]
+	[InlineData(300, 4001, false, true, false)]
+	public void LandingCallAt7500AndFlagAt4000(int y, int z, bool loopOn, bool near, bool superNear)
+	{
+		Go();
+		if (!loopOn) Run("call LandingArea enabled false");
+		At(0, y, z);
+		F(2);
+		Assert.Equal(near, DistanceFromDest.Instance.NearLevelEnd);
+		Assert.Equal(superNear, DistanceFromDest.Instance.SuperNearLevelEnd);
+	}
+
+	// Readout: 3D distance rounded with " M", "LANDING" within 500; a 2 s green, 5 s scrambled cycle on GPS failure.
+	[Theory]
+	[InlineData(0, 2, 6765, "1235 M")]
+	[InlineData(0, 400, 7700, "LANDING")]
+	[InlineData(0, 600, 8000, "600 M")]
+	public void DistanceReadoutFormats(int x, int y, int z, string text)
+	{
+		Go();
+		Run("call plane isKinematic true");
+		At(x, y, z);
+		F(1);
+		Assert.Equal(text, Readout);
+		Run("call ArrowPointer TriggerMalfunction", "frames 118");
+		Assert.Equal(text, Readout);
+		F(4);
+		Assert.NotEqual(text, Readout);
+		Assert.Equal(new Color(0.42f, 0.06f, 0.06f), DistanceFromDest.Instance.SelfTextMesh.color);
+		F(305);
+		Assert.Equal(text, Readout);
+		Assert.Equal("GreenArrowMat", ArrowPointer.Instance.ArrowRenderer.material.name);
+	}
+
+	// Gear lever: a 0.2 s cooldown after a click or release; a drag snaps at half travel; gear up removes grip.
+	[Fact]
+	public void LandingGearLeverCooldownAndSnap()
+	{
+		Go();
+		Run("call LandingGearLever OnClick", "call LandingGearLever OnClick");
+		Assert.False(P.isLandingGearDown);
+		Run("frames 11", "call LandingGearLever OnClick");
+		Assert.False(P.isLandingGearDown);
+		Run("frames 2", "call LandingGearLever OnClick");
+		Assert.True(P.isLandingGearDown);
+		Run("frames 15", "call LandingGearLever OnDrag 0,1000", "call LandingGearLever OnDragEnd");
+		Assert.False(P.isLandingGearDown);
+		Assert.Equal(0f, P.wheels[2].sidewaysFriction.stiffness);
+		Run("frames 15", "call LandingGearLever OnDrag 0,-1000", "call LandingGearLever OnDrag 0,20", "call LandingGearLever OnDragEnd");
+		Assert.True(P.isLandingGearDown);
+		Assert.Equal(0f, GearStick_LandingGear3D.Instance.PercentMovement.y);
+	}
+
+	// Driving gear: reverse only on the ground (drag past half), forward always; in the air nothing moves.
+	[Fact]
+	public void DrivingGearReversesOnlyOnTheGround()
+	{
+		Go();
+		Run("call DrivingGearLever OnDrag 1000,0", "call DrivingGearLever OnDragEnd");
+		Assert.False(ControlHandler.isForward);
+		Run("call DrivingGearLever OnDrag -1000,0", "call DrivingGearLever OnDrag 20,0", "call DrivingGearLever OnDragEnd");
+		Assert.True(ControlHandler.isForward);
+		At(0, 300, 0);
+		Run("frames 3", "call ControlHandler SetGear false", "call DrivingGearLever OnDrag 1000,0");
+		Assert.True(ControlHandler.isForward);
+		Assert.Equal(0f, GearStick_DrivingGear3D.Instance.PercentMovement.x);
+	}
+
+	// Touch players see the control selection, on option 3 after 8 chained crashes; tilt players do not.
+	[Theory]
+	[InlineData(7, false, true, 0)]
+	[InlineData(8, false, true, 3)]
+	[InlineData(8, true, false, 0)]
+	public void ControlSelectionOption3After8ChainedCrashes(int crashes, bool tilt, bool shown, int option)
+	{
+		Run("call Persistent totalChainCrashes " + crashes, "call Persistent accelerometer " + tilt);
+		Go();
+		Assert.Equal(shown, Obj("ControlSelectionPanel").activeSelf);
+		Assert.Equal(option, ControlSelection_Manager.Instance.option);
+	}
+
+	// Cockpit scale 0.6 at 1:1 to 1.15 at 2:1, shifted up and forward by (1.75 - ratio) / 8.
+	[Theory]
+	[InlineData(800, 600, 0.7833, 0.0521)]
+	[InlineData(1600, 900, 1.0278, -0.0035)]
+	[InlineData(1000, 1000, 0.6, 0.09375)]
+	public void CockpitScalesToTheScreen(int w, int h, double scale, double shift)
+	{
+		Go();
+		Run($"screen {w} {h}", "call Cockpit Align");
+		Transform t = Obj("Cockpit").transform;
+		Assert.Equal(scale, t.localScale.x, 0.0005);
+		Assert.Equal(-50 + shift, t.localPosition.y, 0.0005);
+		Assert.Equal(shift, t.localPosition.z, 0.0005);
+	}
+
+	// Speedometer 290 x engine percent (jitter of 0.03 at full), fuel needle (fuel - 0.5) x 100 degrees.
+	[Fact]
+	public void SpeedAndFuelNeedlesFollowTheirFormulas()
+	{
+		Go();
+		Run("call CockpitManager FuelLevel 0.8", "frames 600");
+		Assert.Equal(30f, Cm.FuelNeedle.transform.localEulerAngles.z, 0.5);
+		Run("call Persistent engineStarted true", "call Lever_3DNGUI PercentMovement 0,0.5", "frames 3", "call plane enginePercent 0.5", "frames 1");
+		Assert.Equal(145f, Cm.Speed, 0.01);
+		Run("call Lever_3DNGUI PercentMovement 0,1", "frames 3", "call plane enginePercent 1", "frames 1");
+		float a = Cm.Speed;
+		F(1);
+		Assert.Equal(580f, a + Cm.Speed, 0.01);
+		Assert.Equal(17.4f, System.Math.Abs(a - Cm.Speed), 0.01);
+	}
+}
