@@ -46,7 +46,7 @@ public class JobTests1 : TestsA
 	{
 		Run("call StartPoint position 10,2,20");
 		Go(3);
-		Assert.Equal(new Vector3(10f, 2f, 20f), P.transform.position, new V3(0.05f));
+		Assert.Equal(new Vector3(10f, 2f, 20f), P.transform.position, new NearA(0.05f));
 		Assert.Equal(150f, P.timeAllowed);
 		Assert.True(Menu_LevelSelect_NGUI.Instance.playing);
 		Assert.Equal(4000f, LevelEvents.Instance.CurLevelFreeFuelDistance);
@@ -61,7 +61,7 @@ public class JobTests1 : TestsA
 		Assert.Equal(0, ControlSelection_Manager.Instance.option);
 		Assert.True(Obj("Cockpit").activeSelf);
 		F(120);
-		Assert.Equal(P.camTargPosFirstPerson.position, Obj("MainCamera").transform.position, new V3(0.1f));
+		Assert.Equal(P.camTargPosFirstPerson.position, Obj("MainCamera").transform.position, new NearA(0.1f));
 	}
 
 	[Fact]
@@ -74,7 +74,9 @@ public class JobTests1 : TestsA
 		Run("call engine OnClick");
 		Assert.Equal("[FFFFFF]Engines Disabled[-]", Bottom);
 		Assert.False(Obj("engine").GetComponent<SwitchHandler>().IsOn);
-		Run("frames 30", "call electric OnClick", "frames 30", "call backlights OnClick", "frames 30");
+		F(30);
+		Assert.Equal(0f, Cm.Backlights[0].color.a);
+		Run("call electric OnClick", "frames 30", "call backlights OnClick", "frames 30");
 		Assert.All(Cm.ElectricDevices, m => Assert.Equal(0f, m.GetFloat("_Lighting")));
 		Assert.False(P.PlaneCamera.enabled);
 		Assert.Equal(0f, Cm.Backlights[0].color.a);
@@ -100,6 +102,8 @@ public class JobTests1 : TestsA
 		F(60);
 		Assert.InRange(P.enginePercent, 0.05f, 0.207f);
 		Assert.InRange(P.transform.position.z, 1f, 100f);
+		Run("call door OnClick", "call ThrottleLever OnDrag 0,40");
+		Assert.Equal(0.207, Lever_3DNGUI.Instance.PercentMovement.y, 0.002);
 	}
 
 	[Fact]
@@ -128,6 +132,8 @@ public class JobTests1 : TestsA
 		Assert.False(ControlHandler.isForward);
 		Run("call DrivingGearLever OnClick");
 		Assert.True(ControlHandler.isForward);
+		Run("call DrivingGearLever OnPress true");
+		Assert.Equal("", Bottom);
 		At(0, 300, 0);
 		Run("frames 3", "call DrivingGearLever OnPress true", "call DrivingGearLever OnClick");
 		Assert.Equal("[FF0000]You can't change driving gear while not on the ground![-]", Bottom);
@@ -147,6 +153,9 @@ public class JobTests1 : TestsA
 		Assert.True(P.altitude > 30f && P.getPitchDegrees() < -5f);
 		Run("axis Vertical 0", "axis Horizontal -1", "frames 30");
 		Assert.True(P.getRollDegrees() > 5f);
+		float pitch = P.getPitchDegrees();
+		Run("axis Horizontal 0", "axis Vertical 1", "frames 30");
+		Assert.True(P.getPitchDegrees() > pitch + 5f);
 		Run("axis Horizontal 0", "call Persistent analogue true", "call Joystick OnDrag 30,0", "frames 1");
 		Assert.True(ControlHandler.rightDown && !ControlHandler.leftDown);
 		Assert.Equal(0.5f, ControlHandler.horzAmount);
@@ -214,10 +223,10 @@ public class JobTests1 : TestsA
 }
 
 /// <summary> Compares vectors within a tolerance. </summary>
-public class V3 : System.Collections.Generic.IEqualityComparer<Vector3>
+public class NearA : System.Collections.Generic.IEqualityComparer<Vector3>
 {
 	readonly float d;
-	public V3(float d) { this.d = d; }
+	public NearA(float d) { this.d = d; }
 	public bool Equals(Vector3 a, Vector3 b) => (a - b).magnitude <= d;
 	public int GetHashCode(Vector3 v) => 0;
 }

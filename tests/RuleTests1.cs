@@ -91,12 +91,17 @@ public class RuleTests1 : TestsA
 		Assert.Equal(warns ? "HIGH ALTITUDE!" : "", Panel);
 	}
 
-	// Terrain ahead within 1500 for 1 s warns; not inside the landing area.
+	// Terrain ahead within 1500 for 1 s warns, not inside the landing area; it clears when the way is free.
 	[Fact]
 	public void TerrainProbeWarnsAfterOneSecondAhead()
 	{
 		Go();
 		At(-2500, 300, 3000);
+		F(3);
+		BodyTrigger.inLandingArea = true;
+		F(67);
+		Assert.False(P.terrainHitActive);
+		BodyTrigger.inLandingArea = false;
 		F(55);
 		Assert.False(P.terrainHitActive);
 		F(10);
@@ -105,11 +110,7 @@ public class RuleTests1 : TestsA
 		Assert.True(Playing("clip_terrain"));
 		At(0, 300, 0);
 		F(3);
-		Assert.False(P.terrainHitActive);
-		BodyTrigger.inLandingArea = true;
-		At(-2500, 300, 3000);
-		F(120);
-		Assert.False(P.terrainHitActive);
+		Assert.False(P.terrainHitActive || Playing("clip_terrain"));
 	}
 
 	// A fall of 1 unit a fixed step below 375 for 1 s sounds the alarm; it stops when the fall stops.
@@ -214,7 +215,9 @@ public class RuleTests1 : TestsA
 		F(4);
 		Assert.NotEqual(text, Readout);
 		Assert.Equal(new Color(0.42f, 0.06f, 0.06f), DistanceFromDest.Instance.SelfTextMesh.color);
-		F(305);
+		F(290);
+		Assert.NotEqual(text, Readout);
+		F(15);
 		Assert.Equal(text, Readout);
 		Assert.Equal("GreenArrowMat", ArrowPointer.Instance.ArrowRenderer.material.name);
 	}
@@ -230,10 +233,10 @@ public class RuleTests1 : TestsA
 		Assert.False(P.isLandingGearDown);
 		Run("frames 2", "call LandingGearLever OnClick");
 		Assert.True(P.isLandingGearDown);
-		Run("frames 15", "call LandingGearLever OnDrag 0,1000", "call LandingGearLever OnDragEnd");
+		Run("frames 15", "call LandingGearLever OnDrag 0,120", "call LandingGearLever OnDragEnd");
 		Assert.False(P.isLandingGearDown);
 		Assert.Equal(0f, P.wheels[2].sidewaysFriction.stiffness);
-		Run("frames 15", "call LandingGearLever OnDrag 0,-1000", "call LandingGearLever OnDrag 0,20", "call LandingGearLever OnDragEnd");
+		Run("frames 15", "call LandingGearLever OnDrag 0,-125", "call LandingGearLever OnDragEnd");
 		Assert.True(P.isLandingGearDown);
 		Assert.Equal(0f, GearStick_LandingGear3D.Instance.PercentMovement.y);
 	}
@@ -243,9 +246,9 @@ public class RuleTests1 : TestsA
 	public void DrivingGearReversesOnlyOnTheGround()
 	{
 		Go();
-		Run("call DrivingGearLever OnDrag 1000,0", "call DrivingGearLever OnDragEnd");
+		Run("call DrivingGearLever OnDrag 120,0", "call DrivingGearLever OnDragEnd");
 		Assert.False(ControlHandler.isForward);
-		Run("call DrivingGearLever OnDrag -1000,0", "call DrivingGearLever OnDrag 20,0", "call DrivingGearLever OnDragEnd");
+		Run("call DrivingGearLever OnDrag -125,0", "call DrivingGearLever OnDragEnd");
 		Assert.True(ControlHandler.isForward);
 		At(0, 300, 0);
 		Run("frames 3", "call ControlHandler SetGear false", "call DrivingGearLever OnDrag 1000,0");
