@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -30,4 +31,22 @@ public abstract class GameTest
 		Run("call Menu_LevelSelect_NGUI SelectLevel " + level, "call SetLoadScreenValues BriefScreenDoneClosing false", "frames 5");
 
 	protected static GameObject Obj(string name) => CommandRunner.Find(name);
+
+	// Level 10 has no tutorial, so flight messages stand alone.
+	protected string Go(int level = 10) => StartLevel(level);
+	protected string F(int n) => Run("frames " + n);
+	protected string At(int x, int y, int z, int yaw = 0) => Run($"call plane setPlanePosition {x},{y},{z} 0,{yaw},0");
+	protected string Tp(string xyz, int frames = 3) => Run("call plane setPlanePosition " + xyz + " 0,0,0", "frames " + frames);
+	protected string Start() => Run("call door OnClick", "call engine OnClick", "call ThrottleLever OnDrag 0,1000");
+	protected static Motorcycle_Controller Plane => Motorcycle_Controller.Instance;
+	protected static CockpitManager Cm => CockpitManager.Instance;
+	protected static string Lbl(string n) => Obj(n).GetComponent<UILabel>().text;
+	protected static string Top => Lbl("BatteryTopLabel");
+	protected static string Bot => Lbl("BatteryBottomLabel");
+	protected static string Ann => Cm.AnnunciatorLabel.text;
+	protected static string Readout => DistanceFromDest.Instance.SelfTextMesh.text;
+	protected static Vector3 Pos(string n) => Obj(n).transform.position;
+	protected static bool On(string n) => Obj(n).activeSelf;
+	protected static bool Playing(string clip) => SoundHandler.self.GetComponents<AudioSource>().Any(s => s.clip.name == clip && s.isPlaying);
+	protected static void Near(float want, float got, float tol = 0.01f) => Assert.InRange(got, want - tol, want + tol);
 }

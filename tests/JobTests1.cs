@@ -2,22 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary> Helpers of the A tests: level 10 has no tutorial, so flight messages stand alone. </summary>
-public abstract class TestsA : GameTest
-{
-	protected static Motorcycle_Controller P => Motorcycle_Controller.Instance;
-	protected static CockpitManager Cm => CockpitManager.Instance;
-	protected static string Bottom => BatteryIndicator.Instance.bottomLabel.text;
-	protected static string Panel => Cm.AnnunciatorLabel.text;
-	protected static string Readout => DistanceFromDest.Instance.SelfTextMesh.text;
-	protected static bool Playing(string clip) => SoundHandler.self.GetComponents<AudioSource>().Any(s => s.clip.name == clip && s.isPlaying);
-	protected string Go(int level = 10) => StartLevel(level);
-	protected string F(int n) => Run("frames " + n);
-	protected string At(int x, int y, int z, int yaw = 0) => Run($"call plane setPlanePosition {x},{y},{z} 0,{yaw},0");
-	protected string Start() => Run("call door OnClick", "call engine OnClick", "call ThrottleLever OnDrag 0,1000");
-}
-
-public class JobTests1 : TestsA
+public class JobTests1 : GameTest
 {
 	[Fact]
 	public void LevelSelectShowsTheBrief()
@@ -46,8 +31,8 @@ public class JobTests1 : TestsA
 	{
 		Run("call StartPoint position 10,2,20");
 		Go(3);
-		Assert.Equal(new Vector3(10f, 2f, 20f), P.transform.position, new NearA(0.05f));
-		Assert.Equal(150f, P.timeAllowed);
+		Assert.Equal(new Vector3(10f, 2f, 20f), Plane.transform.position, new NearA(0.05f));
+		Assert.Equal(150f, Plane.timeAllowed);
 		Assert.True(Menu_LevelSelect_NGUI.Instance.playing);
 		Assert.Equal(4000f, LevelEvents.Instance.CurLevelFreeFuelDistance);
 		Assert.True(Obj("Rain").GetComponent<ParticleSystem>().enableEmission);
@@ -61,7 +46,7 @@ public class JobTests1 : TestsA
 		Assert.Equal(0, ControlSelection_Manager.Instance.option);
 		Assert.True(Obj("Cockpit").activeSelf);
 		F(120);
-		Assert.Equal(P.camTargPosFirstPerson.position, Obj("MainCamera").transform.position, new NearA(0.1f));
+		Assert.Equal(Plane.camTargPosFirstPerson.position, Obj("MainCamera").transform.position, new NearA(0.1f));
 	}
 
 	[Fact]
@@ -69,26 +54,26 @@ public class JobTests1 : TestsA
 	{
 		Go();
 		Run("call engine OnClick");
-		Assert.True(Persistent.self.engineStarted && P.engineSource.isPlaying);
-		Assert.Equal("[FFFFFF]Engines Enabled[-]", Bottom);
+		Assert.True(Persistent.self.engineStarted && Plane.engineSource.isPlaying);
+		Assert.Equal("[FFFFFF]Engines Enabled[-]", Bot);
 		Run("call engine OnClick");
-		Assert.Equal("[FFFFFF]Engines Disabled[-]", Bottom);
+		Assert.Equal("[FFFFFF]Engines Disabled[-]", Bot);
 		Assert.False(Obj("engine").GetComponent<SwitchHandler>().IsOn);
 		F(30);
 		Assert.Equal(0f, Cm.Backlights[0].color.a);
 		Run("call electric OnClick", "frames 30", "call backlights OnClick", "frames 30");
 		Assert.All(Cm.ElectricDevices, m => Assert.Equal(0f, m.GetFloat("_Lighting")));
-		Assert.False(P.PlaneCamera.enabled);
+		Assert.False(Plane.PlaneCamera.enabled);
 		Assert.Equal(0f, Cm.Backlights[0].color.a);
 		Run("call electric OnClick", "frames 30");
 		Assert.All(Cm.ElectricDevices, m => Assert.Equal(1f, m.GetFloat("_Lighting")));
-		Assert.True(P.PlaneCamera.enabled);
+		Assert.True(Plane.PlaneCamera.enabled);
 		Assert.Equal(1f, Cm.Backlights[1].color.a);
 		Run("call seatbelt OnClick");
-		Assert.Equal("[FFFFFF]Passenger Seatbelt Indicator Light Enabled[-]", Bottom);
+		Assert.Equal("[FFFFFF]Passenger Seatbelt Indicator Light Enabled[-]", Bot);
 		Run("call coms OnClick", "call door OnClick");
-		Assert.True(P.isComsOn && P.isSeatbeltOn && P.isDoorLocked);
-		Assert.Equal("[FFFFFF]Aircraft Door Locked[-]", Bottom);
+		Assert.True(Plane.isComsOn && Plane.isSeatbeltOn && Plane.isDoorLocked);
+		Assert.Equal("[FFFFFF]Aircraft Door Locked[-]", Bot);
 	}
 
 	[Fact]
@@ -100,8 +85,8 @@ public class JobTests1 : TestsA
 		Run("call door OnClick", "call engine OnClick", "call ThrottleLever OnDrag 0,40");
 		Assert.Equal(0.207, Lever_3DNGUI.Instance.PercentMovement.y, 0.002);
 		F(60);
-		Assert.InRange(P.enginePercent, 0.05f, 0.207f);
-		Assert.InRange(P.transform.position.z, 1f, 100f);
+		Assert.InRange(Plane.enginePercent, 0.05f, 0.207f);
+		Assert.InRange(Plane.transform.position.z, 1f, 100f);
 		Run("call door OnClick", "call ThrottleLever OnDrag 0,40");
 		Assert.Equal(0.207, Lever_3DNGUI.Instance.PercentMovement.y, 0.002);
 	}
@@ -113,15 +98,15 @@ public class JobTests1 : TestsA
 		Run("call LandingGearLever OnClick");
 		Assert.True(Playing("clip_gear_up"));
 		F(70);
-		Assert.Equal("[FFFFFF]Landing Gear Raised[-]", Bottom);
-		Assert.False(P.isLandingGearDown);
-		Assert.All(P.wheels, w => Assert.Equal((0f, 0f, 0f), (w.sidewaysFriction.stiffness, w.forwardFriction.stiffness, w.suspensionDistance)));
+		Assert.Equal("[FFFFFF]Landing Gear Raised[-]", Bot);
+		Assert.False(Plane.isLandingGearDown);
+		Assert.All(Plane.wheels, w => Assert.Equal((0f, 0f, 0f), (w.sidewaysFriction.stiffness, w.forwardFriction.stiffness, w.suspensionDistance)));
 		Run("call LandingGearLever OnClick");
 		Assert.True(Playing("clip_gear_down"));
 		F(70);
-		Assert.Equal("[FFFFFF]Landing Gear Lowered[-]", Bottom);
-		Assert.True(P.isLandingGearDown);
-		Assert.All(P.wheels, w => Assert.Equal((1f, 1f, 0.005f), (w.sidewaysFriction.stiffness, w.forwardFriction.stiffness, w.suspensionDistance)));
+		Assert.Equal("[FFFFFF]Landing Gear Lowered[-]", Bot);
+		Assert.True(Plane.isLandingGearDown);
+		Assert.All(Plane.wheels, w => Assert.Equal((1f, 1f, 0.005f), (w.sidewaysFriction.stiffness, w.forwardFriction.stiffness, w.suspensionDistance)));
 	}
 
 	[Fact]
@@ -133,10 +118,10 @@ public class JobTests1 : TestsA
 		Run("call DrivingGearLever OnClick");
 		Assert.True(ControlHandler.isForward);
 		Run("call DrivingGearLever OnPress true");
-		Assert.Equal("", Bottom);
+		Assert.Equal("", Bot);
 		At(0, 300, 0);
 		Run("frames 3", "call DrivingGearLever OnPress true", "call DrivingGearLever OnClick");
-		Assert.Equal("[FF0000]You can't change driving gear while not on the ground![-]", Bottom);
+		Assert.Equal("[FF0000]You can't change driving gear while not on the ground![-]", Bot);
 		Assert.True(Obj("Highlight10").activeSelf);
 		Assert.True(ControlHandler.isForward);
 	}
@@ -148,14 +133,14 @@ public class JobTests1 : TestsA
 		Start();
 		F(240);
 		Run("axis Vertical -1", "frames 120");
-		Assert.False(P.onGround);
-		Assert.True(P.hasLeftGround);
-		Assert.True(P.altitude > 30f && P.getPitchDegrees() < -5f);
+		Assert.False(Plane.onGround);
+		Assert.True(Plane.hasLeftGround);
+		Assert.True(Plane.altitude > 30f && Plane.getPitchDegrees() < -5f);
 		Run("axis Vertical 0", "axis Horizontal -1", "frames 30");
-		Assert.True(P.getRollDegrees() > 5f);
-		float pitch = P.getPitchDegrees();
+		Assert.True(Plane.getRollDegrees() > 5f);
+		float pitch = Plane.getPitchDegrees();
 		Run("axis Horizontal 0", "axis Vertical 1", "frames 30");
-		Assert.True(P.getPitchDegrees() > pitch + 5f);
+		Assert.True(Plane.getPitchDegrees() > pitch + 5f);
 		Run("axis Horizontal 0", "call Persistent analogue true", "call Joystick OnDrag 30,0", "frames 1");
 		Assert.True(ControlHandler.rightDown && !ControlHandler.leftDown);
 		Assert.Equal(0.5f, ControlHandler.horzAmount);
@@ -178,11 +163,11 @@ public class JobTests1 : TestsA
 		Go();
 		At(0, 300, 0, 90);
 		Run("call CockpitManager SetFireState true true", "frames 60");
-		Assert.Equal(P.altitude / 0.6944444f, Cm.Altitude, 0.01);
+		Assert.Equal(Plane.altitude / 0.6944444f, Cm.Altitude, 0.01);
 		Assert.Equal(Cm.Altitude / 10f, Cm.Altimeter_short.transform.localEulerAngles.z, 1.0);
 		Assert.Equal(90f, Cm.Compass.transform.localEulerAngles.z, 0.5);
-		Assert.Equal(" Time: 254s", P.levelTimeLabel.text);
-		Assert.Equal("ENGINE FIRE ALERT!", Panel);
+		Assert.Equal(" Time: 254s", Plane.levelTimeLabel.text);
+		Assert.Equal("ENGINE FIRE ALERT!", Ann);
 		Run("call Persistent engineStarted true", "call Lever_3DNGUI PercentMovement 0,1", "call CockpitManager FuelLevel 0.205", "frames 120");
 		Assert.Equal(0.195, Cm.FuelLevel, 0.0002);
 		Assert.Equal(new Color(1f, 0.27f, 0f), Cm.LowFuelIndicator.renderer.material.color);
@@ -194,12 +179,12 @@ public class JobTests1 : TestsA
 		Go();
 		At(0, 1400, 0);
 		F(3);
-		Assert.Equal("HIGH ALTITUDE!", Panel);
-		Assert.Equal("[FF0000]Cabin pressure too high! Lower altitude now![-]", Bottom);
+		Assert.Equal("HIGH ALTITUDE!", Ann);
+		Assert.Equal("[FF0000]Cabin pressure too high! Lower altitude now![-]", Bot);
 		At(0, 300, 0);
 		F(3);
-		Assert.Equal("", Panel);
-		Assert.Equal("", Bottom);
+		Assert.Equal("", Ann);
+		Assert.Equal("", Bot);
 	}
 
 	[Fact]
@@ -210,7 +195,7 @@ public class JobTests1 : TestsA
 		At(0, 2, 500);
 		F(2);
 		Assert.Equal("7500 M", Readout);
-		Assert.Equal("Slow down and prepare for landing! Approaching destination airport.", Bottom);
+		Assert.Equal("Slow down and prepare for landing! Approaching destination airport.", Bot);
 		Assert.True(Playing("clip_clearforlanding3"));
 		At(0, 300, 7700);
 		F(2);

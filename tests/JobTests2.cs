@@ -2,21 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary> Shared reads for the second helper's tests. </summary>
-public abstract class Game2 : GameTest
-{
-	protected static string Lbl(string n) => Obj(n).GetComponent<UILabel>().text;
-	protected static string Top => Lbl("BatteryTopLabel");
-	protected static string Bot => Lbl("BatteryBottomLabel");
-	protected static string Ann => CockpitManager.Instance.AnnunciatorLabel.text;
-	protected static Motorcycle_Controller Plane => Motorcycle_Controller.Instance;
-	protected static Vector3 Pos(string n) => Obj(n).transform.position;
-	protected static bool On(string n) => Obj(n).activeSelf;
-	protected string Tp(string xyz, int frames = 3) => Run("call plane setPlanePosition " + xyz + " 0,0,0", "frames " + frames);
-	protected static void Near(float want, float got, float tol = 0.01f) => Assert.InRange(got, want - tol, want + tol);
-}
-
-public class JobTests2 : Game2
+public class JobTests2 : GameTest
 {
 	[Fact] // Level 1 tutorial: first hint after the intro darkening, then ignition, then the door lock.
 	public void Job13_TutorialSteps()

@@ -2,7 +2,7 @@ using System.Globalization;
 using UnityEngine;
 using Xunit;
 
-public class RuleTests1 : TestsA
+public class RuleTests1 : GameTest
 {
 	// Brief exit: no ad asked, a ready ad, and no ad within 3 s (analytics error); each loads the level.
 	[Fact]
@@ -41,8 +41,8 @@ public class RuleTests1 : TestsA
 		if (air) At(0, 40, 0);
 		Run("call Persistent engineStarted true", "call Lever_3DNGUI PercentMovement 0," + lever.ToString(CultureInfo.InvariantCulture), "frames 3");
 		Run("call plane enginePercent " + start.ToString(CultureInfo.InvariantCulture), "frames 30");
-		Assert.Equal(!air, P.onGround);
-		Assert.Equal(expected, P.enginePercent, 0.002);
+		Assert.Equal(!air, Plane.onGround);
+		Assert.Equal(expected, Plane.enginePercent, 0.002);
 	}
 
 	// Altitude: first wheel's ray to the ground less 0.05 and 25, floored at 0; over water the world height.
@@ -56,8 +56,8 @@ public class RuleTests1 : TestsA
 		Go();
 		At(x, y, z);
 		F(3);
-		Assert.Equal(expected, P.altitude, 0.05);
-		Assert.Equal(water, P.overWater);
+		Assert.Equal(expected, Plane.altitude, 0.05);
+		Assert.Equal(water, Plane.overWater);
 	}
 
 	// Low altitude (<= 125) warns after 3 s with the gear up or over water, never with the gear down over land.
@@ -67,16 +67,16 @@ public class RuleTests1 : TestsA
 		Go();
 		At(0, 70, 0);
 		F(240);
-		Assert.Equal("", Panel);
+		Assert.Equal("", Ann);
 		Run("call LandingGearLever OnClick", "frames 175");
-		Assert.False(P.lowAltitudeActive);
+		Assert.False(Plane.lowAltitudeActive);
 		F(10);
-		Assert.Equal("LOW ALTITUDE!", Panel);
-		Assert.Equal("[FF0000]Low Altitude! (Pull up or lower landing gear now)[-]", Bottom);
+		Assert.Equal("LOW ALTITUDE!", Ann);
+		Assert.Equal("[FF0000]Low Altitude! (Pull up or lower landing gear now)[-]", Bot);
 		Assert.True(Playing("clip_pullup"));
 		At(0, 300, 0);
 		F(3);
-		Assert.Equal("", Panel);
+		Assert.Equal("", Ann);
 		Assert.False(Playing("clip_pullup"));
 	}
 
@@ -88,7 +88,7 @@ public class RuleTests1 : TestsA
 		Go();
 		At(0, y, 0);
 		F(3);
-		Assert.Equal(warns ? "HIGH ALTITUDE!" : "", Panel);
+		Assert.Equal(warns ? "HIGH ALTITUDE!" : "", Ann);
 	}
 
 	// Terrain ahead within 1500 for 1 s warns, not inside the landing area; it clears when the way is free.
@@ -100,17 +100,17 @@ public class RuleTests1 : TestsA
 		F(3);
 		BodyTrigger.inLandingArea = true;
 		F(67);
-		Assert.False(P.terrainHitActive);
+		Assert.False(Plane.terrainHitActive);
 		BodyTrigger.inLandingArea = false;
 		F(55);
-		Assert.False(P.terrainHitActive);
+		Assert.False(Plane.terrainHitActive);
 		F(10);
-		Assert.True(P.terrainHitActive);
-		Assert.Equal("[FF0000]Terrain collision warning! (Pull up to avoid collision)[-]", Bottom);
+		Assert.True(Plane.terrainHitActive);
+		Assert.Equal("[FF0000]Terrain collision warning! (Pull up to avoid collision)[-]", Bot);
 		Assert.True(Playing("clip_terrain"));
 		At(0, 300, 0);
 		F(3);
-		Assert.False(P.terrainHitActive || Playing("clip_terrain"));
+		Assert.False(Plane.terrainHitActive || Playing("clip_terrain"));
 	}
 
 	// A fall of 1 unit a fixed step below 375 for 1 s sounds the alarm; it stops when the fall stops.
@@ -120,11 +120,11 @@ public class RuleTests1 : TestsA
 		Go();
 		At(0, 400, 0);
 		for (int i = 0; i < 70; i++) Run("call plane velocity 0,-80,0", "frames 1");
-		Assert.Equal("[FF0000]Warning! You are dropping altitude quickly![-]", Bottom);
+		Assert.Equal("[FF0000]Warning! You are dropping altitude quickly![-]", Bot);
 		Assert.True(Playing("clip_alarm"));
 		Run("call plane velocity 0,0,0", "frames 3");
 		Assert.False(Playing("clip_alarm"));
-		Assert.Equal("", Bottom);
+		Assert.Equal("", Bot);
 	}
 
 	// Out of the game area: a 10 s countdown (reset on return), then the crash and its reason.
@@ -133,13 +133,13 @@ public class RuleTests1 : TestsA
 	{
 		Go();
 		Run("call plane isPlayerInNoFlyZone true", "frames 300");
-		Assert.Equal("Leaving game area! Turn back (5)", Bottom);
+		Assert.Equal("Leaving game area! Turn back (5)", Bot);
 		Run("call plane isPlayerInNoFlyZone false", "frames 1", "call plane isPlayerInNoFlyZone true", "frames 1");
-		Assert.Equal("Leaving game area! Turn back (10)", Bottom);
+		Assert.Equal("Leaving game area! Turn back (10)", Bot);
 		F(595);
-		Assert.False(P.crashed);
+		Assert.False(Plane.crashed);
 		F(5);
-		Assert.True(P.crashed);
+		Assert.True(Plane.crashed);
 		Assert.Equal("You left the game area!", Obj("CrashLabel").GetComponent<UILabel>().text);
 		Assert.Equal(1, Persistent.self.totalChainCrashes);
 		Assert.Equal(1, Persistent.self.TotalCrashes);
@@ -156,7 +156,7 @@ public class RuleTests1 : TestsA
 		if (gearUp) Run("call LandingGearLever OnClick");
 		At(0, 4, 0);
 		Run("frames 1", $"call plane velocity 0,-{fall},0", "frames 6");
-		Assert.Equal(crash, P.crashed);
+		Assert.Equal(crash, Plane.crashed);
 		Assert.Equal(crash ? "You landed too hard!" : "", Obj("CrashLabel").GetComponent<UILabel>().text);
 	}
 
@@ -170,13 +170,13 @@ public class RuleTests1 : TestsA
 		Run("call engine OnClick", "call Lever_3DNGUI PercentMovement 0,0.5", "call CockpitManager FuelLevel 0.001", "frames 30");
 		Assert.Equal(0f, Cm.FuelLevel);
 		Assert.False(Persistent.self.engineStarted);
-		Assert.Equal("OUT OF FUEL!", Panel);
-		Assert.Equal("[FFFFFF]You're out of fuel! The engines have been shut down.[-]", Bottom);
+		Assert.Equal("OUT OF FUEL!", Ann);
+		Assert.Equal("[FFFFFF]You're out of fuel! The engines have been shut down.[-]", Bot);
 		Assert.Equal(new Color(1f, 0f, 0f), Cm.LowFuelIndicator.renderer.material.color);
 		Assert.True(Obj("Highlight11").activeSelf);
 		Run("call engine OnClick", "call engine OnClick");
 		Assert.False(Persistent.self.engineStarted || Obj("engine").GetComponent<SwitchHandler>().IsOn);
-		Assert.Equal("[FF0000]The plane engine isn't responding![-]", Bottom);
+		Assert.Equal("[FF0000]The plane engine isn't responding![-]", Bot);
 		Run("call CockpitManager FuelLevel 0.5", "frames 1");
 		Assert.Equal(new Color(0.2f, 0.8f, 0.2f), Cm.LowFuelIndicator.renderer.material.color);
 	}
@@ -228,16 +228,16 @@ public class RuleTests1 : TestsA
 	{
 		Go();
 		Run("call LandingGearLever OnClick", "call LandingGearLever OnClick");
-		Assert.False(P.isLandingGearDown);
+		Assert.False(Plane.isLandingGearDown);
 		Run("frames 11", "call LandingGearLever OnClick");
-		Assert.False(P.isLandingGearDown);
+		Assert.False(Plane.isLandingGearDown);
 		Run("frames 2", "call LandingGearLever OnClick");
-		Assert.True(P.isLandingGearDown);
+		Assert.True(Plane.isLandingGearDown);
 		Run("frames 15", "call LandingGearLever OnDrag 0,120", "call LandingGearLever OnDragEnd");
-		Assert.False(P.isLandingGearDown);
-		Assert.Equal(0f, P.wheels[2].sidewaysFriction.stiffness);
+		Assert.False(Plane.isLandingGearDown);
+		Assert.Equal(0f, Plane.wheels[2].sidewaysFriction.stiffness);
 		Run("frames 15", "call LandingGearLever OnDrag 0,-125", "call LandingGearLever OnDragEnd");
-		Assert.True(P.isLandingGearDown);
+		Assert.True(Plane.isLandingGearDown);
 		Assert.Equal(0f, GearStick_LandingGear3D.Instance.PercentMovement.y);
 	}
 

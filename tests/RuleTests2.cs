@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class RuleTests2 : Game2
+public class RuleTests2 : GameTest
 {
 	[Theory] // A tutorial step waits for its condition, not for time, then the next one shows.
 	[InlineData(1, "call engine OnClick;call door OnClick", "Slide the engine throttle upwards.", "call Lever_3DNGUI OnDrag 0,40", "speedometer")]
