@@ -10,7 +10,6 @@ namespace UnityEngine
 		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 
-		public bool CompareTag(string t) => gameObject.tag == t;
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
@@ -43,7 +42,5 @@ namespace UnityEngine
 				if (this is MonoBehaviour m) m.Sync();
 			}
 		}
-
-		public bool isActiveAndEnabled => on && gameObject.activeInHierarchy;
 	}
 }

@@ -16,9 +16,8 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		// Settable by the host (Unity's is read-only); starts as the desktop player of this machine.
-		public static RuntimePlatform platform { get; set; } = Desktop;
-		internal static RuntimePlatform Desktop => OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer
+		// The desktop player of this machine.
+		public static RuntimePlatform platform => OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer
 			: OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
 
 		public static void OpenURL(string url) => Console.WriteLine("OpenURL: " + url);

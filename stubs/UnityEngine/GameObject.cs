@@ -34,8 +34,6 @@ namespace UnityEngine
 			Host.SyncTree(this);
 		}
 
-		public bool CompareTag(string t) => tag == t;
-
 		// Active objects only, by name.
 		public static GameObject Find(string name) => Host.objects.Find(g => g.name == name && g.activeInHierarchy);
 

@@ -69,7 +69,7 @@ namespace UnityEngine
 			Input.EndFrame();
 		}
 
-		// Forgets every object and resets Time, Input, Screen, layers and platform, for a new scene.
+		// Forgets every object and resets Time, Input, Screen and layers, for a new scene.
 		public static void Reset()
 		{
 			foreach (GameObject g in objects)
@@ -87,7 +87,6 @@ namespace UnityEngine
 			Time.maximumDeltaTime = 0.3333333f;
 			Input.Reset();
 			Screen.SetResolution(1280, 720, false);
-			Application.platform = Application.Desktop;
 		}
 
 		static void Each(string message)
@@ -142,14 +141,13 @@ namespace UnityEngine
 			object y = c.routine.Current;
 			c.endOfFrame = y is WaitForEndOfFrame;
 			c.frame = Time.frameCount + (c.endOfFrame && inFrame ? 0 : 1);
-			c.until = y is WaitForSeconds w ? Time.time + w.seconds : 0f;
 			if (!routines.Contains(c)) routines.Add(c);
 		}
 
 		static void Resume(bool endOfFrame)
 		{
 			foreach (Coroutine c in routines.ToArray())
-				if (!c.stopped && c.endOfFrame == endOfFrame && Time.frameCount >= c.frame && Time.time >= c.until) Step(c);
+				if (!c.stopped && c.endOfFrame == endOfFrame && Time.frameCount >= c.frame) Step(c);
 		}
 
 		// Calls a message by name (private ones too): with arg, a one-parameter method that takes it is preferred.

@@ -9,6 +9,5 @@ namespace UnityEngine
 		public static implicit operator LayerMask(int bits) => new LayerMask { value = bits };
 
 		public static int NameToLayer(string layerName) => System.Array.IndexOf(Host.layers, layerName);
-		public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? Host.layers[layer] ?? "" : "";
 	}
 }

@@ -7,18 +7,11 @@ namespace UnityEngine
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal readonly float seconds;
-		public WaitForSeconds(float seconds) { this.seconds = seconds; }
-	}
-
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal IEnumerator routine;
 		internal MonoBehaviour owner;
 		internal int frame;
-		internal float until;
 		internal bool endOfFrame, stopped;
 	}
 
