@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// The game's one scene, built in code as the editor would: objects named, components added and their
 /// inspector fields filled before anything wakes, blank placeholders for art and sound, the project's
-/// layers and tags. The menu side is active; the level sits under "Level", which AdLoadingComplete activates.
+/// layers and tags. The menu side is active; the level, all under "Level", is the scene that AdLoadingComplete loads.
 /// </summary>
 public static class SceneBuilder
 {
@@ -14,7 +14,7 @@ public static class SceneBuilder
 	public static readonly Vector3 Destination = new Vector3(0f, 0f, 8000f);
 	static readonly List<GameObject> wake = new List<GameObject>();
 
-	// Made inactive so no Awake runs before the fields are filled; Build activates them in order.
+	// Made inactive so no Awake runs before the fields are filled; Build and BuildLevel activate them in order.
 	static GameObject Make(string name, GameObject parent = null, float x = 0f, float y = 0f, float z = 0f, bool active = true)
 	{
 		var g = new GameObject(name);
@@ -89,7 +89,7 @@ public static class SceneBuilder
 		Host.SetLayerName(10, "ground_terrain");
 
 		// ---- Menu side: settings, services, sounds, menus and screens.
-		Make<Persistent>("Persistent").goalPosition = Destination;
+		Make<Persistent>("Persistent");
 		Make<AdMob_Manager>("AdMob_Manager");
 		Make<GoogleAnalytics>("GoogleAnalytics");
 		Make<StaticBits>("StaticBits");
@@ -154,7 +154,7 @@ public static class SceneBuilder
 		GameObject cutsceneUI = Make("CutsceneUI", ui, active: false);
 		Label("CutsceneLabel", cutsceneUI, "Flight complete!");
 
-		// ---- Cameras: the main one follows the plane; the others each show one camera script.
+		// ---- The main camera: the menu view, then it follows the plane.
 		GameObject cam = Make("MainCamera", null, 0f, 12f, -40f);
 		cam.tag = "MainCamera";
 		cam.transform.localEulerAngles = new Vector3(10f, 0f, 0f);
@@ -168,15 +168,17 @@ public static class SceneBuilder
 		follow.DefaultCameraMask = ~0;
 		follow.CutsceneCameraMask = ~0;
 		Add<SetCullRanges>(cam).SelfCamera = mainCam;
-		Camera zoom = Make<Camera>("ZoomCamera");
-		Add<ZoomOutPerspective>(zoom.gameObject).SelfCamera = zoom;
-		Add<MouseLook>(Make<Camera>("MouseLookCamera").gameObject);
-		Add<CopyCat>(Make<Camera>("CopyCatCamera").gameObject).target = cam.transform;
-		debugFlyCamera fly = Add<debugFlyCamera>(Make<Camera>("FlyCamera", null, 0f, 50f, -100f).gameObject);
-		for (int i = 0; i < 3; i++) fly.CameraPoints.Add(Make("FlyPoint" + i, null, 100f * (i - 1), 60f + 10f * i, 100f + 200f * i).transform);
+		Host.AddScene("Level", BuildLevel);
+		foreach (GameObject g in wake) g.SetActive(true);
+		return Objects;
+	}
 
-		// ---- The level, loaded by AdLoadingComplete. Children wake in this order.
-		GameObject level = menu.levelRoot = Make("Level", null, active: false);
+	/// <summary> The scene "Level", loaded by AdLoadingComplete, anew each time. Children wake in this order. </summary>
+	static void BuildLevel()
+	{
+		wake.Clear();
+		Persistent.self.goalPosition = Destination;
+		GameObject level = Make("Level", null, active: false);
 		GameObject events = Make("LevelEvents", level);
 		Add<LevelEvents>(events);
 		Add<ScoreJudgement>(events);
@@ -281,6 +283,13 @@ public static class SceneBuilder
 		pointer.GreenArrowMat = Mat("GreenArrowMat", "_Color");
 		pointer.RedArrowMat = Mat("RedArrowMat", "_Color");
 		pointer.ArrowRenderer = Draw(arrow, pointer.GreenArrowMat);
+		Camera zoom = Make<Camera>("ZoomCamera", level);
+		Add<ZoomOutPerspective>(zoom.gameObject).SelfCamera = zoom;
+		Add<MouseLook>(Make<Camera>("MouseLookCamera", level).gameObject);
+		Add<CopyCat>(Make<Camera>("CopyCatCamera", level).gameObject).target = Objects["MainCamera"].transform;
+		debugFlyCamera fly = Add<debugFlyCamera>(Make<Camera>("FlyCamera", level, 0f, 50f, -100f).gameObject);
+		for (int i = 0; i < 3; i++) fly.CameraPoints.Add(Make("FlyPoint" + i, level, 100f * (i - 1), 60f + 10f * i, 100f + 200f * i).transform);
+
 		Camera chase = Make<Camera>("ChaseCamera", level, 0f, 8f, -20f);
 		CameraFollow2D follow2D = Add<CameraFollow2D>(chase.gameObject);
 		follow2D.camLookTarget = plane.transform;
@@ -381,6 +390,6 @@ public static class SceneBuilder
 		Make<BrinolorTiltTest>("BrinolorTiltTest", dbg).enabled = false;
 
 		foreach (GameObject g in wake) g.SetActive(true);
-		return Objects;
+		level.SetActive(true);
 	}
 }

@@ -6,7 +6,7 @@ public class Menu_LevelSelect_NGUI : MonoBehaviour {
 	public int currentLevelID, briefCache;
 	public bool has_selected_one_level, playing;
 
-	// Scene objects: the level's root (activated to load it), the brief screen and the crash label.
+	// Scene objects: the brief screen and the crash label; levelRoot is the root of the level loaded last.
 	public GameObject levelRoot, briefScreen;
 	public UILabel crashLabel;
 
@@ -24,9 +24,19 @@ public class Menu_LevelSelect_NGUI : MonoBehaviour {
 		briefScreen.SetActive(true);
 	}
 
+	/// <summary> Hides the brief and loads the level anew: the last one goes first, with what it left on the menu side. </summary>
 	public void AdLoadingComplete() {
 		briefScreen.SetActive(false);
-		levelRoot.SetActive(true);
+		if (CameraFollow.Instance.CutsceneMode) CameraFollow.Instance.SetCutsceneMode(false);
+		FlightReview.Instance.panel.SetActive(false);
+		crashLabel.text = "";
+		BatteryIndicator.Instance.StopAll(); BatteryIndicator.Instance.ForceStopAllAnim();
+		if (levelRoot != null) {
+			levelRoot.SetActive(false);
+			DestroyImmediate(levelRoot);
+		}
+		Application.LoadLevelAdditive("Level");
+		levelRoot = GameObject.Find("Level");
 	}
 
 	public void RegisterBikeDidLoad() {

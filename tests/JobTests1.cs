@@ -20,7 +20,7 @@ public class JobTests1 : GameTest
 	public void LeavingTheBriefShowsAnAdThenLoadsTheLevel()
 	{
 		Run("call Menu_LevelSelect_NGUI SelectLevel 3", "call SetLoadScreenValues BriefScreenDoneClosing true");
-		Assert.False(Obj("Level").activeSelf);
+		Assert.Null(Obj("Level"));
 		Assert.Contains("AdMob: interstitial shown", F(3));
 		Assert.True(Obj("Level").activeSelf);
 		Assert.False(Obj("BriefScreen").activeSelf);
@@ -29,15 +29,14 @@ public class JobTests1 : GameTest
 	[Fact]
 	public void LevelStartSetsUpPlaneWeatherFuelAndCockpit()
 	{
-		Run("call StartPoint position 10,2,20");
 		Go(3);
-		Assert.Equal(new Vector3(10f, 2f, 20f), Plane.transform.position, new NearA(0.05f));
+		Assert.Equal(Pos("StartPoint"), Plane.transform.position, new NearA(0.05f));
 		Assert.Equal(150f, Plane.timeAllowed);
 		Assert.True(Menu_LevelSelect_NGUI.Instance.playing);
 		Assert.Equal(4000f, LevelEvents.Instance.CurLevelFreeFuelDistance);
 		Assert.True(Obj("Rain").GetComponent<ParticleSystem>().enableEmission);
 		Assert.Equal(400f, Obj("Rain").GetComponent<ParticleSystem>().emissionRate, 0.01);
-		Assert.Equal((new Vector3(10f, 2f, 20f) - SceneBuilder.Destination).magnitude / 35750f, Cm.FuelLevel, 0.0005);
+		Assert.Equal((Pos("StartPoint") - SceneBuilder.Destination).magnitude / 35750f, Cm.FuelLevel, 0.0005);
 		Assert.False(Persistent.self.engineStarted);
 		Assert.True(Obj("electric").GetComponent<SwitchHandler>().IsOn);
 		Assert.False(Obj("backlights").GetComponent<SwitchHandler>().IsOn);

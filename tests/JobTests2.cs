@@ -39,6 +39,11 @@ public class JobTests2 : GameTest
 		Assert.False(Persistent.self.neverCompletedLevelWithJoystick);
 		Assert.Equal(0, Persistent.self.totalChainCrashes);
 		Assert.False(On("Cockpit"));
+		StartLevel(2);
+		Assert.False(CameraFollow.Instance.CutsceneMode || On("CutsceneUI") || On("FlightReviewPanel") || BodyTrigger.finish);
+		Assert.True(On("Cockpit") && Menu_LevelSelect_NGUI.Instance.playing);
+		Run("frames 180");
+		Assert.Equal(Plane.camTargPosFirstPerson.position, Pos("MainCamera"), new NearA(0.1f));
 	}
 
 	[Fact] // Dropping hard onto the ground crashes: level exit, counts, reason, chase camera stops.

@@ -17,9 +17,27 @@ public class RuleTests1 : GameTest
 		SceneBuilder.Build();
 		o = Run("call AdMob_Manager fillFrames -1", "call Menu_LevelSelect_NGUI SelectLevel 3", "call SetLoadScreenValues BriefScreenDoneClosing true", "frames 175");
 		Assert.DoesNotContain("Analytics", o);
-		Assert.False(Obj("Level").activeSelf);
+		Assert.Null(Obj("Level"));
 		Assert.Contains("Analytics error: Level interstitial was not initially loaded and we could not load one within 3 seconds!", F(10));
 		Assert.True(Obj("Level").activeSelf);
+	}
+
+	// Levels follow one another in a run: the next is loaded anew, and chained crashes count across them.
+	[Fact]
+	public void SecondLevelAfterACrashStartsAfresh()
+	{
+		StartLevel(1);
+		Run("call plane velocity 0,-200,0", "frames 3");
+		Assert.True(Plane.crashed && Lbl("CrashLabel") != "");
+		StartLevel(3);
+		Assert.False(Plane.crashed || Lbl("CrashLabel") != "");
+		Assert.True(Menu_LevelSelect_NGUI.Instance.playing && Obj("Rain").GetComponent<ParticleSystem>().enableEmission);
+		Assert.Equal(Pos("StartPoint"), Plane.transform.position, new NearA(0.05f));
+		Assert.Equal(150f, Plane.timeAllowed);
+		Assert.True(Obj("electric").GetComponent<SwitchHandler>().IsOn && On("Cockpit"));
+		Tp("600,1.5,3000");
+		Assert.True(Plane.crashed);
+		Assert.Equal(2, Persistent.self.totalChainCrashes);
 	}
 
 	// Engine percent after 30 frames: lerp rate 0.5 x the band's rate; air slow-down scaled by e(1 - target).

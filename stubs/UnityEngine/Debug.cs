@@ -21,5 +21,12 @@ namespace UnityEngine
 			: OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
 
 		public static void OpenURL(string url) => Console.WriteLine("OpenURL: " + url);
+
+		// Loads at once, beside what is already there, by running the builder the host added under that name.
+		public static void LoadLevelAdditive(string name)
+		{
+			if (Host.scenes.TryGetValue(name, out Action build)) build();
+			else Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
+		}
 	}
 }

@@ -12,6 +12,7 @@ namespace UnityEngine
 		internal static readonly List<Coroutine> routines = new List<Coroutine>();
 		internal static readonly List<(Object obj, float due)> doomed = new List<(Object, float)>();
 		internal static string[] layers = Builtin();
+		internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly Dictionary<(Type, string), (MethodInfo m, Type arg)[]> cache = new Dictionary<(Type, string), (MethodInfo, Type)[]>();
 		static float fixedTime;
 		static bool inFrame;
@@ -24,6 +25,9 @@ namespace UnityEngine
 		}
 
 		public static void SetLayerName(int layer, string name) => layers[layer] = name;
+
+		// The scene that Application.LoadLevelAdditive(name) loads: a builder that makes its objects.
+		public static void AddScene(string name, Action build) => scenes[name] = build;
 
 		// One frame: Start, fixed steps with physics, Update, coroutines, LateUpdate, end-of-frame coroutines, destruction.
 		public static void Frame(float deltaTime)
@@ -69,7 +73,7 @@ namespace UnityEngine
 			Input.EndFrame();
 		}
 
-		// Forgets every object and resets Time, Input, Screen and layers, for a new scene.
+		// Forgets every object and scene and resets Time, Input, Screen and layers, for a new scene.
 		public static void Reset()
 		{
 			foreach (GameObject g in objects)
@@ -77,7 +81,7 @@ namespace UnityEngine
 				g.dead = true;
 				foreach (Component c in g.comps) c.dead = true;
 			}
-			objects.Clear(); behaviours.Clear(); starts.Clear(); routines.Clear(); doomed.Clear();
+			objects.Clear(); behaviours.Clear(); starts.Clear(); routines.Clear(); doomed.Clear(); scenes.Clear();
 			layers = Builtin();
 			fixedTime = 0f;
 			Time.deltaTime = Time.time = Time.realtimeSinceStartup = 0f;
@@ -101,7 +105,7 @@ namespace UnityEngine
 			foreach (Transform k in g.transform.kids.ToArray()) SyncTree(k.gameObject);
 		}
 
-		static void Kill(Object o)
+		internal static void Kill(Object o)
 		{
 			if (o.dead) return;
 			if (o is GameObject g)

@@ -22,6 +22,12 @@ namespace UnityEngine
 			if (obj) Host.doomed.Add((obj, Time.time + t));
 		}
 
+		// Removed now, with its children and components.
+		public static void DestroyImmediate(Object obj)
+		{
+			if (obj) Host.Kill(obj);
+		}
+
 		// Components on objects active in the hierarchy (enabled or not) and active GameObjects.
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
