@@ -125,6 +125,9 @@ public static class SceneBuilder
 		ticker.SelfTween.eventReceiver = news.gameObject;
 		ticker.SelfTween.callWhenFinished = "OnTweenComplete";
 
+		GameObject darken = Make("IntroTopDarken", ui);
+		Add<UISprite>(darken);
+		Add<IntroTopDarken>(darken);
 		AskDialog dialog = Make<AskDialog>("AskDialog", ui);
 		dialog.DialogGroup = Make("DialogGroup", dialog.gameObject, active: false);
 		dialog.DialogMessage = Label("DialogMessage", dialog.DialogGroup);
@@ -182,9 +185,6 @@ public static class SceneBuilder
 		GameObject events = Make("LevelEvents", level);
 		Add<LevelEvents>(events);
 		Add<ScoreJudgement>(events);
-		GameObject darken = Make("IntroTopDarken", level);
-		Add<UISprite>(darken);
-		Add<IntroTopDarken>(darken);
 		ControlHandler handler = Make<ControlHandler>("ControlHandler", level);
 		handler.btnExit = Make<UISprite>("ExitButton", handler.gameObject);
 		handler.btnRestart = Make<UISprite>("RestartButton", handler.gameObject);

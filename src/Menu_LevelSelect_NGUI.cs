@@ -37,6 +37,9 @@ public class Menu_LevelSelect_NGUI : MonoBehaviour {
 		}
 		Application.LoadLevelAdditive("Level");
 		levelRoot = GameObject.Find("Level");
+		// The intro darkening, on the UI side, starts again as the level opens.
+		IntroTopDarken.Instance.gameObject.SetActive(false);
+		IntroTopDarken.Instance.gameObject.SetActive(true);
 	}
 
 	public void RegisterBikeDidLoad() {

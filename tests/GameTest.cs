@@ -15,6 +15,9 @@ public abstract class GameTest
 	protected GameTest()
 	{
 		Console.SetOut(Out);
+		// As in a new run, no singleton of an earlier test's scene is left.
+		foreach (var f in typeof(Persistent).Assembly.GetTypes().SelectMany(t => t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)))
+			if (typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) && !f.IsLiteral && !f.IsInitOnly && !f.DeclaringType.IsGenericTypeDefinition) f.SetValue(null, null);
 		SceneBuilder.Build();
 	}
 

@@ -98,13 +98,13 @@ public class JobTests2 : GameTest
 		Assert.False(On("Cockpit"));
 	}
 
-	[Fact] // Yes on the graphics dialog sets LOW quality; the dialog pauses while open.
+	[Fact] // Yes on the graphics dialog, on the menu, sets LOW quality; the dialog pauses while open.
 	public void Job18_Dialog()
 	{
 		Run("call AskDialog ShowDialog \"Lower the graphics quality?\" 1");
 		Assert.True(On("DialogGroup") && Persistent.self.paused && Time.timeScale == 0f);
 		Assert.Equal("Lower the graphics quality?", Lbl("DialogMessage"));
-		Run("call AskDialog YesClick");
+		Assert.Equal("", Run("call AskDialog YesClick"));
 		Assert.Equal("LOW", Persistent.self.GetQualityState());
 		Assert.False(On("DialogGroup") || Persistent.self.paused);
 		Assert.Equal(1f, Time.timeScale);

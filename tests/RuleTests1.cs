@@ -31,6 +31,7 @@ public class RuleTests1 : GameTest
 		Assert.True(Plane.crashed && Lbl("CrashLabel") != "");
 		StartLevel(3);
 		Assert.False(Plane.crashed || Lbl("CrashLabel") != "");
+		Assert.True(IntroTopDarken.Instance.IsActive);
 		Assert.True(Menu_LevelSelect_NGUI.Instance.playing && Obj("Rain").GetComponent<ParticleSystem>().enableEmission);
 		Assert.Equal(Pos("StartPoint"), Plane.transform.position, new NearA(0.05f));
 		Assert.Equal(150f, Plane.timeAllowed);

@@ -272,7 +272,7 @@ public class RuleTests2 : GameTest
 	{
 		Run("call Persistent TogglePause " + paused, "call AskDialog ShowDialog Sure? " + id);
 		Assert.True(Persistent.self.paused);
-		Run("call AskDialog " + click);
+		Assert.Equal("", Run("call AskDialog " + click));
 		Assert.Equal(paused, Persistent.self.paused);
 		Assert.Equal(paused ? 0f : 1f, Time.timeScale);
 		Assert.Equal(quality, Persistent.self.GetQualityState());
