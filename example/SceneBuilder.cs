@@ -370,6 +370,12 @@ public static class SceneBuilder
 		Add<sendMsg>(Trigger("MessageTrigger", level, 0f, 1500f, 300f, 3000f, 20f)).Message = "Welcome aboard!\\nFollow the GPS arrow to the airport.";
 		Add<sendToast>(Trigger("ToastTrigger", level, 0f, 3000f, 300f, 3000f, 20f)).toastMessage = "Halfway there!";
 		Trigger("ReverseZone", level, -300f, 0f, 100f, 20f, 100f, "Reverse");
+		// The game area ends 5000 m to each side, 3000 m behind the start and 5000 m past the destination.
+		float areaLength = Destination.z + 8000f, areaMiddle = Destination.z / 2f + 1000f;
+		Trigger("NoFlyZoneAhead", level, 0f, Destination.z + 10000f, 30000f, 20000f, 10000f, "NoFlyZone");
+		Trigger("NoFlyZoneBehind", level, 0f, -8000f, 30000f, 20000f, 10000f, "NoFlyZone");
+		Trigger("NoFlyZoneLeft", level, -10000f, areaMiddle, 10000f, 20000f, areaLength, "NoFlyZone");
+		Trigger("NoFlyZoneRight", level, 10000f, areaMiddle, 10000f, 20000f, areaLength, "NoFlyZone");
 
 		// The debug widgets; the two tilt loggers print every frame, so they start disabled.
 		GameObject dbg = Make("DebugWidgets", level, 0f, -60f, 0f);

@@ -21,6 +21,7 @@ public class BodyTrigger : MonoBehaviour {
 	void SetArea(Collider other, bool inside) {
 		if (other.tag == "LandingArea") inLandingArea = inside;
 		else if (other.tag == "Reverse") NeedToReverse = inside;
+		else if (other.tag == "NoFlyZone") Motorcycle_Controller.Instance.isPlayerInNoFlyZone = inside;
 	}
 
 	public void doCrash() {

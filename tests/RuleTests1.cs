@@ -146,14 +146,20 @@ public class RuleTests1 : GameTest
 		Assert.Equal("", Bot);
 	}
 
-	// Out of the game area: a 10 s countdown (reset on return), then the crash and its reason.
+	// Out of the game area (into a NoFlyZone trigger): a 10 s countdown (reset on return), then the crash and its reason.
 	[Fact]
 	public void LeavingTheGameAreaCountsDownThenCrashes()
 	{
 		Go();
-		Run("call plane isPlayerInNoFlyZone true", "frames 300");
+		At(9000, 3000, 1000);
+		F(300);
+		Assert.True(Plane.isPlayerInNoFlyZone);
 		Assert.Equal("Leaving game area! Turn back (5)", Bot);
-		Run("call plane isPlayerInNoFlyZone false", "frames 1", "call plane isPlayerInNoFlyZone true", "frames 1");
+		At(0, 3000, -1000);
+		F(2);
+		Assert.False(Plane.isPlayerInNoFlyZone);
+		At(0, 3000, -6000);
+		F(2);
 		Assert.Equal("Leaving game area! Turn back (10)", Bot);
 		F(595);
 		Assert.False(Plane.crashed);

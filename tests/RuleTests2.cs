@@ -229,7 +229,7 @@ public class RuleTests2 : GameTest
 	[Theory] // Each crash path: level exit, counted once, its reason on the label, the chase camera stops.
 	[InlineData("call plane setPlanePosition 600,1.5,3000 0,0,0;frames 3", "")]
 	[InlineData("call plane setPlanePosition 0,4,0 0,0,0;call plane velocity 0,-200,0;frames 3", "You landed too hard!")]
-	[InlineData("call plane isPlayerInNoFlyZone true;frames 610", "You left the game area!")]
+	[InlineData("call plane setPlanePosition 0,3000,-6000 0,0,0;frames 610", "You left the game area!")]
 	[InlineData("call plane EngineLockedOff true;call plane setPlanePosition 300,2,6000 0,0,0;frames 3", "You were stranded outside the landing area!")]
 	public void CrashPaths(string cause, string reason)
 	{
