@@ -11,7 +11,7 @@ public static class SceneBuilder
 {
 	/// <summary> Every object made, by name (inactive ones too). </summary>
 	public static readonly Dictionary<string, GameObject> Objects = new Dictionary<string, GameObject>();
-	public static readonly Vector3 Destination = new Vector3(0f, 0f, 8000f);
+	public static readonly Vector3 Destination = new Vector3(0f, 0f, 30000f);
 	static readonly List<GameObject> wake = new List<GameObject>();
 
 	// Made inactive so no Awake runs before the fields are filled; Build and BuildLevel activate them in order.
@@ -299,9 +299,9 @@ public static class SceneBuilder
 		GameObject dest = Make("Destination", level, Destination.x, Destination.y, Destination.z);
 		collect.CurLevelLoopScript = Trigger("LandingArea", dest, 0f, 0f, 200f, 60f, 1000f, "LandingArea").GetComponent<BoxCollider>();
 		Material groundMat = Lit("GroundMat"), waterMat = Lit("WaterMat"), buildingMat = Lit("BuildingMat");
-		GameObject ground = Make("Ground", level);
+		GameObject ground = Make("Ground", level, 0f, 0f, Destination.z / 2f);
 		ground.layer = 10;
-		Box(ground, 40000f, 10f, 40000f, -5f);
+		Box(ground, 40000f, 10f, Destination.z + 30000f, -5f);
 		Draw(ground, groundMat);
 		GameObject hill = Make("Hill", level, -2500f, 0f, 4000f);
 		hill.layer = 10;
@@ -368,7 +368,7 @@ public static class SceneBuilder
 		Make<debugHide>("EditorOnlyMarker", level);
 		Add<ForceAnalytics>(Trigger("AnalyticsTrigger", level, 0f, 800f, 300f, 3000f, 20f)).LogString = "Passed the first marker";
 		Add<sendMsg>(Trigger("MessageTrigger", level, 0f, 1500f, 300f, 3000f, 20f)).Message = "Welcome aboard!\\nFollow the GPS arrow to the airport.";
-		Add<sendToast>(Trigger("ToastTrigger", level, 0f, 3000f, 300f, 3000f, 20f)).toastMessage = "Halfway there!";
+		Add<sendToast>(Trigger("ToastTrigger", level, 0f, Destination.z / 2f, 300f, 3000f, 20f)).toastMessage = "Halfway there!";
 		Trigger("ReverseZone", level, -300f, 0f, 100f, 20f, 100f, "Reverse");
 		// The game area ends 5000 m to each side, 3000 m behind the start and 5000 m past the destination.
 		float areaLength = Destination.z + 8000f, areaMiddle = Destination.z / 2f + 1000f;

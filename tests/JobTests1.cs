@@ -190,13 +190,13 @@ public class JobTests1 : GameTest
 	public void DestinationReadoutLandingCallAndGpsFailure()
 	{
 		Go();
-		Assert.Equal("8000 M", Readout);
-		At(0, 2, 500);
+		Assert.Equal("30000 M", Readout);
+		At(0, 2, 22500);
 		F(2);
 		Assert.Equal("7500 M", Readout);
 		Assert.Equal("Slow down and prepare for landing! Approaching destination airport.", Bot);
 		Assert.True(Playing("clip_clearforlanding3"));
-		At(0, 300, 7700);
+		At(0, 300, 29700);
 		F(2);
 		Assert.Equal("LANDING", Readout);
 		Run("call ArrowPointer TriggerMalfunction", "frames 125");

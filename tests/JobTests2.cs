@@ -4,11 +4,11 @@ using Xunit;
 
 public class JobTests2 : GameTest
 {
-	[Fact] // Level 1 tutorial: first hint after the intro darkening, then ignition, then the door lock.
+	[Fact] // Level 1 tutorial: first hint after the intro darkening, then ignition, door lock, and the steps in flight.
 	public void Job13_TutorialSteps()
 	{
 		StartLevel(1);
-		Run("frames 150");
+		Run("call ControlSelection_Manager SelectJoystick", "frames 145");
 		Assert.Equal("", Top);
 		Run("frames 50");
 		Assert.Contains("short flight straight ahead", Top);
@@ -19,23 +19,34 @@ public class JobTests2 : GameTest
 		Assert.Contains("activate the cabin door lock.", Top);
 		Assert.False(On("Highlight0"));
 		Assert.True(On("Highlight7"));
+		Run("call door OnClick", "call Lever_3DNGUI OnDrag 0,1000", "frames 360", "call Joystick_NGUI OnDrag 0,-60", "frames 60", "call Joystick_NGUI OnPress false", "frames 90");
+		Assert.Contains("Keep pulling down until you reach a safe altitude", Top);
+		Run("frames 210");
+		Assert.Contains("Raise the landing gear!", Top);
+		Assert.True(On("Highlight4"));
 	}
 
-	[Fact] // A whole level 1 flight: take off, cruise, glide into the landing area, stop the engine.
+	/// <summary> The README's level 1 flight: take off, climb, level off, cruise, throttle back, glide into the landing area. </summary>
+	public static readonly string[] Level1Flight = {
+		"call ControlSelection_Manager SelectJoystick", "call engine OnClick", "call door OnClick", "call Lever_3DNGUI OnDrag 0,1000",
+		"frames 420", "call Joystick_NGUI OnDrag 0,-30", "frames 60", "call Joystick_NGUI OnPress false", "frames 420",
+		"call Joystick_NGUI OnDrag 0,-30", "frames 60", "call Joystick_NGUI OnPress false", "frames 360",
+		"call Joystick_NGUI OnDrag 0,30", "frames 6", "call Joystick_NGUI OnPress false", "call LandingGearLever OnClick",
+		"frames 2900", "call Lever_3DNGUI OnDrag 0,-126", "call LandingGearLever OnClick", "frames 2250" };
+
+	[Fact] // A whole level 1 flight, then the next level starts clean.
 	public void Job14_LandingFinishAndReport()
 	{
 		StartLevel(1);
-		Run("call ControlSelection_Manager SelectJoystick", "call engine OnClick", "call door OnClick", "call Lever_3DNGUI OnDrag 0,1000",
-			"frames 200", "axis Vertical -1", "frames 120", "axis Vertical 0", "frames 60", "call LandingGearLever OnClick", "frames 800",
-			"call Lever_3DNGUI OnDrag 0,-1000", "call LandingGearLever OnClick", "frames 1250");
+		Run(Level1Flight);
 		Assert.True(Plane.onGround && BodyTrigger.inLandingArea && !Plane.crashed);
 		Assert.Contains("stop the engine to end the level!", Top);
 		Assert.False(On("FlightReviewPanel"));
 		Run("call engine OnClick", "frames 10");
 		Assert.True(BodyTrigger.finish && On("FlightReviewPanel") && CameraFollow.Instance.CutsceneMode && On("CutsceneUI"));
-		Assert.Equal("97%", Lbl("ScoreLabel"));
+		Assert.Equal("100%", Lbl("ScoreLabel"));
 		Assert.Equal(5, Lbl("FeedbackLabel").Split('\n').Length);
-		Assert.Contains("The landing was a little bumpy, the pilot should be more careful not to damage the plane! [AD0000](-3%)", Lbl("FeedbackLabel"));
+		Assert.Contains("The pilot did a great job of landing the plane smoothly!", Lbl("FeedbackLabel"));
 		Assert.False(Persistent.self.neverCompletedLevelWithJoystick);
 		Assert.Equal(0, Persistent.self.totalChainCrashes);
 		Assert.False(On("Cockpit"));
@@ -193,7 +204,7 @@ public class JobTests2 : GameTest
 		string again = Tp("0,2,800") + Tp("0,2,1500");
 		Assert.DoesNotContain("Analytics", again);
 		Assert.Equal("", Bot);
-		Tp("0,2,3000");
+		Tp("0,2,15000");
 		Assert.Equal("Halfway there!", Bot);
 		Assert.Null(Obj("ToastTrigger"));
 	}

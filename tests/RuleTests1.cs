@@ -191,7 +191,7 @@ public class RuleTests1 : GameTest
 	{
 		Go();
 		Run("call DistanceFromDest RegenLevel");
-		Assert.Equal((8000.0 + 4000.0) / 35750, Cm.FuelLevel, 0.0005);
+		Assert.Equal((30000.0 + 4000.0) / 35750, Cm.FuelLevel, 0.0005);
 		Run("call engine OnClick", "call Lever_3DNGUI PercentMovement 0,0.5", "call CockpitManager FuelLevel 0.001", "frames 30");
 		Assert.Equal(0f, Cm.FuelLevel);
 		Assert.False(Persistent.self.engineStarted);
@@ -208,11 +208,11 @@ public class RuleTests1 : GameTest
 
 	// Landing call inside 7500 m of flat distance, the flag inside 4000 m only with the loop collider on.
 	[Theory]
-	[InlineData(300, 499, true, false, false)]
-	[InlineData(300, 501, true, true, false)]
-	[InlineData(3000, 600, true, true, false)]
-	[InlineData(300, 4001, true, true, true)]
-	[InlineData(300, 4001, false, true, false)]
+	[InlineData(300, 22499, true, false, false)]
+	[InlineData(300, 22501, true, true, false)]
+	[InlineData(3000, 22600, true, true, false)]
+	[InlineData(300, 26001, true, true, true)]
+	[InlineData(300, 26001, false, true, false)]
 	public void LandingCallAt7500AndFlagAt4000(int y, int z, bool loopOn, bool near, bool superNear)
 	{
 		Go();
@@ -225,9 +225,9 @@ public class RuleTests1 : GameTest
 
 	// Readout: 3D distance rounded with " M", "LANDING" within 500; a 2 s green, 5 s scrambled cycle on GPS failure.
 	[Theory]
-	[InlineData(0, 2, 6765, "1235 M")]
-	[InlineData(0, 400, 7700, "LANDING")]
-	[InlineData(0, 600, 8000, "600 M")]
+	[InlineData(0, 2, 28765, "1235 M")]
+	[InlineData(0, 400, 29700, "LANDING")]
+	[InlineData(0, 600, 30000, "600 M")]
 	public void DistanceReadoutFormats(int x, int y, int z, string text)
 	{
 		Go();

@@ -74,9 +74,9 @@ public class RuleTests2 : GameTest
 	public void Level8ElectronicsFailure()
 	{
 		StartLevel(8);
-		Tp("0,2,400", 30);
+		Tp("0,2,22400", 30);
 		Assert.False(CockpitManager.Instance.electricStateLocked);
-		Tp("0,2,600", 30);
+		Tp("0,2,22600", 30);
 		Assert.Equal("[FF0000]Warning: Major Electronics Failure![-]", Bot);
 		Assert.True(CockpitManager.Instance.electricStateLocked);
 		Assert.False(Plane.PlaneCamera.enabled);
@@ -106,21 +106,21 @@ public class RuleTests2 : GameTest
 	{
 		StartLevel(16);
 		Run("call engine OnClick");
-		Tp("0,300,2390");
+		Tp("0,300,8990");
 		Assert.Equal(0, LevelEvents.Instance.HintState);
-		Tp("0,300,2410");
+		Tp("0,300,9010");
 		Assert.Equal("FIRE ALERT!", Ann);
 		Assert.Equal(0.5f, CockpitManager.Instance.LeftSmoke.emissionRate);
-		Tp("0,300,3190");
+		Tp("0,300,11990");
 		Assert.Equal("FIRE ALERT!", Ann);
-		Tp("0,300,3210");
+		Tp("0,300,12010");
 		Assert.Equal("ERROR ERROR ERROR ERROR", Ann);
 		Assert.Equal(1f, CockpitManager.Instance.RightSmoke.emissionRate);
 		Assert.True(ArrowPointer.Instance.Malfunction);
-		Tp("0,300,5610");
+		Tp("0,300,21010");
 		Assert.Equal("[FF0000]Warning: Major Electronics Failure![-]", Bot);
 		Assert.True(CockpitManager.Instance.electricStateLocked);
-		Tp("0,300,6410");
+		Tp("0,300,24010");
 		Assert.Equal("[FF0000]Warning: Major Engine Failure![-]", Bot);
 		Assert.True(Plane.EngineLockedOff && !Persistent.self.engineStarted);
 		Assert.Equal(4, LevelEvents.Instance.HintState);
@@ -130,7 +130,7 @@ public class RuleTests2 : GameTest
 	public void Level16StagesFireOneAFrame()
 	{
 		StartLevel(16);
-		Tp("0,300,6500", 2);
+		Tp("0,300,24500", 2);
 		Assert.Equal(1, LevelEvents.Instance.HintState);
 		Assert.Equal("FIRE ALERT!", Ann);
 		Run("frames 3");
@@ -169,14 +169,14 @@ public class RuleTests2 : GameTest
 	{
 		StartLevel(6);
 		Run("call plane EngineLockedOff " + locked);
-		Tp("300,2,3000");
+		Tp("300,2,25000");
 		Assert.False(Plane.crashed);
-		Tp("300,2,6000");
+		Tp("300,2,28000");
 		Assert.Equal(locked, Plane.crashed);
 		Assert.Equal(locked ? "You were stranded outside the landing area!" : "", Lbl("CrashLabel"));
 		if (locked) return;
 		Assert.Equal("[FF0000]You are not in the landing area! Taxi the plane to the runway marked with lights![-]", Bot);
-		Tp("0,2,8000");
+		Tp("0,2,30000");
 		Assert.Equal("", Bot);
 	}
 
@@ -204,7 +204,7 @@ public class RuleTests2 : GameTest
 	public void PilotReportBands(string stat, bool outsideLandingZone, int score, string line)
 	{
 		StartLevel(6);
-		if (outsideLandingZone) Tp("300,2,6000");
+		if (outsideLandingZone) Tp("300,2,28000");
 		Run("call ScoreJudgement DidRaiseLandingGear true");
 		if (stat != "") Run("call " + stat);
 		Run("call ScoreJudgement GeneratePilotReport");
@@ -230,7 +230,7 @@ public class RuleTests2 : GameTest
 	[InlineData("call plane setPlanePosition 600,1.5,3000 0,0,0;frames 3", "")]
 	[InlineData("call plane setPlanePosition 0,4,0 0,0,0;call plane velocity 0,-200,0;frames 3", "You landed too hard!")]
 	[InlineData("call plane setPlanePosition 0,3000,-6000 0,0,0;frames 610", "You left the game area!")]
-	[InlineData("call plane EngineLockedOff true;call plane setPlanePosition 300,2,6000 0,0,0;frames 3", "You were stranded outside the landing area!")]
+	[InlineData("call plane EngineLockedOff true;call plane setPlanePosition 300,2,28000 0,0,0;frames 3", "You were stranded outside the landing area!")]
 	public void CrashPaths(string cause, string reason)
 	{
 		StartLevel(6);
