@@ -18,6 +18,7 @@ public static class CommandRunner
 {
 	static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 	const BindingFlags Declared = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly;
+	static readonly FieldInfo MaterialValues = typeof(Material).GetField("values", BindingFlags.NonPublic | BindingFlags.Instance);
 
 	public static void Run(string line, TextWriter output)
 	{
@@ -185,12 +186,14 @@ public static class CommandRunner
 
 	static string F(double d) => (Math.Round(d, 3) + 0.0).ToString(Inv);
 
-	/// <summary> One line for a value: numbers rounded to 3 places, engine objects by name, lists in brackets. </summary>
+	/// <summary> One line for a value: numbers rounded to 3 places, engine objects by name (a material with the values
+	/// set on it), lists in brackets. </summary>
 	public static string Fmt(object v)
 	{
 		switch (v)
 		{
 			case null: return "null";
+			case Material m when m: return m.name + " {" + string.Join(", ", ((Dictionary<string, object>)MaterialValues.GetValue(m)).Select(p => p.Key + "=" + Fmt(p.Value))) + "}";
 			case Object u: return u ? u.name : "null";
 			case string s: return s.Replace("\n", "\\n");
 			case float f: return F(f);
@@ -198,6 +201,7 @@ public static class CommandRunner
 			case Vector2 a: return "(" + F(a.x) + ", " + F(a.y) + ")";
 			case Vector3 a: return "(" + F(a.x) + ", " + F(a.y) + ", " + F(a.z) + ")";
 			case Quaternion q: return Fmt(q.eulerAngles);
+			case Color c: return "(" + F(c.r) + ", " + F(c.g) + ", " + F(c.b) + ", " + F(c.a) + ")";
 			case LayerMask m: return m.value.ToString(Inv);
 			case IDictionary d: return "{" + string.Join(", ", d.Keys.Cast<object>().Select(k => Fmt(k) + ": " + Fmt(d[k]))) + "}";
 			case IEnumerable e: return List(e.Cast<object>());

@@ -62,6 +62,7 @@ public class JobTests1 : GameTest
 		Assert.Equal(0f, Cm.Backlights[0].color.a);
 		Run("call electric OnClick", "frames 30", "call backlights OnClick", "frames 30");
 		Assert.All(Cm.ElectricDevices, m => Assert.Equal(0f, m.GetFloat("_Lighting")));
+		Assert.Contains("Renderer.material = PFDMat {_Lighting=0,", Run("show PFDInnerCircle"));
 		Assert.False(Plane.PlaneCamera.enabled);
 		Assert.Equal(0f, Cm.Backlights[0].color.a);
 		Run("call electric OnClick", "frames 30");
