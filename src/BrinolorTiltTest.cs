@@ -17,7 +17,7 @@ public class BrinolorTiltTest : MonoBehaviour {
 			CalibrationPoint = Input.acceleration.normalized;
 		}
 
-		CurRotation.x = -Input.acceleration.normalized.y - CalibrationPoint.y;
+		CurRotation.x = CalibrationPoint.y - Input.acceleration.normalized.y;
 		CurRotation.z = Input.acceleration.normalized.x - CalibrationPoint.x;
 		CurRotation.y = Input.acceleration.normalized.z;
 

@@ -106,7 +106,7 @@ public class CameraFollow2D : MonoBehaviour
 		mouseDown = Input.GetMouseButton(0);
 		
 		// disable rotation handling if player not in play rectangle
-		if ( (Input.mousePosition.y < (Screen.height*0.50F) ) || (Input.mousePosition.y > (Screen.height*65) ) ) mouseDown = false;
+		if ( (Input.mousePosition.y < (Screen.height*0.50F) ) || (Input.mousePosition.y > (Screen.height*0.65F) ) ) mouseDown = false;
 		
 		if (!mouseDown) if (drag_lifted_countdown>-1) drag_lifted_countdown--;
 		

@@ -104,14 +104,14 @@ public class CockpitManager : MonoBehaviour {
 	/// <summary>
 	/// Fades from the first material's current level at 3 per second, so a full fade takes about
 	/// 0.33 s. The camera is enabled before a power-up fade and disabled only after a power-down
-	/// fade ends.
+	/// fade ends. A fade stops early once the power is switched the other way.
 	/// </summary>
 	private IEnumerator TweenElectric(bool isEnabled){
 		float CurVal = ElectricDevices[0].GetFloat("_Lighting");
 		if(Motorcycle_Controller.Instance!=null && isEnabled){
 			Motorcycle_Controller.Instance.PlaneCamera.enabled = isEnabled;
 		}
-		while((isEnabled && CurVal != 1)||(!isEnabled && CurVal != 0) ){
+		while(isElectricEnabled == isEnabled && ((isEnabled && CurVal != 1)||(!isEnabled && CurVal != 0)) ){
 			CurVal += (isEnabled?Time.deltaTime:-Time.deltaTime)*3f;
 			// The clamp lands exactly on 0 or 1, which lets the float comparison end the loop.
 			CurVal = Mathf.Clamp(CurVal, 0f,1f);
@@ -120,7 +120,7 @@ public class CockpitManager : MonoBehaviour {
 			}
 			yield return null;
 		}
-		if(Motorcycle_Controller.Instance!=null &&  !isEnabled){
+		if(Motorcycle_Controller.Instance!=null &&  !isEnabled && !isElectricEnabled){
 			Motorcycle_Controller.Instance.PlaneCamera.enabled = isEnabled;
 		}
 	}
@@ -129,7 +129,7 @@ public class CockpitManager : MonoBehaviour {
 		Color BacklightColor = Backlights[0].color;
 		float CurBacklightVal = Backlights[0].color.a;
 		float WantedAlpha = (isEnabled)?1f:0f;
-		while(CurBacklightVal != WantedAlpha){
+		while(CurBacklightVal != WantedAlpha && (isElectricEnabled && isBacklightsEnabled) == isEnabled){
 			CurBacklightVal += (isEnabled?Time.deltaTime:-Time.deltaTime)*3f;
 			CurBacklightVal = Mathf.Clamp(CurBacklightVal, 0f,1f);
 			BacklightColor.a = CurBacklightVal * (1f);// maxBacklightAlpha

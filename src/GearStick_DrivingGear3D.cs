@@ -65,6 +65,7 @@ public class GearStick_DrivingGear3D : MonoBehaviour {
 		// The toggle compares with exactly 1, so a lever left between the ends snaps to the right
 		// end.
 		SetPosition(new Vector2(PercentMovement.x == 1f ? 0f : 1f, 0f), true);
+		CurPos = new Vector2(PercentMovement.x * MoveDistance, 0f);
 
 		NotifyGearChange();
 	}

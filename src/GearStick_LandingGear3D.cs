@@ -58,6 +58,7 @@ public class GearStick_LandingGear3D : MonoBehaviour {
 		ClickCooldown = .2f;
 
 		SetPosition(new Vector2(0f, PercentMovement.y == 1f ? 0f : 1f), true);
+		CurPos = new Vector2(0f, PercentMovement.y * MoveDistance);
 
 		NotifyGearChange();
 	}

@@ -372,41 +372,38 @@ public class LevelEvents : MonoBehaviour {
 				break;
 				case 2:
 				{
-					// Steps 2 to 4 of the reverse flow use the main hint timer and flags and
-					// advance HintState, not ReverseHintState. So they share state with the level
-					// tutorial switch below.
-					if( TimeSinceLHC < 0.25f ) return;
-					if( !HintDisplayed )
+					if( TimeSinceLHC_Reverse < 0.25f ) return;
+					if( !ReverseHintDisplayed )
 					{
-						DisplayMsgAndAnim("[FF0000]"+"Start the plane engines!"+"[-]", 0);
+						DisplayMsgAndAnimR("[FF0000]"+"Start the plane engines!"+"[-]", 0);
 					}
 					// This is a hint on how to start the engine. May be enough to display from the start really
-					if( Persistent.self.engineStarted ) RemoveMsgAndAnim(0);
+					if( Persistent.self.engineStarted ) RemoveMsgAndAnimR(0);
 					
 				}
 				break;
 				case 3:
 				{
-					if( TimeSinceLHC < 0.25f ) return;
-					if( !HintDisplayed )
+					if( TimeSinceLHC_Reverse < 0.25f ) return;
+					if( !ReverseHintDisplayed )
 					{
-						DisplayMsgAndAnim(
+						DisplayMsgAndAnimR(
 									"[000000]"+"[FF0000]Slowly increase the throttle"+"[-]"+" to taxi the plane in the direction which the driving gear is set to!"+"[-]", -1);
 					}
-					if(Lever_3DNGUI.Instance.PercentMovement.y >= 0.2f) RemoveMsgAndAnim(-1);
+					if(Lever_3DNGUI.Instance.PercentMovement.y >= 0.2f) RemoveMsgAndAnimR(-1);
 					
 				}
 				break;
 				case 4:
 				{
-					if( TimeSinceLHC < 4 ) return;
-					if( !HintDisplayed )
+					if( TimeSinceLHC_Reverse < 4 ) return;
+					if( !ReverseHintDisplayed )
 					{
-						DisplayMsgAndAnim(
+						DisplayMsgAndAnimR(
 									"[000000]"+"Slide the driving gear back into forward gear " + "[228822]when ready" + "[-]" + " to go forward again!"+"[-]", 14);
 					}
 					// Advances either after 5 seconds or when the driving gear is back in forward.
-					if( TimeSinceLHC > 5 || ControlHandler.isForward ) RemoveMsgAndAnim(14);
+					if( TimeSinceLHC_Reverse > 5 || ControlHandler.isForward ) RemoveMsgAndAnimR(14);
 					
 				}
 				break;
@@ -1067,17 +1064,14 @@ public class LevelEvents : MonoBehaviour {
 			case 18: // Corsica Malfunctions
 			{
 				// Countdown, don't hint, just announce time remaining till night
-				float TimeRemain = 180.0f - Motorcycle_Controller.Instance.TotalTimeInLevel;
+				float TimeRemain = Mathf.Max(0f, 180.0f - Motorcycle_Controller.Instance.TotalTimeInLevel);
 				// Whole minutes of the rounded remaining time, e.g. 125.4 seconds left rounds to
-				// 125, giving 2 minutes and 5 seconds, shown as "02:05". Past 180 seconds the
-				// value goes negative and the text shows a minus sign.
+				// 125, giving 2 minutes and 5 seconds, shown as "02:05". Past 180 seconds it stays
+				// at "00:00".
 				int tmp_min = Mathf.FloorToInt(Mathf.RoundToInt(TimeRemain) / 60f);
-				// The remainder keeps the sign of the rounded value, so once time runs out the
-				// seconds part turns negative too.
 				int tmp_sec = Mathf.RoundToInt(TimeRemain) % 60;
 				// Pads each part to two characters so the panel keeps a fixed mm:ss shape, e.g. 3
-				// becomes "03". A value that is already two characters long, including "-5", is
-				// not padded.
+				// becomes "03". A value that is already two characters long is not padded.
 				string tmp_miff = (tmp_min.ToString().Length <= 1 ? "0" + tmp_min.ToString() : tmp_min.ToString()) + ":" + (tmp_sec.ToString().Length <= 1 ? "0" + tmp_sec.ToString() : tmp_sec.ToString());
 				CockpitManager.Instance.SetAnnunciatorPanelText(tmp_miff);
 				break;

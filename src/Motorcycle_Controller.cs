@@ -232,8 +232,8 @@ public class Motorcycle_Controller : MonoBehaviour {
 
         //Mute audio sources
         if (!Persistent.self.GetSoundState()) {
-            Instance.engineSource.mute = true;
-            Instance.windSource.mute = true;
+            engineSource.mute = true;
+            windSource.mute = true;
         }
 
         Menu_LevelSelect_NGUI.Instance.RegisterBikeDidLoad();
@@ -492,7 +492,7 @@ public class Motorcycle_Controller : MonoBehaviour {
             }
         }
         else {
-            if (CockpitManager.Instance.FuelLevel > 0) {
+            if (CockpitManager.Instance.FuelLevel <= 0) {
                 BatteryIndicator.Instance.DisplayMsg("[FF0000]The plane is completely out of fuel![-]", false, false, 2, 10);
                 BatteryIndicator.Instance.MultiStepAnim(11);
             }
@@ -762,7 +762,6 @@ public class Motorcycle_Controller : MonoBehaviour {
 						objHits++;
 					}
 				}
-				break;
             }
             if (objHits > 0) {
                 // On the ground altitude is 0. Otherwise it is the mean hit distance minus 0.05,

@@ -25,8 +25,7 @@ public class MovingWater : MonoBehaviour
 		{
 			// The colour is cached once, so only alpha animates; later colour changes to the
 			// material would be overwritten.
-			if (ChangeTransparency)
-				SelfColor = SelfMaterial.color;
+			SelfColor = SelfMaterial.color;
 		}
 		else
 			Debug.LogWarning("Failed to find a water material for MovingWater!", gameObject);

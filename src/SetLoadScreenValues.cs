@@ -22,7 +22,7 @@ public class SetLoadScreenValues : MonoBehaviour
 		int LevelNum = Menu_LevelSelect_NGUI.Instance.briefCache - 1;
 
 		TopLoadingLabel.text = "[b][2C8B0E]Loading...[-][/b]";
-		LevelNameLabel.text = "[000000]- Flight Ref:[-] [FF0000]Level0" + (LevelNum+1) + "[-]";
+		LevelNameLabel.text = "[000000]- Flight Ref:[-] [FF0000]Level" + (LevelNum+1).ToString("00") + "[-]";
 		LevelWeatherLabel.text = "[000000]- Weather:[-] [FF0000]" + BriefManager.Instance.WeatherList[LevelNum] + "[-]";
 		LevelTimeLabel.text = "[000000]- Departure Time:[-] [FF0000]" + BriefManager.Instance.DepartureTimeList[LevelNum] + "[-]";
 		LevelDestinationLabel.text = "[000000]- Destination:[-] [FF0000]" + BriefManager.Instance.DestinationAirportList[LevelNum] + "[-]";

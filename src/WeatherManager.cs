@@ -28,6 +28,7 @@ public class WeatherManager : MonoBehaviour
     private float LastWindTime;
     private float ThisTotalWindTime;
     private float ThunderCooldown;
+    private bool Striking;
     
     void Awake()
     {
@@ -41,8 +42,9 @@ public class WeatherManager : MonoBehaviour
     IEnumerator DoLightningStrike(float UpSpeed, float DownSpeed)
     {
         // Captured before the flash so the fade returns to the weather's base level rather than to
-        // full brightness.
-        LightLevelStartOfThunder = UnlitManager.Instance.CurLightLevel;
+        // full brightness; a strike that cuts into a running one keeps that one's base.
+        if (!Striking) LightLevelStartOfThunder = UnlitManager.Instance.CurLightLevel;
+        Striking = true;
         // Keeps running until the second descent reaches zero; NumCompleted counts peaks, not
         // whole cycles.
         while (LightningStage > 0f || LightningUpwards || NumCompleted < 2)
@@ -63,6 +65,7 @@ public class WeatherManager : MonoBehaviour
             
             yield return null;
         }
+        Striking = false;
         Lightning.enableEmission = false;
     }
     
@@ -108,7 +111,8 @@ public class WeatherManager : MonoBehaviour
                 Lightning.enableEmission = true;
                 Lightning.Play();
                 // Rises fast (15 to 25 per second) and fades at a random slower rate, so flashes
-                // vary in length.
+                // vary in length. A strike still running stops, as the new one takes over the stage.
+                StopAllCoroutines();
                 StartCoroutine(DoLightningStrike(Random.Range(15f,25f), Random.Range(0.5f,7f)));
             }
         }

@@ -86,7 +86,7 @@ public class mobileControlsCS : MonoBehaviour {
 		ratioYposBrake  = Screen.height * standardyPosbrake /768.0f;
 		ratioYPositionUpArrow = Screen.height * standardUpArrowYPos /768.0f;
 		ratioXPositionUpArrow  = Screen.width * standardUpArrowXPos /1024.0f;
-		ratioYPosThrottle  = Screen.height * standardyPosThrottle /1024f;
+		ratioYPosThrottle  = Screen.height * standardyPosThrottle /768f;
 		ratioUndoSize =Screen.height * standardUndoSize/768f;
 		ratioXsize = Screen.width *standardWidthSizebrakeAndThrottle/1024f;
 		ratioYsize = Screen.height *standardHeightSizeThrottle/768f;

@@ -7,6 +7,9 @@ public class JobTests1 : GameTest
 	[Fact]
 	public void LevelSelectShowsTheBrief()
 	{
+		// A level loaded before any is chosen takes its plane away, with the sound off too.
+		Assert.DoesNotContain("Motorcycle_Controller.Start", Run("call Persistent soundOn false", "call Application LoadLevelAdditive Level", "frames 1"));
+		Assert.Null(Obj("PlaneRig"));
 		string o = Run("call Menu_LevelSelect_NGUI SelectLevel 3", "labels");
 		Assert.Contains("TopLoadingLabel: [b][2C8B0E]Loading...[-][/b]", o);
 		Assert.Contains("LevelNameLabel: [000000]- Flight Ref:[-] [FF0000]Level03[-]", o);
@@ -74,6 +77,9 @@ public class JobTests1 : GameTest
 		Run("call coms OnClick", "call door OnClick");
 		Assert.True(Plane.isComsOn && Plane.isSeatbeltOn && Plane.isDoorLocked);
 		Assert.Equal("[FFFFFF]Aircraft Door Locked[-]", Bot);
+		Run("call electric OnClick", "frames 3", "call electric OnClick", "frames 30");
+		Assert.True(Plane.PlaneCamera.enabled && Cm.Backlights[1].color.a == 1f);
+		Assert.All(Cm.ElectricDevices, m => Assert.Equal(1f, m.GetFloat("_Lighting")));
 	}
 
 	[Fact]
@@ -101,6 +107,8 @@ public class JobTests1 : GameTest
 		Assert.Equal("[FFFFFF]Landing Gear Raised[-]", Bot);
 		Assert.False(Plane.isLandingGearDown);
 		Assert.All(Plane.wheels, w => Assert.Equal((0f, 0f, 0f), (w.sidewaysFriction.stiffness, w.forwardFriction.stiffness, w.suspensionDistance)));
+		Run("call LandingGearLever OnDrag 0,-2", "call LandingGearLever OnDragEnd", "frames 15");
+		Assert.Equal(1f, GearStick_LandingGear3D.Instance.PercentMovement.y);
 		Run("call LandingGearLever OnClick");
 		Assert.True(Playing("clip_gear_down"));
 		F(70);
@@ -113,7 +121,7 @@ public class JobTests1 : GameTest
 	public void DrivingGearLeverShiftsOnTheGroundOnly()
 	{
 		Go();
-		Run("call DrivingGearLever OnClick");
+		Run("call DrivingGearLever OnClick", "call DrivingGearLever OnDrag -2,0", "call DrivingGearLever OnDragEnd");
 		Assert.False(ControlHandler.isForward);
 		Run("call DrivingGearLever OnClick");
 		Assert.True(ControlHandler.isForward);

@@ -159,7 +159,7 @@ public class JobTests2 : GameTest
 	{
 		Assert.Contains("AdMob: SMART_BANNER banner loaded at BOTTOM, shown", Run("frames 1"));
 		Run("screen 2048 1536", "call MobileControls refresh");
-		Assert.Equal(new Rect(1757.2f, 30f, 220f, 240f), Obj("throttle").GetComponent<GUITexture>().pixelInset);
+		Assert.Equal(new Rect(1757.2f, 40f, 220f, 240f), Obj("throttle").GetComponent<GUITexture>().pixelInset);
 		Run("call mobileControlsCS clearMe");
 		Assert.False(On("MobileControls"));
 		UISprite rec = Obj("RecIcon").GetComponent<UISprite>();
@@ -226,6 +226,6 @@ public class JobTests2 : GameTest
 		Assert.Contains("I got your click!", Run("call ClickTest OnClick"));
 		string log = Run("tilt 0.3 -0.6 -0.7", "call TiltQuat enabled true", "call BrinolorTiltTest enabled true", "frames 1");
 		Assert.Equal("(0.5, -1.0, -0.2)\n(0.6, -0.7, 0.3)\n", log.Replace("\r", ""));
-		Assert.EndsWith("(1.2, -0.7, 0.0)\n", Run("key Space down", "frames 1", "key Space up", "frames 1").Replace("\r", ""));
+		Assert.EndsWith("(0.0, -0.7, 0.0)\n", Run("key Space down", "frames 1", "key Space up", "frames 1").Replace("\r", ""));
 	}
 }

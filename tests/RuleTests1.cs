@@ -201,7 +201,7 @@ public class RuleTests1 : GameTest
 		Assert.True(Obj("Highlight11").activeSelf);
 		Run("call engine OnClick", "call engine OnClick");
 		Assert.False(Persistent.self.engineStarted || Obj("engine").GetComponent<SwitchHandler>().IsOn);
-		Assert.Equal("[FF0000]The plane engine isn't responding![-]", Bot);
+		Assert.Equal("[FF0000]The plane is completely out of fuel![-]", Bot);
 		Run("call CockpitManager FuelLevel 0.5", "frames 1");
 		Assert.Equal(new Color(0.2f, 0.8f, 0.2f), Cm.LowFuelIndicator.renderer.material.color);
 	}

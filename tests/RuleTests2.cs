@@ -55,6 +55,9 @@ public class RuleTests2 : GameTest
 		Assert.Contains("Switch to camera 3", Top);
 		Run("frames 30");
 		Assert.Equal("[FF0000]Start the plane engines![-]", Top);
+		Run("call engine OnClick", "frames 30");
+		Assert.Contains("Slowly increase the throttle", Top);
+		Assert.Equal(0, LevelEvents.Instance.HintState);
 	}
 
 	[Theory] // The wind hint comes once the plane is fast in wind, on level 5 only; level 5 also warns at the start.
@@ -137,12 +140,10 @@ public class RuleTests2 : GameTest
 		Assert.Equal(4, LevelEvents.Instance.HintState);
 	}
 
-	[Theory] // Level 18 counts down to night as mm:ss of the rounded time left, negative past 180 s.
+	[Theory] // Level 18 counts down to night as mm:ss of the rounded time left, held at 00:00 past 180 s.
 	[InlineData(1, "03:00")]
 	[InlineData(166, "02:05")]
-	[InlineData(541, "00:00")]
-	[InlineData(556, "-1:-5")]
-	[InlineData(751, "-2:-10")]
+	[InlineData(751, "00:00")]
 	public void Level18Countdown(int frames, string text)
 	{
 		StartLevel(18);
@@ -317,9 +318,9 @@ public class RuleTests2 : GameTest
 		Assert.True(l.IsOn);
 	}
 
-	[Theory] // Touch controls scale X and sizes by width/1024, Y by height/768 (throttle Y by height/1024); exit keeps X 20.
-	[InlineData(1024, 768, 878.6f, 15f, 110f, 120f, 670.9f, 95f)]
-	[InlineData(1280, 720, 1098.25f, 14.0625f, 137.5f, 112.5f, 628.969f, 89.0625f)]
+	[Theory] // Touch controls scale X and sizes by width/1024, Y by height/768; exit keeps X 20.
+	[InlineData(1024, 768, 878.6f, 20f, 110f, 120f, 670.9f, 95f)]
+	[InlineData(1280, 720, 1098.25f, 18.75f, 137.5f, 112.5f, 628.969f, 89.0625f)]
 	public void TouchControlLayout(int w, int h, float tx, float ty, float tw, float th, float undoY, float undoSize)
 	{
 		Run("screen " + w + " " + h, "call MobileControls refresh");
@@ -369,10 +370,12 @@ public class RuleTests2 : GameTest
 		StartLevel(1);
 		WeatherManager.Instance.SetWeather(0.5f, true, rain);
 		float peak = 0f;
-		for (int i = 0; i < 600; i++)
+		for (int i = 0; i < 3000; i++)
 		{
+			bool striking = WeatherManager.Instance.Lightning.enableEmission;
 			Run("frames 1");
 			peak = System.Math.Max(peak, UnlitManager.Instance.CurLightLevel);
+			if (striking && !WeatherManager.Instance.Lightning.enableEmission) Assert.Equal(0.6f, UnlitManager.Instance.CurLightLevel);
 		}
 		Assert.Equal(flashes ? 1f : 0.6f, peak);
 		Assert.Equal(flashes, WeatherManager.Instance.Lightning.isPlaying);

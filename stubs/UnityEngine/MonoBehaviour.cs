@@ -54,8 +54,9 @@ namespace UnityEngine
 				live = false;
 				Host.Call(this, "OnDisable");
 			}
-			if (!act)
-				Host.routines.RemoveAll(c => c.owner == this && (c.stopped = true));
+			if (!act) StopAllCoroutines();
 		}
+
+		public void StopAllCoroutines() => Host.routines.RemoveAll(c => c.owner == this && (c.stopped = true));
 	}
 }
