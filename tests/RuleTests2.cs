@@ -143,6 +143,7 @@ public class RuleTests2 : GameTest
 	[Theory] // Level 18 counts down to night as mm:ss of the rounded time left, held at 00:00 past 180 s.
 	[InlineData(1, "03:00")]
 	[InlineData(166, "02:05")]
+	[InlineData(541, "00:00")]
 	[InlineData(751, "00:00")]
 	public void Level18Countdown(int frames, string text)
 	{
