@@ -214,7 +214,7 @@ public class ScoreJudgement : MonoBehaviour {
 
 		if(DidHitGroundNoWheels){
 			// The integer Random.Range excludes its max, so this gives 1..5, one value per case.
-			Choice = Mathf.RoundToInt(Random.Range(1, 6));
+			Choice = Random.Range(1, 6);
 			switch(Choice){
 			case 1:
 				PassengerFeedback.Add("[FF0000]What was the pilot thinking?!? Landed without lowering the landing gear![-] [AD0000](-9%)[-]");
@@ -237,7 +237,7 @@ public class ScoreJudgement : MonoBehaviour {
 
 		// Gives 1..3. Low-flight bands: up to 5 s costs nothing, up to 10 s costs 0.02, up to 20 s
 		// costs 0.07, more costs 0.15. For example, 12 s costs 0.07.
-		Choice = Mathf.RoundToInt(Random.Range(1, 4));
+		Choice = Random.Range(1, 4);
 		if(TotalLowFlightTime <= 5f){
 			switch(Choice){
 			case 1:
@@ -250,7 +250,6 @@ public class ScoreJudgement : MonoBehaviour {
 				PassengerFeedback.Add("[000000]Good piloting.[-]");
 				break;
 			}
-			TotalScore = TotalScore;
 		}else if(TotalLowFlightTime <= 10f){
 			switch(Choice){
 			case 1:
@@ -292,7 +291,7 @@ public class ScoreJudgement : MonoBehaviour {
 			TotalScore -= 0.15f;
 		}
 
-		Choice = Mathf.RoundToInt(Random.Range(1, 4));
+		Choice = Random.Range(1, 4);
 		// Terrain bands: up to 10 s costs nothing, up to 20 s costs 0.10, up to 40 s costs 0.17,
 		// more costs 0.25.
 		if(TotalDangerousNearTerrain <= 10f){
@@ -307,7 +306,6 @@ public class ScoreJudgement : MonoBehaviour {
 				PassengerFeedback.Add("[000000]Great piloting.[-]");
 				break;
 			}
-			TotalScore = TotalScore;
 		}else if(TotalDangerousNearTerrain <= 20f){
 			switch(Choice){
 			case 1:
@@ -357,7 +355,6 @@ public class ScoreJudgement : MonoBehaviour {
 				TotalScore -= 0.01f;
 			}else{
 				PassengerFeedback.Add("[000000]The pilot did a great job of landing the plane smoothly![-]");
-				TotalScore = TotalScore;
 			}
 		}else if(PlaneDamage >= 0.7f){
 			if(DidNotLandInLandingZone){
@@ -378,7 +375,7 @@ public class ScoreJudgement : MonoBehaviour {
 			TotalScore -= 0.1f;
 		}
 
-		Choice = Mathf.RoundToInt(Random.Range(1, 4));
+		Choice = Random.Range(1, 4);
 		// Zero or negative time left counts as a late arrival.
 		if(Motorcycle_Controller.Instance.timeLeft <= 0f){
 			switch(Choice){
@@ -405,10 +402,9 @@ public class ScoreJudgement : MonoBehaviour {
 				PassengerFeedback.Add("[000000]Arrival time was good.[-]");
 				break;
 			}
-			TotalScore = TotalScore;
 		}
 
-		Choice = Mathf.RoundToInt(Random.Range(1, 4));
+		Choice = Random.Range(1, 4);
 		if(!DidRaiseLandingGear){
 			switch(Choice){
 			case 1:
