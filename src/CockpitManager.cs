@@ -132,7 +132,7 @@ public class CockpitManager : MonoBehaviour {
 		while(CurBacklightVal != WantedAlpha && (isElectricEnabled && isBacklightsEnabled) == isEnabled){
 			CurBacklightVal += (isEnabled?Time.deltaTime:-Time.deltaTime)*3f;
 			CurBacklightVal = Mathf.Clamp(CurBacklightVal, 0f,1f);
-			BacklightColor.a = CurBacklightVal * (1f);// maxBacklightAlpha
+			BacklightColor.a = CurBacklightVal;
 			foreach(Material Backlight in Backlights){
 				Backlight.color = BacklightColor;
 			}
@@ -223,14 +223,14 @@ public class CockpitManager : MonoBehaviour {
 
 		Compass.transform.localRotation = Quaternion.Euler(new Vector3(0,0,Motorcycle_Controller.Instance.body.transform.eulerAngles.y));
 
-		float ClimbTimeRemaining = Motorcycle_Controller.Instance.TotalTimeInLevel;
-		int Minutes = Mathf.FloorToInt(ClimbTimeRemaining/60f);
+		float TimeInLevel = Motorcycle_Controller.Instance.TotalTimeInLevel;
+		int Minutes = Mathf.FloorToInt(TimeInLevel/60f);
 		// Rounding can give 60 seconds, which is the same dial point as 0. Example: 125.7 s gives
 		// 2 min 6 s.
-		int Seconds = Mathf.RoundToInt(ClimbTimeRemaining - (60*Minutes));
-		ClockNeedleLong.transform.localRotation = Quaternion.Lerp(ClockNeedleLong.transform.localRotation,Quaternion.Euler(new Vector3(0,0,(360f*((float)Seconds/60f)))),Time.deltaTime);
+		int Seconds = Mathf.RoundToInt(TimeInLevel - (60*Minutes));
+		ClockNeedleLong.transform.localRotation = Quaternion.Lerp(ClockNeedleLong.transform.localRotation,Quaternion.Euler(new Vector3(0,0,(360f*(Seconds/60f)))),Time.deltaTime);
 		// One full turn per 60 minutes.
-		ClockNeedleShort.transform.localRotation = Quaternion.Euler(new Vector3(0,0,(360f*((float)Minutes/60f))));
+		ClockNeedleShort.transform.localRotation = Quaternion.Euler(new Vector3(0,0,(360f*(Minutes/60f))));
 	}
 	private bool SpeedJumpState;
 	private float DebugFuelLastedTime;
@@ -279,7 +279,7 @@ public class CockpitScaling : MonoBehaviour{
 		transform.localPosition = OrigPosition;
 		transform.localRotation = OrigRotation;
 		HasAligned = true;
-        screenRatio = (float)Screen.width / (float)Screen.height;
+        screenRatio = (float)Screen.width / Screen.height;
         ratioFraction = (screenRatio - squareScreenRatio) / (wideScreenRatio - squareScreenRatio);
         scaleRange = niceWideScale - niceSquareScale;
         scaleFraction = ratioFraction * scaleRange + niceSquareScale;
