@@ -92,7 +92,7 @@ public class CameraFollow2D : MonoBehaviour
 				
 			transform.position = new Vector3(followX, followY, followZ);
 		
-			transform.transform.LookAt(camLookTarget);
+			transform.LookAt(camLookTarget);
 		}
 	}
 	
@@ -179,7 +179,7 @@ public class CameraFollow2D : MonoBehaviour
 		// Converts the horizontal direction from target to camera into a Unity yaw. Pitch comes
 		// from the height against the full distance.
 		float yaw = Mathf.Atan2(delta.z, delta.x) * Mathf.Rad2Deg * -1.0F - 90.0F;
-		float pitch = Mathf.Atan2(delta.y, delta.magnitude) * 180.0F / Mathf.PI;
+		float pitch = Mathf.Atan2(delta.y, delta.magnitude) * Mathf.Rad2Deg;
 			
 		// Keeps yaw within 180 of lerpYaw so easing takes the short way, e.g. 170 to -170 becomes
 		// 170 to 190.
@@ -216,14 +216,12 @@ public class CameraFollow2D : MonoBehaviour
 			
 			Vector3 cur = target.transform.position;
 			
-			// Degrees converted with con (pi/180). With target yaw 0 the angle is -90, giving
-			// offset (0, height, -chaseDistance), behind on -Z.
+			// With target yaw 0 the angle is -90, giving offset (0, height, -chaseDistance), behind
+			// on -Z.
 			float angle = -target.transform.eulerAngles.y - 90.0F;
 			angle += orbitOffset;
 			
-			float con = 0.01745329f;
-			float mov = 1.0f;
-			Vector3 tar = new Vector3(Mathf.Cos(angle*con)*chaseDistance*mov, camChaseHeight, Mathf.Sin(angle*con)*chaseDistance*mov);
+			Vector3 tar = new Vector3(Mathf.Cos(angle*Mathf.Deg2Rad)*chaseDistance, camChaseHeight, Mathf.Sin(angle*Mathf.Deg2Rad)*chaseDistance);
 			
 			Vector3 pos = cur + tar;
 		 
@@ -257,7 +255,7 @@ public class CameraFollow2D : MonoBehaviour
 		{
 			if (self.oldMode)
 			{
-				self.gameObject.transform.position = new Vector3(startPos.x,startPos.y,startPos.z);
+				self.gameObject.transform.position = startPos;
 				self.gameObject.transform.localEulerAngles = startAngle;
 				targX = startPos.x;
 				targY = startPos.y;
