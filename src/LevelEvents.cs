@@ -18,24 +18,24 @@ public class LevelEvents : MonoBehaviour {
 	//Current level
 	private int CurLevelID;
 	
-	private float TimeSinceLS = 0;
+	private float TimeSinceLevelStart = 0;
 	
 	private float TimeOffGround = 0;
 	private float TimeOnGround = 0;
 	
-	private float TimeDoorOpen = 0;
+	private float TimeDoorLocked = 0;
 	
 	// General hint step in level - you need to be careful what this is, it's valuable!
 	private int _HintState = 0;
 	// This should ensure the delay between each successive step is respected
-	private float TimeSinceLHC = 0;
+	private float TimeSinceLastHintChange = 0;
 	private bool HintDisplayed = false;
 	// Determines if the current level is in progress
 	private bool IsInLevel = false;
 	
 	private float ReverseHintTimeout = 0;
 	private int _ReverseHintState = 0;
-	private float TimeSinceLHC_Reverse = 0;
+	private float TimeSinceLastHintChange_Reverse = 0;
 	private bool ReverseHintDisplayed = false;
 	
 	private float _CurLevelFreeFuelDistance = 0.0f;
@@ -59,8 +59,8 @@ public class LevelEvents : MonoBehaviour {
 		IsInLevel = true; //. 	Then we mark the level as in progress
 		HasLv2Recorded20 = false; //.	Set to false
 		/// Reset necessary properties
-		TimeSinceLS = 0; //.	Reset value
-		TimeSinceLHC = 0; //.	Reset value
+		TimeSinceLevelStart = 0; //.	Reset value
+		TimeSinceLastHintChange = 0; //.	Reset value
 		CockpitManager.Instance.SetFireStrength(0.0f); //.	First make sure the fire circus is off
 		SwitchManager.Instance.SetSwitch("engine", false, false); //.	Make sure the engines are off
 		Persistent.self.engineStarted = false; //.	Same thing
@@ -70,7 +70,7 @@ public class LevelEvents : MonoBehaviour {
 		SwitchManager.Instance.SetSwitch("backlights", false, false); //.	Make sure backlights off
 		TimeOffGround = 0; //.			Reset value
 		TimeOnGround = 0; //.			Reset value
-		TimeDoorOpen = 0; //.			Reset value
+		TimeDoorLocked = 0; //.			Reset value
 		HintState = 0; //.			Reset value
 		HintDisplayed = false; //.			Reset value
 		SecondaryHintDisplay = false; //. Reset value
@@ -258,7 +258,7 @@ public class LevelEvents : MonoBehaviour {
 		// Removing a reverse hint always advances the reverse step and restarts its timer, so each
 		// step runs only once per sequence.
 		ReverseHintState++;
-		TimeSinceLHC_Reverse = 0;
+		TimeSinceLastHintChange_Reverse = 0;
 		ReverseHintDisplayed = false;
 	}
 	
@@ -287,7 +287,7 @@ public class LevelEvents : MonoBehaviour {
 		BatteryIndicator.Instance.StopTop(true);
 		BatteryIndicator.Instance.ForceStopAllAnim();
 		// Reset level events step
-		TimeSinceLHC = 0;
+		TimeSinceLastHintChange = 0;
 		HintDisplayed = false;
 	}
 	
@@ -296,10 +296,10 @@ public class LevelEvents : MonoBehaviour {
 	{
 		BatteryIndicator.Instance.StopTop(true);
 		if( animID >= 0 ) BatteryIndicator.Instance.MultiStepAnim(animID, false, true);
-		// The only way most tutorial steps advance. Restarting TimeSinceLHC makes the next step
+		// The only way most tutorial steps advance. Restarting TimeSinceLastHintChange makes the next step
 		// wait its own delay.
 		HintState++;
-		TimeSinceLHC = 0;
+		TimeSinceLastHintChange = 0;
 		HintDisplayed = false;
 	}
 	
@@ -311,7 +311,7 @@ public class LevelEvents : MonoBehaviour {
 			if( i >= 0 ) BatteryIndicator.Instance.MultiStepAnim(i, false, true);
 		}
 		HintState++;
-		TimeSinceLHC = 0;
+		TimeSinceLastHintChange = 0;
 		HintDisplayed = false;
 	}
 	
@@ -320,13 +320,12 @@ public class LevelEvents : MonoBehaviour {
 		// Only change this, as it is important that it be carefully managed! Makes for a more engaging tutorial too
 		if( !IsInLevel || CameraFollow.Instance.CutsceneMode) return;
 		float deltaTime = Time.deltaTime;
-		TimeSinceLS += deltaTime;
-		TimeSinceLHC += deltaTime;
-		TimeSinceLHC_Reverse += deltaTime;
+		TimeSinceLevelStart += deltaTime;
+		TimeSinceLastHintChange += deltaTime;
+		TimeSinceLastHintChange_Reverse += deltaTime;
 		TimeOffGround += !Motorcycle_Controller.Instance.onGround ? deltaTime : 0;
 		TimeOnGround += Motorcycle_Controller.Instance.onGround ? deltaTime : 0;
-		// Despite the name, this counts time while the door is locked.
-		TimeDoorOpen += Motorcycle_Controller.Instance.isDoorLocked ? deltaTime : 0;
+		TimeDoorLocked += Motorcycle_Controller.Instance.isDoorLocked ? deltaTime : 0;
 		// The reverse hint keeps running for up to 10 seconds after NeedToReverse clears, so the
 		// player still sees the last steps while turning around. It never runs inside the landing
 		// area.
@@ -348,7 +347,7 @@ public class LevelEvents : MonoBehaviour {
 				{
 					// Each step waits a short gap after the previous step was removed, so
 					// consecutive messages do not replace each other in the same frame.
-					if( TimeSinceLHC_Reverse < 0.5f ) return;
+					if( TimeSinceLastHintChange_Reverse < 0.5f ) return;
 					if( !ReverseHintDisplayed )
 					{
 						DisplayMsgAndAnimR("[000000]" + "The plane is not facing the runway, you'll need to taxi the plane into position!"+"\n\n"+
@@ -359,7 +358,7 @@ public class LevelEvents : MonoBehaviour {
 				break;
 				case 1:
 				{
-					if( TimeSinceLHC_Reverse < 0.5f ) return;
+					if( TimeSinceLastHintChange_Reverse < 0.5f ) return;
 					if( !ReverseHintDisplayed )
 					{
 						DisplayMsgAndAnimR("[000000]"+
@@ -367,12 +366,12 @@ public class LevelEvents : MonoBehaviour {
 					}
 					// The camera hint is time-based: it clears 5 seconds after the step began,
 					// whatever camera is chosen.
-					if( TimeSinceLHC_Reverse > 5 ) RemoveMsgAndAnimR(17);
+					if( TimeSinceLastHintChange_Reverse > 5 ) RemoveMsgAndAnimR(17);
 				}
 				break;
 				case 2:
 				{
-					if( TimeSinceLHC_Reverse < 0.25f ) return;
+					if( TimeSinceLastHintChange_Reverse < 0.25f ) return;
 					if( !ReverseHintDisplayed )
 					{
 						DisplayMsgAndAnimR("[FF0000]"+"Start the plane engines!"+"[-]", 0);
@@ -384,7 +383,7 @@ public class LevelEvents : MonoBehaviour {
 				break;
 				case 3:
 				{
-					if( TimeSinceLHC_Reverse < 0.25f ) return;
+					if( TimeSinceLastHintChange_Reverse < 0.25f ) return;
 					if( !ReverseHintDisplayed )
 					{
 						DisplayMsgAndAnimR(
@@ -396,14 +395,14 @@ public class LevelEvents : MonoBehaviour {
 				break;
 				case 4:
 				{
-					if( TimeSinceLHC_Reverse < 4 ) return;
+					if( TimeSinceLastHintChange_Reverse < 4 ) return;
 					if( !ReverseHintDisplayed )
 					{
 						DisplayMsgAndAnimR(
 									"[000000]"+"Slide the driving gear back into forward gear " + "[228822]when ready" + "[-]" + " to go forward again!"+"[-]", 14);
 					}
 					// Advances either after 5 seconds or when the driving gear is back in forward.
-					if( TimeSinceLHC_Reverse > 5 || ControlHandler.isForward ) RemoveMsgAndAnimR(14);
+					if( TimeSinceLastHintChange_Reverse > 5 || ControlHandler.isForward ) RemoveMsgAndAnimR(14);
 					
 				}
 				break;
@@ -454,19 +453,19 @@ public class LevelEvents : MonoBehaviour {
 						{
 							// Waits for the intro darkening to finish, so the first hint is not
 							// hidden behind it.
-							if( TimeSinceLHC < 0.2f || IntroTopDarken.Instance.IsActive ) return;
+							if( TimeSinceLastHintChange < 0.2f || IntroTopDarken.Instance.IsActive ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]"+
 									          "We're flying to the nearby airport, it's just a " + "[FF0000]short flight straight ahead" + "[-]" +
 									          " to get you started!"+"[-]", -1);
 							}
-							if( TimeSinceLHC >= 4 ) RemoveMsgAndAnim(-1);
+							if( TimeSinceLastHintChange >= 4 ) RemoveMsgAndAnim(-1);
 							break;
 						}
 						case 1:
 						{
-							if( TimeSinceLHC < 0.3f ) return;
+							if( TimeSinceLastHintChange < 0.3f ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]"+
@@ -478,7 +477,7 @@ public class LevelEvents : MonoBehaviour {
 						}
 						case 2:
 						{
-							if( TimeSinceLHC < 0.3f ) return;
+							if( TimeSinceLastHintChange < 0.3f ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]"+
@@ -489,7 +488,7 @@ public class LevelEvents : MonoBehaviour {
 						}
 						case 3:
 						{
-							if( TimeSinceLHC < 0.3f ) return;
+							if( TimeSinceLastHintChange < 0.3f ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]"+
@@ -501,31 +500,31 @@ public class LevelEvents : MonoBehaviour {
 						}
 						case 4:
 						{
-							if( TimeSinceLHC < 0.3f ) return;
+							if( TimeSinceLastHintChange < 0.3f ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]"
 									          + "This is the " + "[3F9F22]"+"speedometer"+"[-]" + "!" + "\n\n"
 									          + "It shows the " + "[FF0000]"+"current speed of the plane."+"[-]" + "[-]", 15);
 							}
-							if( TimeSinceLHC >= 3.6f ) RemoveMsgAndAnim(15);
+							if( TimeSinceLastHintChange >= 3.6f ) RemoveMsgAndAnim(15);
 							break;
 						}
 						case 5:
 						{
-							if( TimeSinceLHC < 0.3f ) return;
+							if( TimeSinceLastHintChange < 0.3f ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]"
 									          + "This is the " + "[3F9F22]"+"altimeter"+"[-]" + "!" + "\n\n"
 									          + "It shows the " + "[FF0000]"+"plane altitude"+"[-]" + "[-]", 16);
 							}
-							if( TimeSinceLHC >= 3.6f ) RemoveMsgAndAnim(16);
+							if( TimeSinceLastHintChange >= 3.6f ) RemoveMsgAndAnim(16);
 							break;
 						}
 						case 6:
 						{
-							if( TimeSinceLHC < 0.3f ) return;
+							if( TimeSinceLastHintChange < 0.3f ) return;
 							if( Persistent.self.accelerometer )
 							{
 								if( !HintDisplayed )
@@ -554,7 +553,7 @@ public class LevelEvents : MonoBehaviour {
 						}
 						case 7:
 						{
-							if( TimeSinceLHC < 0.3f ) return;
+							if( TimeSinceLastHintChange < 0.3f ) return;
 							if( Persistent.self.accelerometer )
 							{
 								if( !HintDisplayed )
@@ -589,7 +588,7 @@ public class LevelEvents : MonoBehaviour {
 						{
 							// Once near the level end, the wait is skipped so the remaining
 							// in-flight steps can clear quickly and the landing hints take over.
-							if( TimeSinceLHC < 0.5f && !DistanceFromDest.Instance.NearLevelEnd ) return;
+							if( TimeSinceLastHintChange < 0.5f && !DistanceFromDest.Instance.NearLevelEnd ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]"+
@@ -599,19 +598,19 @@ public class LevelEvents : MonoBehaviour {
 							}
 							// The gear must be fully raised and the hint shown for over 4.6
 							// seconds, so the player has time to read it.
-							if( (GearStick_LandingGear3D.Instance.PercentMovement.y >= 1.0f && TimeSinceLHC > 4.6f ) || DistanceFromDest.Instance.NearLevelEnd ) RemoveMsgAndAnim(4);
+							if( (GearStick_LandingGear3D.Instance.PercentMovement.y >= 1.0f && TimeSinceLastHintChange > 4.6f ) || DistanceFromDest.Instance.NearLevelEnd ) RemoveMsgAndAnim(4);
 							break;
 						}
 						case 9:
 						{
-							if( TimeSinceLHC < 2 && !DistanceFromDest.Instance.NearLevelEnd ) return;
+							if( TimeSinceLastHintChange < 2 && !DistanceFromDest.Instance.NearLevelEnd ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]"
 									          + "For this flight we're " +
 									          "[FF0000]"+"flying to the island up ahead"+"[-]"+"."+"[-]", -1);
 							}
-							if( TimeSinceLHC > 10 || DistanceFromDest.Instance.NearLevelEnd ) RemoveMsgAndAnim(-1);
+							if( TimeSinceLastHintChange > 10 || DistanceFromDest.Instance.NearLevelEnd ) RemoveMsgAndAnim(-1);
 							break;
 						}
 						case 10:
@@ -624,7 +623,7 @@ public class LevelEvents : MonoBehaviour {
 						}
 						case 11:
 						{
-							if( TimeSinceLHC < 1 ) return;
+							if( TimeSinceLastHintChange < 1 ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]"+
@@ -636,7 +635,7 @@ public class LevelEvents : MonoBehaviour {
 						}
 						case 12:
 						{
-							if( TimeSinceLHC < 0.5f ) return;
+							if( TimeSinceLastHintChange < 0.5f ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]"+
@@ -662,7 +661,7 @@ public class LevelEvents : MonoBehaviour {
 						{
 							// Shown only once the plane is stopped on the ground inside the
 							// landing area.
-							if( TimeSinceLHC < 1 || !Motorcycle_Controller.Instance.onGround || !BodyTrigger.inLandingArea ) return;
+							if( TimeSinceLastHintChange < 1 || !Motorcycle_Controller.Instance.onGround || !BodyTrigger.inLandingArea ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]"+
@@ -682,11 +681,11 @@ public class LevelEvents : MonoBehaviour {
 			{
 				// Logged once per level entry. Within 2 seconds of all time spent on the ground,
 				// this means the player is still on the ground after 20 seconds.
-				if( TimeSinceLS >= 20f && !HasLv2Recorded20 )
+				if( TimeSinceLevelStart >= 20f && !HasLv2Recorded20 )
 				{
 					// Record 20 seconds, once!
 					HasLv2Recorded20 = true;
-					if( TimeOnGround >= ( TimeSinceLS - 2.0f ) )
+					if( TimeOnGround >= ( TimeSinceLevelStart - 2.0f ) )
 					{
 						GoogleAnalytics.Instance.LogEvent("20s takeoff level 2", "Player took longer than 20 seconds to take off!", string.Empty, 0);
 					}
@@ -697,7 +696,7 @@ public class LevelEvents : MonoBehaviour {
 					{
 						case 0:
 						{
-							if( TimeSinceLHC < 0.3f ) return;
+							if( TimeSinceLastHintChange < 0.3f ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]"+
@@ -712,49 +711,49 @@ public class LevelEvents : MonoBehaviour {
 							// The 0.3 second gap applies only when the joystick hint is still
 							// relevant. Otherwise the step falls straight through and removes
 							// itself.
-							if( TimeSinceLHC < 0.3f && !Persistent.self.accelerometer && Persistent.self.neverCompletedLevelWithJoystick) return;
+							if( TimeSinceLastHintChange < 0.3f && !Persistent.self.accelerometer && Persistent.self.neverCompletedLevelWithJoystick) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]"+
 									          "You're now using " + "[FF0000]"+"Joystick"+"[-]" + " controls!"+ "\n\n" +
 									          "Pull the Joystick down to takeoff!"+"[-]", 21);
 							}
-							if( TimeSinceLHC >= 6f || Persistent.self.accelerometer || !Persistent.self.neverCompletedLevelWithJoystick) RemoveMsgAndAnim(21);
+							if( TimeSinceLastHintChange >= 6f || Persistent.self.accelerometer || !Persistent.self.neverCompletedLevelWithJoystick) RemoveMsgAndAnim(21);
 							break;
 						}
 						case 2:
 						{
 							// While airborne the step waits 2 seconds. On the ground it shows at
 							// once.
-							if( TimeSinceLHC < 2 && ( !Motorcycle_Controller.Instance.onGround ) && !DistanceFromDest.Instance.NearLevelEnd ) return;
+							if( TimeSinceLastHintChange < 2 && ( !Motorcycle_Controller.Instance.onGround ) && !DistanceFromDest.Instance.NearLevelEnd ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]" +
 								               	"[FF0000]"+"Follow the GPS arrow"+"[-]" + " to reach your destination." + "\n\n" + "\n\n" +"[-]", new int[2]{9, 18});
 							}
-							if( TimeSinceLHC > 8 || DistanceFromDest.Instance.NearLevelEnd ) RemoveMsgAndAnim(new int[2]{9,18});
+							if( TimeSinceLastHintChange > 8 || DistanceFromDest.Instance.NearLevelEnd ) RemoveMsgAndAnim(new int[2]{9,18});
 							break;
 						}
 						case 3:
 						{
-							if( TimeSinceLHC < 2 && !DistanceFromDest.Instance.NearLevelEnd ) return;
+							if( TimeSinceLastHintChange < 2 && !DistanceFromDest.Instance.NearLevelEnd ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]"+
 									          "This is the " + "[FF0000]"+"distance"+"[-]" + " from the destination airport."+"[-]", 19);
 							}
-							if( TimeSinceLHC > 8 || DistanceFromDest.Instance.NearLevelEnd ) RemoveMsgAndAnim(19);
+							if( TimeSinceLastHintChange > 8 || DistanceFromDest.Instance.NearLevelEnd ) RemoveMsgAndAnim(19);
 							break;
 						}
 						case 4:
 						{
-							if( TimeSinceLHC < 2 && !DistanceFromDest.Instance.NearLevelEnd ) return;
+							if( TimeSinceLastHintChange < 2 && !DistanceFromDest.Instance.NearLevelEnd ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]"+
 									          "This is the " + "[FF0000]"+"altitude"+"[-]" + " of the plane."+"[-]", 20);
 							}
-							if( TimeSinceLHC > 8 || DistanceFromDest.Instance.NearLevelEnd ) RemoveMsgAndAnim(20);
+							if( TimeSinceLastHintChange > 8 || DistanceFromDest.Instance.NearLevelEnd ) RemoveMsgAndAnim(20);
 							break;
 						}
 						default:
@@ -771,7 +770,7 @@ public class LevelEvents : MonoBehaviour {
 					{
 						case 0:
 						{
-							if( TimeSinceLHC < 0.3f && !CockpitManager.Instance.isBacklightsEnabled ) return;
+							if( TimeSinceLastHintChange < 0.3f && !CockpitManager.Instance.isBacklightsEnabled ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]"+
@@ -783,31 +782,31 @@ public class LevelEvents : MonoBehaviour {
 						}
 						case 1:
 						{
-							if( TimeSinceLHC < 0.3f && !Persistent.self.accelerometer && Persistent.self.neverCompletedLevelWithJoystick) return;
+							if( TimeSinceLastHintChange < 0.3f && !Persistent.self.accelerometer && Persistent.self.neverCompletedLevelWithJoystick) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]"+
 									          "You're now using " + "[FF0000]"+"Joystick"+"[-]" + " controls!"+ "\n\n" +
 									          "Pull the Joystick down to takeoff!"+"[-]", 21);
 							}
-							if( TimeSinceLHC >= 6f || Persistent.self.accelerometer || !Persistent.self.neverCompletedLevelWithJoystick) RemoveMsgAndAnim(21);
+							if( TimeSinceLastHintChange >= 6f || Persistent.self.accelerometer || !Persistent.self.neverCompletedLevelWithJoystick) RemoveMsgAndAnim(21);
 							break;
 						}
 						case 2:
 						{
-							if( TimeSinceLHC < 0.5f && !DistanceFromDest.Instance.NearLevelEnd ) return;
+							if( TimeSinceLastHintChange < 0.5f && !DistanceFromDest.Instance.NearLevelEnd ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]" +
 								               	"The plane is equiped with cameras to give extra vision around the plane." + "\n\n" +
 								               	"[228822]"+"These buttons switch between camera viewpoints!"+"[-]" + "[-]", 13);
 							}
-							if( TimeSinceLHC > 11 || DistanceFromDest.Instance.NearLevelEnd ) RemoveMsgAndAnim(13);
+							if( TimeSinceLastHintChange > 11 || DistanceFromDest.Instance.NearLevelEnd ) RemoveMsgAndAnim(13);
 							break;
 						}
 						case 3:
 						{
-							if( TimeSinceLHC < 0.5f && !DistanceFromDest.Instance.NearLevelEnd ) return;
+							if( TimeSinceLastHintChange < 0.5f && !DistanceFromDest.Instance.NearLevelEnd ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]" +
@@ -815,7 +814,7 @@ public class LevelEvents : MonoBehaviour {
 									          	"[FF0000]"+"turning"+"[-]" + " or " +
 								               	"[FF0000]"+"reversing"+"[-]" + " on the ground (taxiing)" + "[-]", -1);
 							}
-							if( TimeSinceLHC > 9 || DistanceFromDest.Instance.NearLevelEnd ) RemoveMsgAndAnim(-1);
+							if( TimeSinceLastHintChange > 9 || DistanceFromDest.Instance.NearLevelEnd ) RemoveMsgAndAnim(-1);
 							break;
 						}
 						default:
@@ -835,7 +834,7 @@ public class LevelEvents : MonoBehaviour {
 							// The delay applies only while on the ground away from the level end.
 							// Once airborne or near the end, the taxi steps show and clear
 							// immediately, so the tutorial can catch up.
-							if( TimeSinceLHC < 0.5f && !DistanceFromDest.Instance.NearLevelEnd && Motorcycle_Controller.Instance.onGround ) return;
+							if( TimeSinceLastHintChange < 0.5f && !DistanceFromDest.Instance.NearLevelEnd && Motorcycle_Controller.Instance.onGround ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]" + ""+
@@ -849,7 +848,7 @@ public class LevelEvents : MonoBehaviour {
 						}
 						case 1:
 						{
-							if( TimeSinceLHC < 0.5f && !DistanceFromDest.Instance.NearLevelEnd && Motorcycle_Controller.Instance.onGround ) return;
+							if( TimeSinceLastHintChange < 0.5f && !DistanceFromDest.Instance.NearLevelEnd && Motorcycle_Controller.Instance.onGround ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]" + ""+
@@ -860,7 +859,7 @@ public class LevelEvents : MonoBehaviour {
 						}
 						case 2:
 						{
-							if( TimeSinceLHC < 1 && !DistanceFromDest.Instance.NearLevelEnd && Motorcycle_Controller.Instance.onGround ) return;
+							if( TimeSinceLastHintChange < 1 && !DistanceFromDest.Instance.NearLevelEnd && Motorcycle_Controller.Instance.onGround ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[FF0000]" + "Start the plane engines!" + "[-]", 0);
@@ -870,7 +869,7 @@ public class LevelEvents : MonoBehaviour {
 						}
 						case 3:
 						{
-							if( TimeSinceLHC < 1 && !DistanceFromDest.Instance.NearLevelEnd && Motorcycle_Controller.Instance.onGround ) return;
+							if( TimeSinceLastHintChange < 1 && !DistanceFromDest.Instance.NearLevelEnd && Motorcycle_Controller.Instance.onGround ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]"+
@@ -881,7 +880,7 @@ public class LevelEvents : MonoBehaviour {
 						}
 						case 4:
 						{
-							if( TimeSinceLHC < 0.3f ) return;
+							if( TimeSinceLastHintChange < 0.3f ) return;
 							if( Persistent.self.analogue )
 							{
 								if( !HintDisplayed )
@@ -891,18 +890,18 @@ public class LevelEvents : MonoBehaviour {
 								}
 							}
 							else RemoveMsgAndAnim(-1);
-							if( TimeSinceLHC >= 5 ) RemoveMsgAndAnim(22);
+							if( TimeSinceLastHintChange >= 5 ) RemoveMsgAndAnim(22);
 							break;
 						}
 						case 5:
 						{
-							if( TimeSinceLHC < 4 && !DistanceFromDest.Instance.NearLevelEnd && Motorcycle_Controller.Instance.onGround ) return;
+							if( TimeSinceLastHintChange < 4 && !DistanceFromDest.Instance.NearLevelEnd && Motorcycle_Controller.Instance.onGround ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]"+
 									          "Slide the driving gear back into forward gear " + "[228822]when ready" + "[-]" + " to go forward again!" + "[-]", 14);
 							}
-							if( TimeSinceLHC > 14 || DistanceFromDest.Instance.NearLevelEnd || ( TimeOffGround >= 3 && !Motorcycle_Controller.Instance.onGround ) ) RemoveMsgAndAnim(14);
+							if( TimeSinceLastHintChange > 14 || DistanceFromDest.Instance.NearLevelEnd || ( TimeOffGround >= 3 && !Motorcycle_Controller.Instance.onGround ) ) RemoveMsgAndAnim(14);
 							break;
 						}
 						case 6:
@@ -915,14 +914,14 @@ public class LevelEvents : MonoBehaviour {
 						}
 						case 7:
 						{
-							if( TimeSinceLHC < 15 && !DistanceFromDest.Instance.NearLevelEnd ) return;
+							if( TimeSinceLastHintChange < 15 && !DistanceFromDest.Instance.NearLevelEnd ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]" +
 								               	"[FF0000]" + "Watch your fuel!" + "[-]" + "\n\n" +
 									          	"Check out the " + "[0096EF]"+"help menu" + "[-]" + " for tips on keeping your fuel consumption low!" + "[-]", -1);
 							}
-							if( TimeSinceLHC > 23 || DistanceFromDest.Instance.NearLevelEnd ) RemoveMsgAndAnim(-1);
+							if( TimeSinceLastHintChange > 23 || DistanceFromDest.Instance.NearLevelEnd ) RemoveMsgAndAnim(-1);
 							break;
 						}
 						default:
@@ -939,14 +938,14 @@ public class LevelEvents : MonoBehaviour {
 					case 0:
 					{
 						// Advise player to keep obstacles in mind on windy days
-						if( TimeSinceLHC >= 0.3f )
+						if( TimeSinceLastHintChange >= 0.3f )
 						{
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]" +
 								               	"The wind is getting pretty strong and you might lose control of the plane! Keep clear of obstacles during windy weather!" + "[-]", -1);
 							}
-							if( TimeSinceLHC > 5 ) RemoveMsgAndAnim(-1);
+							if( TimeSinceLastHintChange > 5 ) RemoveMsgAndAnim(-1);
 						}
 						break;
 					}
@@ -1068,12 +1067,12 @@ public class LevelEvents : MonoBehaviour {
 				// Whole minutes of the rounded remaining time, e.g. 125.4 seconds left rounds to
 				// 125, giving 2 minutes and 5 seconds, shown as "02:05". Past 180 seconds it stays
 				// at "00:00".
-				int tmp_min = Mathf.FloorToInt(Mathf.RoundToInt(TimeRemain) / 60f);
-				int tmp_sec = Mathf.RoundToInt(TimeRemain) % 60;
+				int minutes = Mathf.FloorToInt(Mathf.RoundToInt(TimeRemain) / 60f);
+				int seconds = Mathf.RoundToInt(TimeRemain) % 60;
 				// Pads each part to two characters so the panel keeps a fixed mm:ss shape, e.g. 3
 				// becomes "03". A value that is already two characters long is not padded.
-				string tmp_miff = (tmp_min.ToString().Length <= 1 ? "0" + tmp_min.ToString() : tmp_min.ToString()) + ":" + (tmp_sec.ToString().Length <= 1 ? "0" + tmp_sec.ToString() : tmp_sec.ToString());
-				CockpitManager.Instance.SetAnnunciatorPanelText(tmp_miff);
+				string countdown = (minutes.ToString().Length <= 1 ? "0" + minutes.ToString() : minutes.ToString()) + ":" + (seconds.ToString().Length <= 1 ? "0" + seconds.ToString() : seconds.ToString());
+				CockpitManager.Instance.SetAnnunciatorPanelText(countdown);
 				break;
 			}
 			default:
@@ -1084,7 +1083,7 @@ public class LevelEvents : MonoBehaviour {
 					{
 						case 0:
 						{
-							if( TimeSinceLHC < 0.3f ) return;
+							if( TimeSinceLastHintChange < 0.3f ) return;
 							if( !HintDisplayed )
 							{
 								DisplayMsgAndAnim("[000000]"+
