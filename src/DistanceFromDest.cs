@@ -34,7 +34,7 @@ public class DistanceFromDest : MonoBehaviour {
 	/// <summary>
 	/// Random symbols shown in place of the distance while the pointer is malfunctioning.
 	/// </summary>
-	private string[] CChr = {"!", "£", "$", "%", "^", "&", "*", "(", ")", "_", "+", "=", "#", "~", "@", "}", "{", "]", "[", "<", ">", "?"};
+	private string[] MalfunctionSymbols = {"!", "£", "$", "%", "^", "&", "*", "(", ")", "_", "+", "=", "#", "~", "@", "}", "{", "]", "[", "<", ">", "?"};
 	
 	void Awake()
 	{
@@ -155,11 +155,11 @@ public class DistanceFromDest : MonoBehaviour {
 				LastSetupID = 2;
 			}
 			
-			int Count = CChr.Length;
+			int Count = MalfunctionSymbols.Length;
 						
 			// Six random symbols each frame make the reading look scrambled.
-			SelfTextMesh.text = CChr[Random.Range(0, Count)]+CChr[Random.Range(0, Count)]+CChr[Random.Range(0, Count)]+
-				CChr[Random.Range(0, Count)]+CChr[Random.Range(0, Count)]+CChr[Random.Range(0, Count)];
+			SelfTextMesh.text = MalfunctionSymbols[Random.Range(0, Count)]+MalfunctionSymbols[Random.Range(0, Count)]+MalfunctionSymbols[Random.Range(0, Count)]+
+				MalfunctionSymbols[Random.Range(0, Count)]+MalfunctionSymbols[Random.Range(0, Count)]+MalfunctionSymbols[Random.Range(0, Count)];
 		}
 	}
 }

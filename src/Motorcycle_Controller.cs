@@ -766,11 +766,11 @@ public class Motorcycle_Controller : MonoBehaviour {
             if (objHits > 0) {
                 // On the ground altitude is 0. Otherwise it is the mean hit distance minus 0.05,
                 // never below 0. For example a 40 hit gives 39.95.
-                altitude = Mathf.Clamp(onGround ? 0 : (altitude / objHits) - 0.05f, 0, 2147483647f);
+                altitude = Mathf.Clamp(onGround ? 0 : (altitude / objHits) - 0.05f, 0, int.MaxValue);
                 // A further 25 is subtracted, with a floor of 0. The 40 hit ends at 14.95. Every
                 // altitude threshold below (30, 50, 125, 375, 1250) is measured against this
                 // reduced value.
-                altitude = Mathf.Clamp(altitude - 25f, 0, 2147483647f);
+                altitude = Mathf.Clamp(altitude - 25f, 0, int.MaxValue);
             }
             else {
                 // With no ground hit, which includes hitting only water, altitude falls back to

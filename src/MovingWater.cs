@@ -35,22 +35,22 @@ public class MovingWater : MonoBehaviour
 	{
 		if (SelfMaterial)
 		{
-			float period = Time.time;
+			float time = Time.time;
 			
 			// Each axis is a sine or cosine of time scaled by its own period and amplitude, so X
 			// and Y drift out of step.
-			Vector2 uv = new Vector2(Mathf.Sin(period*SinePeriodXY.x)*SineAmplitudeXY.x + SineOffsetXY.x, Mathf.Cos(period*SinePeriodXY.y)*SineAmplitudeXY.y + SineOffsetXY.y);
+			Vector2 uv = new Vector2(Mathf.Sin(time*SinePeriodXY.x)*SineAmplitudeXY.x + SineOffsetXY.x, Mathf.Cos(time*SinePeriodXY.y)*SineAmplitudeXY.y + SineOffsetXY.y);
 			// The second wave uses different periods, which breaks up the repeat; with the
 			// defaults the two Y terms can combine to about 0.13 in either direction.
 			if (UseSecondSineWave)
-				uv += new Vector2(Mathf.Sin(period*SinePeriodXY2.x)*SineAmplitudeXY2.x + SineOffsetXY2.x, Mathf.Cos(period*SinePeriodXY2.y)*SineAmplitudeXY2.y + SineOffsetXY2.y);
-			SelfMaterial.mainTextureOffset = new Vector2(uv.x, uv.y);
+				uv += new Vector2(Mathf.Sin(time*SinePeriodXY2.x)*SineAmplitudeXY2.x + SineOffsetXY2.x, Mathf.Cos(time*SinePeriodXY2.y)*SineAmplitudeXY2.y + SineOffsetXY2.y);
+			SelfMaterial.mainTextureOffset = uv;
 			
 			if (ChangeTransparency)
 			{
 				// Alpha swings around the offset: with the defaults it goes from 0.526 to 0.674
 				// about every 6.3 seconds.
-				float Transparency = Mathf.Sin(period * TransparencyPeriod) * TransparencyAmplitude + TransparencyOffset;
+				float Transparency = Mathf.Sin(time * TransparencyPeriod) * TransparencyAmplitude + TransparencyOffset;
 	        	SelfColor.a = Transparency;
 	        	SelfMaterial.color = SelfColor;
 			}

@@ -4,7 +4,7 @@ public class StopOnCollision : MonoBehaviour
 {
 	public GameObject[] ConnectedParts;
 	
-	float CurXForce = 38.8f;
+	float CurLiftForce = 38.8f;
 	private int CurConnected = 1;
 
 	/// <summary>
@@ -20,15 +20,15 @@ public class StopOnCollision : MonoBehaviour
 				CurConnected ++;
 			}
 		}
-		CurXForce = (9.7f*CurConnected);
-		GetComponent<ConstantForce>().force = new Vector3(GetComponent<ConstantForce>().force.x, CurXForce, 0f);
+		CurLiftForce = (9.7f*CurConnected);
+		GetComponent<ConstantForce>().force = new Vector3(GetComponent<ConstantForce>().force.x, CurLiftForce, 0f);
 	}
 	
 	/// <summary>
 	/// Any collision zeroes the X force and keeps the last computed lift.
 	/// </summary>
-	void OnCollisionEnter (Collision SelfCollider) 
+	void OnCollisionEnter (Collision CollisionInfo) 
 	{
-		GetComponent<ConstantForce>().force = new Vector3(0, CurXForce, 0);
+		GetComponent<ConstantForce>().force = new Vector3(0, CurLiftForce, 0);
 	}
 }

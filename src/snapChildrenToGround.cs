@@ -8,10 +8,9 @@ public class snapChildrenToGround : MonoBehaviour
     /// </summary>
     void Start()
     {
-        int childCount = transform.childCount;
-        for (int i = 0; i < childCount; i++) {
+        for (int i = 0; i < transform.childCount; i++) {
             GameObject g = transform.GetChild(i).gameObject;
-            RaycastHit hit = new RaycastHit();
+            RaycastHit hit;
             if (Physics.Raycast(g.transform.position, Vector3.down, out hit, Mathf.Infinity)) {
                 g.transform.position = hit.point;
             }
