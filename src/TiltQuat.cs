@@ -31,20 +31,20 @@ public class TiltQuat : MonoBehaviour
 			// Rotates by 90 times CalibrationPointY degrees so that tilt reads as level; at 0.4
 			// that is 36 degrees.
 			transform.Rotate(Vector3.right * (90f*CalibrationPointY));
-			Vector3 New = transform.forward;
+			Vector3 Tilt = transform.forward;
 			
-			if (Mathf.Abs(New.y) > DeadZoneY)
+			if (Mathf.Abs(Tilt.y) > DeadZoneY)
 			{
 				// Scales past the dead zone to -1..1; with defaults a y of 0.45 gives
 				// (0.45-0.1)/0.7 = 0.5.
-				float Mod = (Mathf.Abs(New.y) - DeadZoneY) / (MaxY - DeadZoneY);
+				float Mod = (Mathf.Abs(Tilt.y) - DeadZoneY) / (MaxY - DeadZoneY);
 				Mod = Mathf.Clamp(Mod, -1f, 1f);
-				Mod *= Mathf.Sign(New.y);
-				New.y = Mod;
+				Mod *= Mathf.Sign(Tilt.y);
+				Tilt.y = Mod;
 			}
 			else
 			{
-				New.y = 0;
+				Tilt.y = 0;
 			}
 			
 			//Accelerometer X
@@ -54,14 +54,14 @@ public class TiltQuat : MonoBehaviour
 				Mod = Mathf.Clamp(Mod, -1f, 1f);
 				Mod *= Mathf.Sign(Accel.x);
 				
-				New.x = Mod;
+				Tilt.x = Mod;
 			}
 			else
 			{
-				New.x = 0;
+				Tilt.x = 0;
 			}
 			
-			Debug.Log(New);
+			Debug.Log(Tilt);
 		}
 	}
 }

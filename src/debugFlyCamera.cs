@@ -14,7 +14,7 @@ public class debugFlyCamera : MonoBehaviour {
 	public float CamTurnSpeed = 2f;
 	
 	private float DistFromPoint;
-	private float i = 0f;
+	private float LegProgress = 0f;
 	
 	void Start()
 	{
@@ -23,33 +23,33 @@ public class debugFlyCamera : MonoBehaviour {
 	
 	void Update()
 	{
-		if (i >= 1f)
+		if (LegProgress >= 1f)
 		{
 			CurCamPoint++;
 			if (CurCamPoint >= CameraPoints.Count) CurCamPoint=0;
-			// Update sees i >= 1 only after the previous coroutine has finished, since that
-			// coroutine resets i to 0 when it starts.
+			// Update sees LegProgress >= 1 only after the previous coroutine has finished, since
+			// that coroutine resets LegProgress to 0 when it starts.
 			StartCoroutine(DoCamFly());
 		}
 	}
 	
 	IEnumerator DoCamFly()
 	{
-		i = 0f;
+		LegProgress = 0f;
 		
-		while (i < 1f)
+		while (LegProgress < 1f)
         {
 			DistFromPoint = Vector3.Distance(transform.position, CameraPoints[CurCamPoint].position);
 			
             // Lerping from the current position by a growing fraction eases the camera in toward
             // the point.
-            transform.position = Vector3.Lerp(transform.position, CameraPoints[CurCamPoint].position, i);
-            transform.rotation = Quaternion.Lerp(transform.rotation, CameraPoints[CurCamPoint].rotation, i);
+            transform.position = Vector3.Lerp(transform.position, CameraPoints[CurCamPoint].position, LegProgress);
+            transform.rotation = Quaternion.Lerp(transform.rotation, CameraPoints[CurCamPoint].rotation, LegProgress);
 			
             yield return null;
             // Progress is scaled by distance so speed stays near CamSpeed; a distance of zero
-            // makes i infinite and ends the leg.
-            i += (CamSpeed * Time.deltaTime)/DistFromPoint;
+            // makes LegProgress infinite and ends the leg.
+            LegProgress += (CamSpeed * Time.deltaTime)/DistFromPoint;
         }
 	}
 }
