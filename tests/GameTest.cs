@@ -37,16 +37,16 @@ public abstract class GameTest
 
 	// Level 10 has no tutorial, so flight messages stand alone.
 	protected string Go(int level = 10) => StartLevel(level);
-	protected string F(int n) => Run("frames " + n);
+	protected string Frames(int n) => Run("frames " + n);
 	protected string At(int x, int y, int z, int yaw = 0) => Run($"call plane setPlanePosition {x},{y},{z} 0,{yaw},0");
-	protected string Tp(string xyz, int frames = 3) => Run("call plane setPlanePosition " + xyz + " 0,0,0", "frames " + frames);
+	protected string Teleport(string xyz, int frames = 3) => Run("call plane setPlanePosition " + xyz + " 0,0,0", "frames " + frames);
 	protected string Start() => Run("call door OnClick", "call engine OnClick", "call ThrottleLever OnDrag 0,1000");
 	protected static Motorcycle_Controller Plane => Motorcycle_Controller.Instance;
-	protected static CockpitManager Cm => CockpitManager.Instance;
-	protected static string Lbl(string n) => Obj(n).GetComponent<UILabel>().text;
-	protected static string Top => Lbl("BatteryTopLabel");
-	protected static string Bot => Lbl("BatteryBottomLabel");
-	protected static string Ann => Cm.AnnunciatorLabel.text;
+	protected static CockpitManager Cockpit => CockpitManager.Instance;
+	protected static string Label(string n) => Obj(n).GetComponent<UILabel>().text;
+	protected static string Top => Label("BatteryTopLabel");
+	protected static string Bottom => Label("BatteryBottomLabel");
+	protected static string Annunciator => Cockpit.AnnunciatorLabel.text;
 	protected static string Readout => DistanceFromDest.Instance.SelfTextMesh.text;
 	protected static Vector3 Pos(string n) => Obj(n).transform.position;
 	protected static bool On(string n) => Obj(n).activeSelf;

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class RuleTests2 : GameTest
+public partial class RuleTests : GameTest
 {
 	[Theory] // A tutorial step waits for its condition, not for time, then the next one shows.
 	[InlineData(1, "call engine OnClick;call door OnClick", "Slide the engine throttle upwards.", "call Lever_3DNGUI OnDrag 0,40", "speedometer")]
@@ -42,7 +42,7 @@ public class RuleTests2 : GameTest
 	public void ReverseTaxiHints()
 	{
 		StartLevel(6);
-		Tp("-300,2,0", 20);
+		Teleport("-300,2,0", 20);
 		Assert.True(BodyTrigger.self.NeedToReverse);
 		Assert.Equal("", Top);
 		Run("frames 20");
@@ -70,17 +70,17 @@ public class RuleTests2 : GameTest
 		Assert.Equal(hint, Top.Contains("The wind is getting pretty strong"));
 		Run("call WeatherManager SetWeather 1 false 0 2", "call engine OnClick", "call door OnClick", "call Lever_3DNGUI OnDrag 0,1000", "frames 120");
 		Assert.True(Plane.forwardSpeed > 90f);
-		Assert.Equal(hint, Bot == "[FF0000]Don't lose control of your plane in the wind! Pull the plane back up from wind gusts![-]");
+		Assert.Equal(hint, Bottom == "[FF0000]Don't lose control of your plane in the wind! Pull the plane back up from wind gusts![-]");
 	}
 
 	[Fact] // Level 8: the electronics fail once inside 7500 m, locked against the switch.
 	public void Level8ElectronicsFailure()
 	{
 		StartLevel(8);
-		Tp("0,2,22400", 30);
+		Teleport("0,2,22400", 30);
 		Assert.False(CockpitManager.Instance.electricStateLocked);
-		Tp("0,2,22600", 30);
-		Assert.Equal("[FF0000]Warning: Major Electronics Failure![-]", Bot);
+		Teleport("0,2,22600", 30);
+		Assert.Equal("[FF0000]Warning: Major Electronics Failure![-]", Bottom);
 		Assert.True(CockpitManager.Instance.electricStateLocked);
 		Assert.False(Plane.PlaneCamera.enabled);
 		Run("call electric OnClick", "frames 30");
@@ -92,11 +92,11 @@ public class RuleTests2 : GameTest
 	public void Level14GpsFailure()
 	{
 		StartLevel(14);
-		Tp("0,600,0", 290);
-		Assert.Equal("", Ann);
+		Teleport("0,600,0", 290);
+		Assert.Equal("", Annunciator);
 		Assert.False(ArrowPointer.Instance.Malfunction);
 		Run("frames 20");
-		Assert.Equal("GPS MALFUNCTION!", Ann);
+		Assert.Equal("GPS MALFUNCTION!", Annunciator);
 		Assert.True(ArrowPointer.Instance.Malfunction);
 		Run("frames 125");
 		Assert.True(ArrowPointer.Instance.InMalfunction);
@@ -109,22 +109,22 @@ public class RuleTests2 : GameTest
 	{
 		StartLevel(16);
 		Run("call engine OnClick");
-		Tp("0,300,8990");
+		Teleport("0,300,8990");
 		Assert.Equal(0, LevelEvents.Instance.HintState);
-		Tp("0,300,9010");
-		Assert.Equal("FIRE ALERT!", Ann);
+		Teleport("0,300,9010");
+		Assert.Equal("FIRE ALERT!", Annunciator);
 		Assert.Equal(0.5f, CockpitManager.Instance.LeftSmoke.emissionRate);
-		Tp("0,300,11990");
-		Assert.Equal("FIRE ALERT!", Ann);
-		Tp("0,300,12010");
-		Assert.Equal("ERROR ERROR ERROR ERROR", Ann);
+		Teleport("0,300,11990");
+		Assert.Equal("FIRE ALERT!", Annunciator);
+		Teleport("0,300,12010");
+		Assert.Equal("ERROR ERROR ERROR ERROR", Annunciator);
 		Assert.Equal(1f, CockpitManager.Instance.RightSmoke.emissionRate);
 		Assert.True(ArrowPointer.Instance.Malfunction);
-		Tp("0,300,21010");
-		Assert.Equal("[FF0000]Warning: Major Electronics Failure![-]", Bot);
+		Teleport("0,300,21010");
+		Assert.Equal("[FF0000]Warning: Major Electronics Failure![-]", Bottom);
 		Assert.True(CockpitManager.Instance.electricStateLocked);
-		Tp("0,300,24010");
-		Assert.Equal("[FF0000]Warning: Major Engine Failure![-]", Bot);
+		Teleport("0,300,24010");
+		Assert.Equal("[FF0000]Warning: Major Engine Failure![-]", Bottom);
 		Assert.True(Plane.EngineLockedOff && !Persistent.self.engineStarted);
 		Assert.Equal(4, LevelEvents.Instance.HintState);
 	}
@@ -133,9 +133,9 @@ public class RuleTests2 : GameTest
 	public void Level16StagesFireOneAFrame()
 	{
 		StartLevel(16);
-		Tp("0,300,24500", 2);
+		Teleport("0,300,24500", 2);
 		Assert.Equal(1, LevelEvents.Instance.HintState);
-		Assert.Equal("FIRE ALERT!", Ann);
+		Assert.Equal("FIRE ALERT!", Annunciator);
 		Run("frames 3");
 		Assert.Equal(4, LevelEvents.Instance.HintState);
 	}
@@ -149,7 +149,7 @@ public class RuleTests2 : GameTest
 	{
 		StartLevel(18);
 		Run("call Time fixedDeltaTime 1", "call Time timeScale 20", "frames " + frames);
-		Assert.Equal(text, Ann);
+		Assert.Equal(text, Annunciator);
 	}
 
 	[Theory] // Other levels: the joystick takeoff hint only for joystick players who never finished a level with it.
@@ -171,15 +171,15 @@ public class RuleTests2 : GameTest
 	{
 		StartLevel(6);
 		Run("call plane EngineLockedOff " + locked);
-		Tp("300,2,25000");
+		Teleport("300,2,25000");
 		Assert.False(Plane.crashed);
-		Tp("300,2,28000");
+		Teleport("300,2,28000");
 		Assert.Equal(locked, Plane.crashed);
-		Assert.Equal(locked ? "You were stranded outside the landing area!" : "", Lbl("CrashLabel"));
+		Assert.Equal(locked ? "You were stranded outside the landing area!" : "", Label("CrashLabel"));
 		if (locked) return;
-		Assert.Equal("[FF0000]You are not in the landing area! Taxi the plane to the runway marked with lights![-]", Bot);
-		Tp("0,2,30000");
-		Assert.Equal("", Bot);
+		Assert.Equal("[FF0000]You are not in the landing area! Taxi the plane to the runway marked with lights![-]", Bottom);
+		Teleport("0,2,30000");
+		Assert.Equal("", Bottom);
 	}
 
 	[Theory] // Pilot report bands: the penalty lines and the score for given flight stats.
@@ -206,14 +206,14 @@ public class RuleTests2 : GameTest
 	public void PilotReportBands(string stat, bool outsideLandingZone, int score, string line)
 	{
 		StartLevel(6);
-		if (outsideLandingZone) Tp("300,2,28000");
+		if (outsideLandingZone) Teleport("300,2,28000");
 		Run("call ScoreJudgement DidRaiseLandingGear true");
 		if (stat != "") Run("call " + stat);
 		Run("call ScoreJudgement GeneratePilotReport");
-		Assert.Equal(score + "%", Lbl("ScoreLabel"));
-		Assert.Equal(5 + (stat.Contains("NoWheels") ? 1 : 0), Lbl("FeedbackLabel").Split('\n').Length);
-		Assert.Contains(line, Lbl("FeedbackLabel"));
-		Assert.Equal(score == 100, !Lbl("FeedbackLabel").Contains("[AD0000]"));
+		Assert.Equal(score + "%", Label("ScoreLabel"));
+		Assert.Equal(5 + (stat.Contains("NoWheels") ? 1 : 0), Label("FeedbackLabel").Split('\n').Length);
+		Assert.Contains(line, Label("FeedbackLabel"));
+		Assert.Equal(score == 100, !Label("FeedbackLabel").Contains("[AD0000]"));
 	}
 
 	[Theory] // Touchdown damage: hard (70 % of top speed or more) 0.4, else 0.2, of fall/350; only past 25 and after 5 s.
@@ -239,7 +239,7 @@ public class RuleTests2 : GameTest
 		Run("call CameraFollow SetThirdPersonView plane", "call LandingGearLever OnClick", "frames 20");
 		Run(cause.Split(';'));
 		Assert.True(Plane.crashed && !Menu_LevelSelect_NGUI.Instance.playing && CameraFollow.Instance.CameraLookAt == null);
-		Assert.Equal(reason, Lbl("CrashLabel"));
+		Assert.Equal(reason, Label("CrashLabel"));
 		Assert.False(IntroTopDarken.Instance.IsActive || Persistent.self.paused);
 		Assert.Equal("", Top);
 		Assert.Equal(1, Persistent.self.TotalCrashes);
@@ -248,7 +248,7 @@ public class RuleTests2 : GameTest
 		Assert.Equal(1, Persistent.self.TotalCrashes);
 		Assert.Equal(1, Persistent.self.totalChainCrashes);
 		Vector3 cam = Pos("MainCamera");
-		Tp("50,2,100", 30);
+		Teleport("50,2,100", 30);
 		Assert.Equal(cam, Pos("MainCamera"));
 	}
 
@@ -257,10 +257,10 @@ public class RuleTests2 : GameTest
 	{
 		StartLevel(1);
 		Run("call LandingGearLever OnClick", "frames 1", "call Persistent TogglePause true");
-		Assert.Equal("[FFFFFF]Landing Gear Raised[-]", Bot);
+		Assert.Equal("[FFFFFF]Landing Gear Raised[-]", Bottom);
 		Assert.Contains(SoundHandler.self.GetComponents<AudioSource>(), s => s.isPlaying);
 		Run("call WheelFront OnTriggerEnter Water");
-		Assert.Equal("", Bot);
+		Assert.Equal("", Bottom);
 		Assert.DoesNotContain(SoundHandler.self.GetComponents<AudioSource>(), s => s.isPlaying);
 		Assert.False(Persistent.self.paused);
 		Assert.Equal(1f, Time.timeScale);
@@ -278,7 +278,7 @@ public class RuleTests2 : GameTest
 		Assert.Equal(paused, Persistent.self.paused);
 		Assert.Equal(paused ? 0f : 1f, Time.timeScale);
 		Assert.Equal(quality, Persistent.self.GetQualityState());
-		Assert.Equal("", Lbl("DialogMessage"));
+		Assert.Equal("", Label("DialogMessage"));
 	}
 
 	[Theory] // The crash-count story among the random ones, by bracket.
@@ -292,17 +292,17 @@ public class RuleTests2 : GameTest
 	public void NewsCrashCountStories(int crashes, string story)
 	{
 		Run("call Persistent TotalCrashes " + crashes, "call Menu_LevelSelect_NGUI SelectLevel 1");
-		for (int i = 0; i < 100 && !Lbl("NewsTicker").Contains("CESSNA"); i++) Run("call NewsTicker OnTweenComplete");
-		Assert.Equal(story, Lbl("NewsTicker"));
+		for (int i = 0; i < 100 && !Label("NewsTicker").Contains("CESSNA"); i++) Run("call NewsTicker OnTweenComplete");
+		Assert.Equal(story, Label("NewsTicker"));
 	}
 
 	[Fact] // The level story comes first; an unknown level has no news; ForceUpper off keeps the case.
 	public void NewsLevelStoryFirst()
 	{
 		Run("call Menu_LevelSelect_NGUI SelectLevel 20");
-		Assert.Equal("WARNING! WEATHER REPORTS SHOW HEAVY RAIN AND THUNDER!", Lbl("NewsTicker"));
+		Assert.Equal("WARNING! WEATHER REPORTS SHOW HEAVY RAIN AND THUNDER!", Label("NewsTicker"));
 		Run("call Menu_LevelSelect_NGUI currentLevelID 21", "call NewsTicker ForceUpper false", "call BriefScreen SetActive false", "call BriefScreen SetActive true");
-		Assert.Equal("No news today..", Lbl("NewsTicker"));
+		Assert.Equal("No news today..", Label("NewsTicker"));
 	}
 
 	[Fact] // Light names are exact (an unknown one only warns); flashing defaults to once a second.

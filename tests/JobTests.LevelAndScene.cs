@@ -2,10 +2,10 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class JobTests2 : GameTest
+public partial class JobTests : GameTest
 {
 	[Fact] // Level 1 tutorial: first hint after the intro darkening, then ignition, door lock, and the steps in flight.
-	public void Job13_TutorialSteps()
+	public void TutorialSteps()
 	{
 		StartLevel(1);
 		Run("call ControlSelection_Manager SelectJoystick", "frames 145");
@@ -35,7 +35,7 @@ public class JobTests2 : GameTest
 		"frames 2900", "call Lever_3DNGUI OnDrag 0,-126", "call LandingGearLever OnClick", "frames 2250" };
 
 	[Fact] // A whole level 1 flight, then the next level starts clean.
-	public void Job14_LandingFinishAndReport()
+	public void LandingFinishAndReport()
 	{
 		StartLevel(1);
 		Run(Level1Flight);
@@ -44,9 +44,9 @@ public class JobTests2 : GameTest
 		Assert.False(On("FlightReviewPanel"));
 		Run("call engine OnClick", "frames 10");
 		Assert.True(BodyTrigger.finish && On("FlightReviewPanel") && CameraFollow.Instance.CutsceneMode && On("CutsceneUI"));
-		Assert.Equal("100%", Lbl("ScoreLabel"));
-		Assert.Equal(5, Lbl("FeedbackLabel").Split('\n').Length);
-		Assert.Contains("The pilot did a great job of landing the plane smoothly!", Lbl("FeedbackLabel"));
+		Assert.Equal("100%", Label("ScoreLabel"));
+		Assert.Equal(5, Label("FeedbackLabel").Split('\n').Length);
+		Assert.Contains("The pilot did a great job of landing the plane smoothly!", Label("FeedbackLabel"));
 		Assert.False(Persistent.self.neverCompletedLevelWithJoystick);
 		Assert.Equal(0, Persistent.self.totalChainCrashes);
 		Assert.False(On("Cockpit"));
@@ -54,29 +54,29 @@ public class JobTests2 : GameTest
 		Assert.False(CameraFollow.Instance.CutsceneMode || On("CutsceneUI") || On("FlightReviewPanel") || BodyTrigger.finish);
 		Assert.True(On("Cockpit") && Menu_LevelSelect_NGUI.Instance.playing);
 		Run("frames 180");
-		Assert.Equal(Plane.camTargPosFirstPerson.position, Pos("MainCamera"), new NearA(0.1f));
+		Assert.Equal(Plane.camTargPosFirstPerson.position, Pos("MainCamera"), new NearVector(0.1f));
 	}
 
 	[Fact] // Dropping hard onto the ground crashes: level exit, counts, reason, chase camera stops.
-	public void Job15_RoughLandingCrash()
+	public void RoughLandingCrash()
 	{
 		StartLevel(6);
 		Run("call CameraFollow SetThirdPersonView plane", "frames 20");
-		Tp("0,4,0", 0);
+		Teleport("0,4,0", 0);
 		string log = Run("call plane velocity 0,-200,0", "frames 3");
 		Assert.Contains("Analytics event: Landed too hard | Level 6 (Joystick)", log);
 		Assert.True(Plane.crashed && !Menu_LevelSelect_NGUI.Instance.playing);
-		Assert.Equal("You landed too hard!", Lbl("CrashLabel"));
+		Assert.Equal("You landed too hard!", Label("CrashLabel"));
 		Assert.Equal(1, Persistent.self.TotalCrashes);
 		Assert.Equal(1, Persistent.self.totalChainCrashes);
 		Assert.False(IntroTopDarken.Instance.IsActive);
 		Vector3 cam = Pos("MainCamera");
-		Tp("50,2,500", 30);
+		Teleport("50,2,500", 30);
 		Assert.Equal(cam, Pos("MainCamera"));
 	}
 
 	[Fact] // Level 7's weather: dusk sky, heavy rain, dim light, snow cap, then a lightning flash with thunder.
-	public void Job16_WeatherAndLight()
+	public void WeatherAndLight()
 	{
 		StartLevel(7);
 		WeatherManager w = WeatherManager.Instance;
@@ -94,7 +94,7 @@ public class JobTests2 : GameTest
 	}
 
 	[Fact] // Cameras: chase view settles behind the plane, dock point, the 2D chase mode key, cutscene orbit.
-	public void Job17_Cameras()
+	public void Cameras()
 	{
 		StartLevel(1);
 		Run("call CameraFollow SetThirdPersonView plane", "frames 60");
@@ -110,11 +110,11 @@ public class JobTests2 : GameTest
 	}
 
 	[Fact] // Yes on the graphics dialog, on the menu, sets LOW quality; the dialog pauses while open.
-	public void Job18_Dialog()
+	public void Dialog()
 	{
 		Run("call AskDialog ShowDialog \"Lower the graphics quality?\" 1");
 		Assert.True(On("DialogGroup") && Persistent.self.paused && Time.timeScale == 0f);
-		Assert.Equal("Lower the graphics quality?", Lbl("DialogMessage"));
+		Assert.Equal("Lower the graphics quality?", Label("DialogMessage"));
 		Assert.Equal("", Run("call AskDialog YesClick"));
 		Assert.Equal("LOW", Persistent.self.GetQualityState());
 		Assert.False(On("DialogGroup") || Persistent.self.paused);
@@ -122,7 +122,7 @@ public class JobTests2 : GameTest
 	}
 
 	[Fact] // The ticker shows the level's story in capitals, sized to the text, then a random one.
-	public void Job19_NewsTicker()
+	public void NewsTicker()
 	{
 		Run("call Menu_LevelSelect_NGUI SelectLevel 3", "frames 1");
 		UILabel l = Obj("NewsTicker").GetComponent<UILabel>();
@@ -139,7 +139,7 @@ public class JobTests2 : GameTest
 	}
 
 	[Fact] // Lights by name: steady, flashing at the given speed, and a warning for an unknown name.
-	public void Job20_CockpitLights()
+	public void CockpitLights()
 	{
 		StartLevel(1);
 		Run("call CockpitLights SetLight fuel true");
@@ -155,7 +155,7 @@ public class JobTests2 : GameTest
 	}
 
 	[Fact] // Touch layout for the screen, clearMe, REC blink, FPS label, banners, rate-me URL.
-	public void Job21_ScreenFurniture()
+	public void ScreenFurniture()
 	{
 		Assert.Contains("AdMob: SMART_BANNER banner loaded at BOTTOM, shown", Run("frames 1"));
 		Run("screen 2048 1536", "call MobileControls refresh");
@@ -167,7 +167,7 @@ public class JobTests2 : GameTest
 		Assert.True(rec.enabled);
 		Run("frames 4");
 		Assert.False(rec.enabled);
-		Assert.Equal("FPS: 60", Lbl("FPSLabel"));
+		Assert.Equal("FPS: 60", Label("FPSLabel"));
 		Run("call VirtualBannerManager ShowBanner");
 		Assert.True(On("VirtualBanner"));
 		Run("call VirtualBannerManager HideBanner");
@@ -176,7 +176,7 @@ public class JobTests2 : GameTest
 	}
 
 	[Fact] // World scripts once the level runs: grass, snapping, aligning, floating crate, sky, propeller, editor-only marker.
-	public void Job22_World()
+	public void World()
 	{
 		StartLevel(1);
 		Particle p = Obj("Grass").GetComponent<ParticleEmitter>().particles[1];
@@ -194,23 +194,23 @@ public class JobTests2 : GameTest
 	}
 
 	[Fact] // Trigger boxes: analytics once, message once, toast then gone.
-	public void Job23_Triggers()
+	public void Triggers()
 	{
 		StartLevel(6);
-		Assert.Contains("Analytics event: Level Triggers | Passed the first marker |  | 0", Tp("0,2,800"));
-		Tp("0,2,1500");
-		Assert.Equal("Welcome aboard!\nFollow the GPS arrow to the airport.", Bot);
+		Assert.Contains("Analytics event: Level Triggers | Passed the first marker |  | 0", Teleport("0,2,800"));
+		Teleport("0,2,1500");
+		Assert.Equal("Welcome aboard!\nFollow the GPS arrow to the airport.", Bottom);
 		Run("call BatteryIndicator StopAll");
-		string again = Tp("0,2,800") + Tp("0,2,1500");
+		string again = Teleport("0,2,800") + Teleport("0,2,1500");
 		Assert.DoesNotContain("Analytics", again);
-		Assert.Equal("", Bot);
-		Tp("0,2,15000");
-		Assert.Equal("Halfway there!", Bot);
+		Assert.Equal("", Bottom);
+		Teleport("0,2,15000");
+		Assert.Equal("Halfway there!", Bottom);
 		Assert.Null(Obj("ToastTrigger"));
 	}
 
 	[Fact] // Debug widgets: clamped needles, flick switch, flash light, LOD toggle, click log, tilt loggers.
-	public void Job24_DebugWidgets()
+	public void DebugWidgets()
 	{
 		StartLevel(1);
 		Run("call FrontLiftWidget PlaneZRotation 30", "call BallWidget BallPosition -30", "call TurnCoordinatorWidget PlaneRotation 20",
@@ -222,7 +222,7 @@ public class JobTests2 : GameTest
 		Near(0.05f, Obj("PFDWidget").transform.localPosition.y);
 		Assert.True(Obj("FlickSwitch").GetComponent<debugFlickSwitch>().IsFlicked);
 		Near(0.5f, Obj("FlashLight").GetComponent<Renderer>().materials[1].color.a, 0.02f);
-		Assert.Equal("YES", Lbl("LodLabel"));
+		Assert.Equal("YES", Label("LodLabel"));
 		Assert.Contains("I got your click!", Run("call ClickTest OnClick"));
 		string log = Run("tilt 0.3 -0.6 -0.7", "call TiltQuat enabled true", "call BrinolorTiltTest enabled true", "frames 1");
 		Assert.Equal("(0.5, -1.0, -0.2)\n(0.6, -0.7, 0.3)\n", log.Replace("\r", ""));

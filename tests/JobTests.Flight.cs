@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class JobTests1 : GameTest
+public partial class JobTests : GameTest
 {
 	[Fact]
 	public void LevelSelectShowsTheBrief()
@@ -24,7 +24,7 @@ public class JobTests1 : GameTest
 	{
 		Run("call Menu_LevelSelect_NGUI SelectLevel 3", "call SetLoadScreenValues BriefScreenDoneClosing true");
 		Assert.Null(Obj("Level"));
-		Assert.Contains("AdMob: interstitial shown", F(3));
+		Assert.Contains("AdMob: interstitial shown", Frames(3));
 		Assert.True(Obj("Level").activeSelf);
 		Assert.False(Obj("BriefScreen").activeSelf);
 	}
@@ -33,13 +33,13 @@ public class JobTests1 : GameTest
 	public void LevelStartSetsUpPlaneWeatherFuelAndCockpit()
 	{
 		Go(3);
-		Assert.Equal(Pos("StartPoint"), Plane.transform.position, new NearA(0.05f));
+		Assert.Equal(Pos("StartPoint"), Plane.transform.position, new NearVector(0.05f));
 		Assert.Equal(150f, Plane.timeAllowed);
 		Assert.True(Menu_LevelSelect_NGUI.Instance.playing);
 		Assert.Equal(4000f, LevelEvents.Instance.CurLevelFreeFuelDistance);
 		Assert.True(Obj("Rain").GetComponent<ParticleSystem>().enableEmission);
 		Assert.Equal(400f, Obj("Rain").GetComponent<ParticleSystem>().emissionRate, 0.01);
-		Assert.Equal((Pos("StartPoint") - SceneBuilder.Destination).magnitude / 35750f, Cm.FuelLevel, 0.0005);
+		Assert.Equal((Pos("StartPoint") - SceneBuilder.Destination).magnitude / 35750f, Cockpit.FuelLevel, 0.0005);
 		Assert.False(Persistent.self.engineStarted);
 		Assert.True(Obj("electric").GetComponent<SwitchHandler>().IsOn);
 		Assert.False(Obj("backlights").GetComponent<SwitchHandler>().IsOn);
@@ -47,8 +47,8 @@ public class JobTests1 : GameTest
 		Assert.True(Obj("ControlSelectionPanel").activeSelf);
 		Assert.Equal(0, ControlSelection_Manager.Instance.option);
 		Assert.True(Obj("Cockpit").activeSelf);
-		F(120);
-		Assert.Equal(Plane.camTargPosFirstPerson.position, Obj("MainCamera").transform.position, new NearA(0.1f));
+		Frames(120);
+		Assert.Equal(Plane.camTargPosFirstPerson.position, Obj("MainCamera").transform.position, new NearVector(0.1f));
 	}
 
 	[Fact]
@@ -57,29 +57,29 @@ public class JobTests1 : GameTest
 		Go();
 		Run("call engine OnClick");
 		Assert.True(Persistent.self.engineStarted && Plane.engineSource.isPlaying);
-		Assert.Equal("[FFFFFF]Engines Enabled[-]", Bot);
+		Assert.Equal("[FFFFFF]Engines Enabled[-]", Bottom);
 		Run("call engine OnClick");
-		Assert.Equal("[FFFFFF]Engines Disabled[-]", Bot);
+		Assert.Equal("[FFFFFF]Engines Disabled[-]", Bottom);
 		Assert.False(Obj("engine").GetComponent<SwitchHandler>().IsOn);
-		F(30);
-		Assert.Equal(0f, Cm.Backlights[0].color.a);
+		Frames(30);
+		Assert.Equal(0f, Cockpit.Backlights[0].color.a);
 		Run("call electric OnClick", "frames 30", "call backlights OnClick", "frames 30");
-		Assert.All(Cm.ElectricDevices, m => Assert.Equal(0f, m.GetFloat("_Lighting")));
+		Assert.All(Cockpit.ElectricDevices, m => Assert.Equal(0f, m.GetFloat("_Lighting")));
 		Assert.Contains("Renderer.material = PFDMat {_Lighting=0,", Run("show PFDInnerCircle"));
 		Assert.False(Plane.PlaneCamera.enabled);
-		Assert.Equal(0f, Cm.Backlights[0].color.a);
+		Assert.Equal(0f, Cockpit.Backlights[0].color.a);
 		Run("call electric OnClick", "frames 30");
-		Assert.All(Cm.ElectricDevices, m => Assert.Equal(1f, m.GetFloat("_Lighting")));
+		Assert.All(Cockpit.ElectricDevices, m => Assert.Equal(1f, m.GetFloat("_Lighting")));
 		Assert.True(Plane.PlaneCamera.enabled);
-		Assert.Equal(1f, Cm.Backlights[1].color.a);
+		Assert.Equal(1f, Cockpit.Backlights[1].color.a);
 		Run("call seatbelt OnClick");
-		Assert.Equal("[FFFFFF]Passenger Seatbelt Indicator Light Enabled[-]", Bot);
+		Assert.Equal("[FFFFFF]Passenger Seatbelt Indicator Light Enabled[-]", Bottom);
 		Run("call coms OnClick", "call door OnClick");
 		Assert.True(Plane.isComsOn && Plane.isSeatbeltOn && Plane.isDoorLocked);
-		Assert.Equal("[FFFFFF]Aircraft Door Locked[-]", Bot);
+		Assert.Equal("[FFFFFF]Aircraft Door Locked[-]", Bottom);
 		Run("call electric OnClick", "frames 3", "call electric OnClick", "frames 30");
-		Assert.True(Plane.PlaneCamera.enabled && Cm.Backlights[1].color.a == 1f);
-		Assert.All(Cm.ElectricDevices, m => Assert.Equal(1f, m.GetFloat("_Lighting")));
+		Assert.True(Plane.PlaneCamera.enabled && Cockpit.Backlights[1].color.a == 1f);
+		Assert.All(Cockpit.ElectricDevices, m => Assert.Equal(1f, m.GetFloat("_Lighting")));
 	}
 
 	[Fact]
@@ -90,7 +90,7 @@ public class JobTests1 : GameTest
 		Assert.Equal(0f, Lever_3DNGUI.Instance.PercentMovement.y);
 		Run("call door OnClick", "call engine OnClick", "call ThrottleLever OnDrag 0,40");
 		Assert.Equal(0.207, Lever_3DNGUI.Instance.PercentMovement.y, 0.002);
-		F(60);
+		Frames(60);
 		Assert.InRange(Plane.enginePercent, 0.05f, 0.207f);
 		Assert.InRange(Plane.transform.position.z, 1f, 100f);
 		Run("call door OnClick", "call ThrottleLever OnDrag 0,40");
@@ -103,16 +103,16 @@ public class JobTests1 : GameTest
 		Go();
 		Run("call LandingGearLever OnClick");
 		Assert.True(Playing("clip_gear_up"));
-		F(70);
-		Assert.Equal("[FFFFFF]Landing Gear Raised[-]", Bot);
+		Frames(70);
+		Assert.Equal("[FFFFFF]Landing Gear Raised[-]", Bottom);
 		Assert.False(Plane.isLandingGearDown);
 		Assert.All(Plane.wheels, w => Assert.Equal((0f, 0f, 0f), (w.sidewaysFriction.stiffness, w.forwardFriction.stiffness, w.suspensionDistance)));
 		Run("call LandingGearLever OnDrag 0,-2", "call LandingGearLever OnDragEnd", "frames 15");
 		Assert.Equal(1f, GearStick_LandingGear3D.Instance.PercentMovement.y);
 		Run("call LandingGearLever OnClick");
 		Assert.True(Playing("clip_gear_down"));
-		F(70);
-		Assert.Equal("[FFFFFF]Landing Gear Lowered[-]", Bot);
+		Frames(70);
+		Assert.Equal("[FFFFFF]Landing Gear Lowered[-]", Bottom);
 		Assert.True(Plane.isLandingGearDown);
 		Assert.All(Plane.wheels, w => Assert.Equal((1f, 1f, 0.005f), (w.sidewaysFriction.stiffness, w.forwardFriction.stiffness, w.suspensionDistance)));
 	}
@@ -126,10 +126,10 @@ public class JobTests1 : GameTest
 		Run("call DrivingGearLever OnClick");
 		Assert.True(ControlHandler.isForward);
 		Run("call DrivingGearLever OnPress true");
-		Assert.Equal("", Bot);
+		Assert.Equal("", Bottom);
 		At(0, 300, 0);
 		Run("frames 3", "call DrivingGearLever OnPress true", "call DrivingGearLever OnClick");
-		Assert.Equal("[FF0000]You can't change driving gear while not on the ground![-]", Bot);
+		Assert.Equal("[FF0000]You can't change driving gear while not on the ground![-]", Bottom);
 		Assert.True(Obj("Highlight10").activeSelf);
 		Assert.True(ControlHandler.isForward);
 	}
@@ -139,7 +139,7 @@ public class JobTests1 : GameTest
 	{
 		Go();
 		Start();
-		F(240);
+		Frames(240);
 		Run("axis Vertical -1", "frames 120");
 		Assert.False(Plane.onGround);
 		Assert.True(Plane.hasLeftGround);
@@ -171,14 +171,14 @@ public class JobTests1 : GameTest
 		Go();
 		At(0, 300, 0, 90);
 		Run("call CockpitManager SetFireState true true", "frames 60");
-		Assert.Equal(Plane.altitude / 0.6944444f, Cm.Altitude, 0.01);
-		Assert.Equal(Cm.Altitude / 10f, Cm.Altimeter_short.transform.localEulerAngles.z, 1.0);
-		Assert.Equal(90f, Cm.Compass.transform.localEulerAngles.z, 0.5);
+		Assert.Equal(Plane.altitude / 0.6944444f, Cockpit.Altitude, 0.01);
+		Assert.Equal(Cockpit.Altitude / 10f, Cockpit.Altimeter_short.transform.localEulerAngles.z, 1.0);
+		Assert.Equal(90f, Cockpit.Compass.transform.localEulerAngles.z, 0.5);
 		Assert.Equal(" Time: 254s", Plane.levelTimeLabel.text);
-		Assert.Equal("ENGINE FIRE ALERT!", Ann);
+		Assert.Equal("ENGINE FIRE ALERT!", Annunciator);
 		Run("call Persistent engineStarted true", "call Lever_3DNGUI PercentMovement 0,1", "call CockpitManager FuelLevel 0.205", "frames 120");
-		Assert.Equal(0.195, Cm.FuelLevel, 0.0002);
-		Assert.Equal(new Color(1f, 0.27f, 0f), Cm.LowFuelIndicator.renderer.material.color);
+		Assert.Equal(0.195, Cockpit.FuelLevel, 0.0002);
+		Assert.Equal(new Color(1f, 0.27f, 0f), Cockpit.LowFuelIndicator.renderer.material.color);
 	}
 
 	[Fact]
@@ -186,13 +186,13 @@ public class JobTests1 : GameTest
 	{
 		Go();
 		At(0, 1400, 0);
-		F(3);
-		Assert.Equal("HIGH ALTITUDE!", Ann);
-		Assert.Equal("[FF0000]Cabin pressure too high! Lower altitude now![-]", Bot);
+		Frames(3);
+		Assert.Equal("HIGH ALTITUDE!", Annunciator);
+		Assert.Equal("[FF0000]Cabin pressure too high! Lower altitude now![-]", Bottom);
 		At(0, 300, 0);
-		F(3);
-		Assert.Equal("", Ann);
-		Assert.Equal("", Bot);
+		Frames(3);
+		Assert.Equal("", Annunciator);
+		Assert.Equal("", Bottom);
 	}
 
 	[Fact]
@@ -201,12 +201,12 @@ public class JobTests1 : GameTest
 		Go();
 		Assert.Equal("30000 M", Readout);
 		At(0, 2, 22500);
-		F(2);
+		Frames(2);
 		Assert.Equal("7500 M", Readout);
-		Assert.Equal("Slow down and prepare for landing! Approaching destination airport.", Bot);
+		Assert.Equal("Slow down and prepare for landing! Approaching destination airport.", Bottom);
 		Assert.True(Playing("clip_clearforlanding3"));
 		At(0, 300, 29700);
-		F(2);
+		Frames(2);
 		Assert.Equal("LANDING", Readout);
 		Run("call ArrowPointer TriggerMalfunction", "frames 125");
 		Assert.True(ArrowPointer.Instance.InMalfunction);
@@ -216,10 +216,10 @@ public class JobTests1 : GameTest
 }
 
 /// <summary> Compares vectors within a tolerance. </summary>
-public class NearA : System.Collections.Generic.IEqualityComparer<Vector3>
+public class NearVector : System.Collections.Generic.IEqualityComparer<Vector3>
 {
 	readonly float d;
-	public NearA(float d) { this.d = d; }
+	public NearVector(float d) { this.d = d; }
 	public bool Equals(Vector3 a, Vector3 b) => (a - b).magnitude <= d;
 	public int GetHashCode(Vector3 v) => 0;
 }

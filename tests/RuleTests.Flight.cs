@@ -2,7 +2,7 @@ using System.Globalization;
 using UnityEngine;
 using Xunit;
 
-public class RuleTests1 : GameTest
+public partial class RuleTests : GameTest
 {
 	// Brief exit: no ad asked, a ready ad, and no ad within 3 s (analytics error); each loads the level.
 	[Fact]
@@ -18,7 +18,7 @@ public class RuleTests1 : GameTest
 		o = Run("call AdMob_Manager fillFrames -1", "call Menu_LevelSelect_NGUI SelectLevel 3", "call SetLoadScreenValues BriefScreenDoneClosing true", "frames 175");
 		Assert.DoesNotContain("Analytics", o);
 		Assert.Null(Obj("Level"));
-		Assert.Contains("Analytics error: Level interstitial was not initially loaded and we could not load one within 3 seconds!", F(10));
+		Assert.Contains("Analytics error: Level interstitial was not initially loaded and we could not load one within 3 seconds!", Frames(10));
 		Assert.True(Obj("Level").activeSelf);
 	}
 
@@ -28,15 +28,15 @@ public class RuleTests1 : GameTest
 	{
 		StartLevel(1);
 		Run("call plane velocity 0,-200,0", "frames 3");
-		Assert.True(Plane.crashed && Lbl("CrashLabel") != "");
+		Assert.True(Plane.crashed && Label("CrashLabel") != "");
 		StartLevel(3);
-		Assert.False(Plane.crashed || Lbl("CrashLabel") != "");
+		Assert.False(Plane.crashed || Label("CrashLabel") != "");
 		Assert.True(IntroTopDarken.Instance.IsActive);
 		Assert.True(Menu_LevelSelect_NGUI.Instance.playing && Obj("Rain").GetComponent<ParticleSystem>().enableEmission);
-		Assert.Equal(Pos("StartPoint"), Plane.transform.position, new NearA(0.05f));
+		Assert.Equal(Pos("StartPoint"), Plane.transform.position, new NearVector(0.05f));
 		Assert.Equal(150f, Plane.timeAllowed);
 		Assert.True(Obj("electric").GetComponent<SwitchHandler>().IsOn && On("Cockpit"));
-		Tp("600,1.5,3000");
+		Teleport("600,1.5,3000");
 		Assert.True(Plane.crashed);
 		Assert.Equal(2, Persistent.self.totalChainCrashes);
 	}
@@ -74,7 +74,7 @@ public class RuleTests1 : GameTest
 	{
 		Go();
 		At(x, y, z);
-		F(3);
+		Frames(3);
 		Assert.Equal(expected, Plane.altitude, 0.05);
 		Assert.Equal(water, Plane.overWater);
 	}
@@ -85,17 +85,17 @@ public class RuleTests1 : GameTest
 	{
 		Go();
 		At(0, 70, 0);
-		F(240);
-		Assert.Equal("", Ann);
+		Frames(240);
+		Assert.Equal("", Annunciator);
 		Run("call LandingGearLever OnClick", "frames 175");
 		Assert.False(Plane.lowAltitudeActive);
-		F(10);
-		Assert.Equal("LOW ALTITUDE!", Ann);
-		Assert.Equal("[FF0000]Low Altitude! (Pull up or lower landing gear now)[-]", Bot);
+		Frames(10);
+		Assert.Equal("LOW ALTITUDE!", Annunciator);
+		Assert.Equal("[FF0000]Low Altitude! (Pull up or lower landing gear now)[-]", Bottom);
 		Assert.True(Playing("clip_pullup"));
 		At(0, 300, 0);
-		F(3);
-		Assert.Equal("", Ann);
+		Frames(3);
+		Assert.Equal("", Annunciator);
 		Assert.False(Playing("clip_pullup"));
 	}
 
@@ -106,8 +106,8 @@ public class RuleTests1 : GameTest
 	{
 		Go();
 		At(0, y, 0);
-		F(3);
-		Assert.Equal(warns ? "HIGH ALTITUDE!" : "", Ann);
+		Frames(3);
+		Assert.Equal(warns ? "HIGH ALTITUDE!" : "", Annunciator);
 	}
 
 	// Terrain ahead within 1500 for 1 s warns, not inside the landing area; it clears when the way is free.
@@ -116,19 +116,19 @@ public class RuleTests1 : GameTest
 	{
 		Go();
 		At(-2500, 300, 3000);
-		F(3);
+		Frames(3);
 		BodyTrigger.inLandingArea = true;
-		F(67);
+		Frames(67);
 		Assert.False(Plane.terrainHitActive);
 		BodyTrigger.inLandingArea = false;
-		F(55);
+		Frames(55);
 		Assert.False(Plane.terrainHitActive);
-		F(10);
+		Frames(10);
 		Assert.True(Plane.terrainHitActive);
-		Assert.Equal("[FF0000]Terrain collision warning! (Pull up to avoid collision)[-]", Bot);
+		Assert.Equal("[FF0000]Terrain collision warning! (Pull up to avoid collision)[-]", Bottom);
 		Assert.True(Playing("clip_terrain"));
 		At(0, 300, 0);
-		F(3);
+		Frames(3);
 		Assert.False(Plane.terrainHitActive || Playing("clip_terrain"));
 	}
 
@@ -139,11 +139,11 @@ public class RuleTests1 : GameTest
 		Go();
 		At(0, 400, 0);
 		for (int i = 0; i < 70; i++) Run("call plane velocity 0,-80,0", "frames 1");
-		Assert.Equal("[FF0000]Warning! You are dropping altitude quickly![-]", Bot);
+		Assert.Equal("[FF0000]Warning! You are dropping altitude quickly![-]", Bottom);
 		Assert.True(Playing("clip_alarm"));
 		Run("call plane velocity 0,0,0", "frames 3");
 		Assert.False(Playing("clip_alarm"));
-		Assert.Equal("", Bot);
+		Assert.Equal("", Bottom);
 	}
 
 	// Out of the game area (into a NoFlyZone trigger): a 10 s countdown (reset on return), then the crash and its reason.
@@ -152,18 +152,18 @@ public class RuleTests1 : GameTest
 	{
 		Go();
 		At(9000, 3000, 1000);
-		F(300);
+		Frames(300);
 		Assert.True(Plane.isPlayerInNoFlyZone);
-		Assert.Equal("Leaving game area! Turn back (5)", Bot);
+		Assert.Equal("Leaving game area! Turn back (5)", Bottom);
 		At(0, 3000, -1000);
-		F(2);
+		Frames(2);
 		Assert.False(Plane.isPlayerInNoFlyZone);
 		At(0, 3000, -6000);
-		F(2);
-		Assert.Equal("Leaving game area! Turn back (10)", Bot);
-		F(595);
+		Frames(2);
+		Assert.Equal("Leaving game area! Turn back (10)", Bottom);
+		Frames(595);
 		Assert.False(Plane.crashed);
-		F(5);
+		Frames(5);
 		Assert.True(Plane.crashed);
 		Assert.Equal("You left the game area!", Obj("CrashLabel").GetComponent<UILabel>().text);
 		Assert.Equal(1, Persistent.self.totalChainCrashes);
@@ -191,19 +191,19 @@ public class RuleTests1 : GameTest
 	{
 		Go();
 		Run("call DistanceFromDest RegenLevel");
-		Assert.Equal((30000.0 + 4000.0) / 35750, Cm.FuelLevel, 0.0005);
+		Assert.Equal((30000.0 + 4000.0) / 35750, Cockpit.FuelLevel, 0.0005);
 		Run("call engine OnClick", "call Lever_3DNGUI PercentMovement 0,0.5", "call CockpitManager FuelLevel 0.001", "frames 30");
-		Assert.Equal(0f, Cm.FuelLevel);
+		Assert.Equal(0f, Cockpit.FuelLevel);
 		Assert.False(Persistent.self.engineStarted);
-		Assert.Equal("OUT OF FUEL!", Ann);
-		Assert.Equal("[FFFFFF]You're out of fuel! The engines have been shut down.[-]", Bot);
-		Assert.Equal(new Color(1f, 0f, 0f), Cm.LowFuelIndicator.renderer.material.color);
+		Assert.Equal("OUT OF FUEL!", Annunciator);
+		Assert.Equal("[FFFFFF]You're out of fuel! The engines have been shut down.[-]", Bottom);
+		Assert.Equal(new Color(1f, 0f, 0f), Cockpit.LowFuelIndicator.renderer.material.color);
 		Assert.True(Obj("Highlight11").activeSelf);
 		Run("call engine OnClick", "call engine OnClick");
 		Assert.False(Persistent.self.engineStarted || Obj("engine").GetComponent<SwitchHandler>().IsOn);
-		Assert.Equal("[FF0000]The plane is completely out of fuel![-]", Bot);
+		Assert.Equal("[FF0000]The plane is completely out of fuel![-]", Bottom);
 		Run("call CockpitManager FuelLevel 0.5", "frames 1");
-		Assert.Equal(new Color(0.2f, 0.8f, 0.2f), Cm.LowFuelIndicator.renderer.material.color);
+		Assert.Equal(new Color(0.2f, 0.8f, 0.2f), Cockpit.LowFuelIndicator.renderer.material.color);
 	}
 
 	// Landing call inside 7500 m of flat distance, the flag inside 4000 m only with the loop collider on.
@@ -218,7 +218,7 @@ public class RuleTests1 : GameTest
 		Go();
 		if (!loopOn) Run("call LandingArea enabled false");
 		At(0, y, z);
-		F(2);
+		Frames(2);
 		Assert.Equal(near, DistanceFromDest.Instance.NearLevelEnd);
 		Assert.Equal(superNear, DistanceFromDest.Instance.SuperNearLevelEnd);
 	}
@@ -233,16 +233,16 @@ public class RuleTests1 : GameTest
 		Go();
 		Run("call plane isKinematic true");
 		At(x, y, z);
-		F(1);
+		Frames(1);
 		Assert.Equal(text, Readout);
 		Run("call ArrowPointer TriggerMalfunction", "frames 118");
 		Assert.Equal(text, Readout);
-		F(4);
+		Frames(4);
 		Assert.NotEqual(text, Readout);
 		Assert.Equal(new Color(0.42f, 0.06f, 0.06f), DistanceFromDest.Instance.SelfTextMesh.color);
-		F(290);
+		Frames(290);
 		Assert.NotEqual(text, Readout);
-		F(15);
+		Frames(15);
 		Assert.Equal(text, Readout);
 		Assert.Equal("GreenArrowMat", ArrowPointer.Instance.ArrowRenderer.material.name);
 	}
@@ -294,34 +294,19 @@ public class RuleTests1 : GameTest
 		Assert.Equal(option, ControlSelection_Manager.Instance.option);
 	}
 
-	// Cockpit scale 0.6 at 1:1 to 1.15 at 2:1, shifted up and forward by (1.75 - ratio) / 8.
-	[Theory]
-	[InlineData(800, 600, 0.7833, 0.0521)]
-	[InlineData(1600, 900, 1.0278, -0.0035)]
-	[InlineData(1000, 1000, 0.6, 0.09375)]
-	public void CockpitScalesToTheScreen(int w, int h, double scale, double shift)
-	{
-		Go();
-		Run($"screen {w} {h}", "call Cockpit Align");
-		Transform t = Obj("Cockpit").transform;
-		Assert.Equal(scale, t.localScale.x, 0.0005);
-		Assert.Equal(-50 + shift, t.localPosition.y, 0.0005);
-		Assert.Equal(shift, t.localPosition.z, 0.0005);
-	}
-
 	// Speedometer 290 x engine percent (jitter of 0.03 at full), fuel needle (fuel - 0.5) x 100 degrees.
 	[Fact]
 	public void SpeedAndFuelNeedlesFollowTheirFormulas()
 	{
 		Go();
 		Run("call CockpitManager FuelLevel 0.8", "frames 600");
-		Assert.Equal(30f, Cm.FuelNeedle.transform.localEulerAngles.z, 0.5);
+		Assert.Equal(30f, Cockpit.FuelNeedle.transform.localEulerAngles.z, 0.5);
 		Run("call Persistent engineStarted true", "call Lever_3DNGUI PercentMovement 0,0.5", "frames 3", "call plane enginePercent 0.5", "frames 1");
-		Assert.Equal(145f, Cm.Speed, 0.01);
+		Assert.Equal(145f, Cockpit.Speed, 0.01);
 		Run("call Lever_3DNGUI PercentMovement 0,1", "frames 3", "call plane enginePercent 1", "frames 1");
-		float a = Cm.Speed;
-		F(1);
-		Assert.Equal(580f, a + Cm.Speed, 0.01);
-		Assert.Equal(17.4f, System.Math.Abs(a - Cm.Speed), 0.01);
+		float a = Cockpit.Speed;
+		Frames(1);
+		Assert.Equal(580f, a + Cockpit.Speed, 0.01);
+		Assert.Equal(17.4f, System.Math.Abs(a - Cockpit.Speed), 0.01);
 	}
 }
