@@ -550,11 +550,11 @@ public class Motorcycle_Controller : MonoBehaviour {
 
                 // The previous state is kept so touchdown and liftoff fire only on the step where
                 // contact changes.
-                bool HitState = onGround;
+                bool WasOnGround = onGround;
                 onGround = CheckPlaneGrounded();
                 
-                if (onGround && !HitState) { OnGroundTouchdown(); }
-                else if (HitState && !onGround) { OnGroundLiftoff(); }
+                if (onGround && !WasOnGround) { OnGroundTouchdown(); }
+                else if (WasOnGround && !onGround) { OnGroundLiftoff(); }
 
                 SoundHandler.updateClip(SoundHandler.self.clip_scrapeground, Mathf.Clamp(enginePercent * 2, 0f, 1f));
                 
